@@ -1,0 +1,23 @@
+namespace Analytics
+{
+  /// <summary>
+  /// Values are positional from zero, so reordering members changes their numbers.
+  /// </summary>
+  public enum EventType
+  {
+    TIME,
+    STARTED,
+    COMPLETED,
+    PASSED,
+    GAINED,
+    SPENT,
+    LACK,
+    SHOWN,
+    ADDED,
+    REASON,
+    OPENED,
+    RECIEVED,
+    FINISHED,
+    REMOVE,
+  }
+}

@@ -1,0 +1,21 @@
+namespace Analytics
+{
+  /// <summary>
+  /// This is not the PartType used by I_PartDBProvider, which does not import Analytics.
+  /// </summary>
+  public enum PartType
+  {
+    FIRST,
+    SESSION,
+    STEP,
+    LEVEL,
+    HARD,
+    SOFT,
+    NEW,
+    SCREEN,
+    PURCHASE,
+    VEHICLE,
+    MISSION,
+    DESTINATION,
+  }
+}

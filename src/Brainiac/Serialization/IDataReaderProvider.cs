@@ -1,0 +1,7 @@
+namespace Brainiac.Serialization
+{
+  public interface IDataReaderProvider
+  {
+    IDataReader Find(string contentTypeHeader);
+  }
+}

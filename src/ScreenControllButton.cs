@@ -1,0 +1,20 @@
+using UnityEngine;
+using DarkTonic.MasterAudio;
+
+/// <summary>
+/// Empty component with no behaviour.
+/// </summary>
+public class ScreenControllButton : MonoBehaviour 
+{
+	public ScreenControllButton()
+	{
+	}
+
+	void Start () 
+	{
+	}
+	
+	void Update () 
+	{
+	}
+}
