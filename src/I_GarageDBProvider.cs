@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public interface I_GarageDBProvider
 {
-  IEnumerable<Vehicle> getUserVehicles(int userId);
+  IEnumerable<Vehicle> getUserVehicles(int userId = 0);
 
   Vehicle getUserVehicleWithId(int userId, int id);
 
@@ -36,7 +36,7 @@ public interface I_GarageDBProvider
 
   BasicBody getBasicBodyWithId(int id);
 
-  IEnumerable<Crew> getOpenCrewsForUser(int userId);
+  IEnumerable<Crew> getOpenCrewsForUser(int userId = 0);
 
   IEnumerable<BasicCrew> getLockedCrewsForUser(int userId);
 

@@ -16,8 +16,16 @@ namespace Analytics
     ADDED,
     REASON,
     OPENED,
-    RECIEVED,
+    RECEIVED,
     FINISHED,
     REMOVE,
+    FINISH,
+    START,
+    END,
+    SUCCESS,
+    SPENT_AFTER_IAP,
+    CLICK,
+    NEW,
+    ACQUIRED,
   }
 }

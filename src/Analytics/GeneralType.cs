@@ -16,5 +16,9 @@ namespace Analytics
     MISSION,
     LEVEL,
     DEFENSE_LOG,
+    PVP,
+    PROGRESSION,
+    VEHICLE_UNLOCKED,
+    ITEMS,
   }
 }

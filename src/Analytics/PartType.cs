@@ -17,5 +17,13 @@ namespace Analytics
     VEHICLE,
     MISSION,
     DESTINATION,
+    IAP,
+    GAINED,
+    BUTTON,
+    COMPLETED,
+    PVE,
+    TUTORIAL,
+    ITEM_REWARD,
+    GATCHA_CHEST,
   }
 }

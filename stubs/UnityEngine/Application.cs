@@ -1,0 +1,141 @@
+// Stand-in for UnityEngine (the Unity engine): Application (paths, isPlaying), Debug (log lines) and PlayerPrefs (saved settings).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Paths of the running program.
+    /// </summary>
+    public static class Application
+    {
+        /// <summary>StreamingAssets beside the assembly.</summary>
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
+        }
+
+        /// <summary>
+        /// The folder named by GAME_PERSISTENT_DATA_PATH (read on every call), else "persistent" in the
+        /// working folder; created when missing.
+        /// </summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(path))
+                {
+                    path = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
+                }
+                path = Path.GetFullPath(path);
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+    }
+
+    /// <summary>
+    /// Each call writes one line (the message) to standard output.
+    /// </summary>
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            write(message);
+        }
+
+        public static void Log(object message, Object context)
+        {
+            write(message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            write(message);
+        }
+
+        public static void LogWarning(object message, Object context)
+        {
+            write(message);
+        }
+
+        public static void LogError(object message)
+        {
+            write(message);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            write(message);
+        }
+
+        private static void write(object message)
+        {
+            Console.WriteLine(message == null ? "Null" : message.ToString());
+        }
+    }
+
+    /// <summary>
+    /// Settings kept in memory for the process (PlayerLoop.reset clears them).
+    /// </summary>
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            return s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            s_values[key] = value;
+        }
+
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            return s_values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            s_values[key] = value;
+        }
+
+        public static string GetString(string key, string defaultValue = "")
+        {
+            return s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        }
+
+        public static void SetString(string key, string value)
+        {
+            s_values[key] = value;
+        }
+
+        public static bool HasKey(string key)
+        {
+            return s_values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            s_values.Remove(key);
+        }
+
+        public static void DeleteAll()
+        {
+            s_values.Clear();
+        }
+
+        public static void Save()
+        {
+        }
+    }
+}

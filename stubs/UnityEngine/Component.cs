@@ -1,0 +1,74 @@
+// Stand-in for UnityEngine (the Unity engine): Component (attached to a GameObject) and Behaviour (can be enabled).
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Something attached to a GameObject; the GetComponent family passes through to it.
+    /// </summary>
+    public class Component : Object
+    {
+        internal GameObject m_gameObject;
+
+        public GameObject gameObject { get { return m_gameObject; } }
+        public Transform transform { get { return ReferenceEquals(m_gameObject, null) ? null : m_gameObject.m_transform; } }
+
+        public string tag
+        {
+            get { return m_gameObject.tag; }
+            set { m_gameObject.tag = value; }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return m_gameObject.CompareTag(tag);
+        }
+
+        public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
+        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
+        public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
+        public Component GetComponentInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentInChildren(type, includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>(bool includeInactive = false) { return m_gameObject.GetComponentInParent<T>(includeInactive); }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            m_gameObject.SendMessage(methodName, value, options);
+        }
+    }
+
+    /// <summary>
+    /// A component that can be enabled and disabled; for a MonoBehaviour that runs OnEnable / OnDisable.
+    /// </summary>
+    public class Behaviour : Component
+    {
+        [SerializeField]
+        private bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value)
+                {
+                    return;
+                }
+                m_Enabled = value;
+                enabledChanged();
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && !m_destroyed && !ReferenceEquals(m_gameObject, null) && m_gameObject.activeInHierarchy; }
+        }
+
+        internal virtual void enabledChanged()
+        {
+        }
+    }
+}
