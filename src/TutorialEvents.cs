@@ -14,4 +14,40 @@ public static class TutorialEvents
     public class TutorialGoToVehiclesEvent : GameEvent
     {
     }
+
+    public class OnConvoyPickerScrollElementTap : GameEvent
+    {
+    }
+
+    public class OnConvoyPickerScrollElementUseButtonTap : GameEvent
+    {
+    }
+
+    public class OnConvoySlotTap : GameEvent
+    {
+    }
+
+    public class OnGaragePickerScrollElementTap : GameEvent
+    {
+    }
+
+    public class OnRepairButtonClick : GameEvent
+    {
+    }
+
+    public class OnTutorialRivalConvoyTap : GameEvent
+    {
+    }
+
+    public class OnVehicleInfoUpgardeButtonTap : GameEvent
+    {
+    }
+
+    public class OnVehicleInfoUpgardeCompleteButtonTap : GameEvent
+    {
+    }
+
+    public class StartCarFightFromScoutView : GameEvent
+    {
+    }
 }
