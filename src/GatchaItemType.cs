@@ -5,6 +5,17 @@ using SQLite4Unity3d;
 /// </summary>
 public class GatchaItemType
 {
+    /// <summary>
+    /// Values of TypeId: the kind of reward a row grants.
+    /// </summary>
+    public enum GatchaItemTypeId
+    {
+        COMMON_PARTS = 1,
+        SPECIAL_PARTS = 2,
+        VEHICLE = 3,
+        CREW = 4
+    }
+
     [PrimaryKey, AutoIncrement]
     public int Id { get; set; }
     public int TypeId { get; set; }

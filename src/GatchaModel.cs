@@ -81,7 +81,7 @@ public class GatchaModel : MonoBehaviour
 	{
 		// Stored before the event fires so listeners read the new reward through rewardData.
 		m_rewardData = rewardData;
-		UserDBHelper.applyReward(rewardData);
+		UserDBHelper.applyReward(rewardData, isPaid);
 		if (rewardApplyedEvent != null)
 		{
 			rewardApplyedEvent(rewardData);
