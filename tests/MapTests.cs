@@ -1,0 +1,392 @@
+using System.Collections.Generic;
+using System.Linq;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class MapTests : GameTest
+{
+    private readonly GameObject m_prefabs;
+
+    public MapTests()
+    {
+        startGame();
+        // Prefabs are assets, not scene objects: kept under an inactive holder so nothing finds them.
+        m_prefabs = new GameObject("prefabs");
+        m_prefabs.SetActive(false);
+    }
+
+    private GameObject prefab(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = m_prefabs.transform;
+        return go;
+    }
+
+    private static GameObject child(GameObject parent, string name, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.SetActive(active);
+        return go;
+    }
+
+    private static tk2dTextMesh text(GameObject parent, string name, string value = "")
+    {
+        tk2dTextMesh mesh = child(parent, name).AddComponent<tk2dTextMesh>();
+        mesh.text = value;
+        return mesh;
+    }
+
+    private static User setPlayer(int areaId, int locationId, int destinationId, string visited, int softCurrency = 1000)
+    {
+        User user = UserDBHelper.getPlayerData();
+        user.AreaId = areaId;
+        user.LocationId = locationId;
+        user.DestinationId = destinationId;
+        user.VisitedLocations = visited;
+        user.SoftCurrency = softCurrency;
+        UserDBHelper.updatePlayer(user);
+        return user;
+    }
+
+    /// <summary>The Map scene's loader with its point and road prefabs; returns the point layout.</summary>
+    private GameObject mapLoader()
+    {
+        GameObject point = prefab("MapPoint");
+        point.AddComponent<PointController>();
+        LocationVisualizer visualizer = point.AddComponent<LocationVisualizer>();
+        foreach (string visual in new[] { "m_pointVisual", "m_capitalCityVisual", "m_blackMarketVisual", "m_gasStationVisual", "m_blockadeVisual" })
+        {
+            set(visualizer, visual, child(point, visual));
+        }
+        GameObject road = prefab("Road");
+        road.AddComponent<RoadController>();
+
+        GameObject layout = new GameObject("PointLayout");
+        GameObject loaderGo = new GameObject("MapLoader");
+        RuntimeLocationCreator creator = loaderGo.AddComponent<RuntimeLocationCreator>();
+        set(creator, "m_mapPointPrefab", point);
+        set(creator, "m_roadPrefab", road);
+        set(creator, "m_pointLayout", layout);
+        set(loaderGo.AddComponent<RuntimeMapLoader>(), "m_runtimeLocationCreator", creator);
+        return layout;
+    }
+
+    private static bool childShown(Component parent, string name)
+    {
+        return parent.transform.Cast<Transform>().Single(t => t.gameObject.name == name).gameObject.activeSelf;
+    }
+
+    [Fact]
+    public void theMapIsBuiltFromTheDatabaseWithItsPointsRoadsAndRoles()
+    {
+        int loaded = 0;
+        EventManager.Instance.AddListener<MapLoadedEvent>(e => loaded++);
+        GameObject layout = mapLoader();
+
+        tick();
+
+        Assert.Equal(1, loaded);
+        List<PointController> points = layout.GetComponentsInChildren<PointController>().ToList();
+        Assert.Equal(Enumerable.Range(1, 9), points.Select(p => p.id));
+        PointController blockade = points[3];
+        Assert.Equal(new Vector3(0f, 6f, 0f), blockade.transform.localPosition);
+        Assert.Equal("Checkpoint", blockade.locationName);
+        Assert.Equal(2f, blockade.hostility);
+        Assert.Equal(150, blockade.GetComponent<BlockadeParams>().blockade.SoftCurrencyPrice);
+        Assert.True(childShown(blockade, "m_blockadeVisual"));
+        Assert.False(childShown(blockade, "m_pointVisual"));
+        Assert.True(childShown(points[0], "m_pointVisual"));
+        Assert.NotNull(points[1].GetComponent<GasStationParams>());
+        Assert.True(childShown(points[1], "m_gasStationVisual"));
+        BlackMarketParams market = points[2].GetComponent<BlackMarketParams>();
+        Assert.Equal(new[] { ResourceType.AMMO, ResourceType.FOOD }, market.requirements);
+        Assert.Equal(ResourceType.MEDICINES, market.resourceForSale);
+        Assert.Equal(300, points[4].GetComponent<CapitalCityParams>().rewardCoins);
+        Assert.True(childShown(points[4], "m_capitalCityVisual"));
+        // A capital without a requirement gets one drawn while the map loads.
+        Assert.InRange(DBProvider.instance<I_MapDBProvider>().getCapitalCity(5).RequirementType, 1, 3);
+
+        List<RoadController> roads = layout.GetComponentsInChildren<RoadController>().ToList();
+        Assert.Equal(new[] { "1-2", "1-3", "2-3", "3-4", "4-5", "6-7", "8-9" }, roads.Select(r => r.firstPoint.id + "-" + r.secondPoint.id));
+        Assert.Equal(8, roads[3].gasCost);
+        Assert.Equal(new Vector3(1f, 5f, 0f), roads[3].getMiddlePoint());
+    }
+
+    [Fact]
+    public void loadingTheMapAgainReplacesThePreviousPointsAndRoads()
+    {
+        mapLoader();
+        tick();
+        mapLoader();
+        tick();
+
+        Assert.Equal(9, UnityEngine.Object.FindObjectsOfType<PointController>().Length);
+        Assert.Equal(7, UnityEngine.Object.FindObjectsOfType<RoadController>().Length);
+    }
+
+    [Fact]
+    public void theGasPanelCountsDownToTheNextRefuelAndHidesTheTimerOnceTheTankIsFull()
+    {
+        User user = UserDBHelper.getPlayerData();
+        user.Gas = 99;
+        UserDBHelper.updatePlayer(user);
+        new GameObject("MapController").AddComponent<MapController>();
+        GameObject panel = new GameObject("GasPanel");
+        panel.SetActive(false);
+        GasPanelView view = panel.AddComponent<GasPanelView>();
+        tk2dTextMesh gasText = text(panel, "gas");
+        tk2dTextMesh timerText = text(panel, "timer");
+        tk2dSlicedSprite background = child(panel, "background").AddComponent<tk2dSlicedSprite>();
+        set(view, "m_textMesh", gasText);
+        set(view, "m_timerTextMesh", timerText);
+        set(view, "m_timerObject", timerText.gameObject);
+        set(view, "m_smallPanelHeight", 40);
+        set(view, "m_fullPanelHeight", 70);
+        set(view, "m_background", background);
+        panel.SetActive(true);
+
+        tick(1, 1f);
+
+        Assert.Equal("99/100", gasText.text);
+        Assert.Equal("01:00", timerText.text);
+        Assert.True(timerText.gameObject.activeSelf);
+        Assert.Equal(70f, background.dimensions.y);
+
+        tick(29, 1f);
+
+        Assert.Equal("00:30", timerText.text);
+
+        tick(30, 1f);
+
+        Assert.Equal(100, player().Gas);
+        Assert.Equal("100/100", gasText.text);
+        Assert.False(timerText.gameObject.activeSelf);
+        Assert.Equal(40f, background.dimensions.y);
+    }
+
+    /// <summary>The blockade popup as the scene holds it; returns its pay button.</summary>
+    private static tk2dUIItem blockadePopup(out tk2dTextMesh details, out tk2dTextMesh price, out GameObject popup)
+    {
+        popup = new GameObject("BlockadePopup");
+        popup.SetActive(false);
+        BlockadePopupView view = popup.AddComponent<BlockadePopupView>();
+        details = text(popup, "details");
+        price = text(popup, "price");
+        tk2dUIItem payButton = child(popup, "pay").AddComponent<tk2dUIItem>();
+        payButton.sendMessageTarget = popup;
+        payButton.SendMessageOnClickMethodName = "payTax";
+        ButtonLockSwitch lockSwitch = payButton.gameObject.AddComponent<ButtonLockSwitch>();
+        set(lockSwitch, "m_buttonBoxCollider", payButton.gameObject.AddComponent<BoxCollider2D>());
+        set(lockSwitch, "m_lockedOverride", child(popup, "locked"));
+        set(view, "m_detailsText", details);
+        set(view, "m_priceText", price);
+        set(view, "m_popupObject", popup);
+        set(view, "m_payButtonLockSwitch", lockSwitch);
+        popup.SetActive(true);
+        return payButton;
+    }
+
+    [Fact]
+    public void payingTheBlockadeTollSendsTheConvoyBackToTheLastVisitedLocation()
+    {
+        setPlayer(1, 4, -1, "1,3,4");
+        List<ConvoyMoveStartedEvent> moves = new List<ConvoyMoveStartedEvent>();
+        EventManager.Instance.AddListener<ConvoyMoveStartedEvent>(moves.Add);
+        tk2dUIItem payButton = blockadePopup(out tk2dTextMesh details, out tk2dTextMesh price, out GameObject popup);
+        tick();
+
+        Assert.Equal("Raiders hold the checkpoint. Pay the toll to pass.", details.text);
+        Assert.Equal("150", price.text);
+
+        Assert.True(payButton.simulateClick());
+
+        User user = player();
+        Assert.Equal(850, user.SoftCurrency);
+        Assert.Equal(4, user.LocationId);
+        Assert.Equal(3, user.DestinationId);
+        Assert.Equal(60 - 8, user.Gas);
+        Assert.Equal(3, Assert.Single(moves).destinationId);
+        Assert.True(popup == null);
+        Assert.Contains("CURRENCY_SOFT_SPENT", loggedEvents());
+    }
+
+    [Fact]
+    public void withoutEnoughCoinsTheBlockadePayButtonIsLockedAndPayingChangesNothing()
+    {
+        setPlayer(1, 4, -1, "1,3,4", softCurrency: 149);
+        tk2dUIItem payButton = blockadePopup(out _, out _, out GameObject popup);
+        tick();
+
+        Assert.False(payButton.simulateClick());
+        popup.GetComponent<BlockadePopupView>().payTax();
+
+        User user = player();
+        Assert.Equal(149, user.SoftCurrency);
+        Assert.Equal(-1, user.DestinationId);
+        Assert.True(popup != null);
+        Assert.DoesNotContain("CURRENCY_SOFT_SPENT", loggedEvents());
+    }
+
+    [Fact]
+    public void skippingTheRoadArrivesAtOnceAndRaisesThePositionAndArrivalEvents()
+    {
+        setPlayer(1, 1, 3, "1");
+        List<GameEvent> raised = new List<GameEvent>();
+        EventManager.Instance.AddListener<ConvoyPositionChanged>(raised.Add);
+        EventManager.Instance.AddListener<ConvoyLocationReachedEvent>(raised.Add);
+        GameObject skip = new GameObject("SkipButton");
+        skip.AddComponent<SkipMoving>();
+        tk2dUIItem button = skip.AddComponent<tk2dUIItem>();
+        button.sendMessageTarget = skip;
+        button.SendMessageOnClickMethodName = "click";
+
+        button.simulateClick();
+
+        User user = player();
+        Assert.Equal(3, user.LocationId);
+        Assert.Equal(-1, user.DestinationId);
+        Assert.Equal("1,3", user.VisitedLocations);
+        ConvoyPositionChanged position = Assert.IsType<ConvoyPositionChanged>(raised[0]);
+        Assert.Equal((3, -1), (position.locationId, position.destinationId));
+        Assert.Equal(3, Assert.IsType<ConvoyLocationReachedEvent>(raised[1]).locationId);
+
+        raised.Clear();
+        button.simulateClick();
+
+        Assert.Empty(raised);
+        Assert.Equal("1,3", player().VisitedLocations);
+    }
+
+    [Fact]
+    public void whenTheConvoyStartsMovingTheMapZoomsToItFadesAndOpensTheRoadView()
+    {
+        setPlayer(1, 1, -1, "1");
+        SceneBlackoutTransitionOut.continueFadeTransition = false;
+        GameObject center = new GameObject("ZoomCenter");
+        GameObject map = new GameObject("Map");
+        child(map, "Convoy").AddComponent<ConvoyMapPosController>().transform.localPosition = new Vector3(2f, 4f, 0f);
+        SpriteRenderer blackout = new GameObject("Blackout").AddComponent<SpriteRenderer>();
+        blackout.color = new Color(0f, 0f, 0f, 0f);
+        GameObject transitionGo = new GameObject("RoadViewTransition");
+        transitionGo.SetActive(false);
+        RoadViewTransitionController transition = transitionGo.AddComponent<RoadViewTransitionController>();
+        transitionGo.GetComponent<LoadScene>().scene = LoadScene.GameScenes.RIVAL_SCOUT;
+        GameObject animation = new GameObject("TransitionAnimation");
+        animation.SetActive(false);
+        GameObject clickBlocker = new GameObject("ClickBlocker");
+        clickBlocker.SetActive(false);
+        set(transition, "m_spriteRenderer", blackout);
+        set(transition, "fadeDuration", 0.5f);
+        set(transition, "scaleDuration", 1f);
+        set(transition, "m_scaleTransform", map.transform);
+        set(transition, "m_transformCenter", center.transform);
+        set(transition, "m_transitionAnimation", animation);
+        set(transition, "m_clickBlocker", clickBlocker);
+        transitionGo.SetActive(true);
+
+        MapDBHelper.setDestination(3);
+
+        Assert.True(animation.activeSelf);
+        Assert.True(clickBlocker.activeSelf);
+        Assert.Same(center.transform, map.transform.parent);
+
+        tick(20);
+
+        Assert.Equal("AreasMap", SceneManager.GetActiveScene().name);
+        Assert.InRange(center.transform.localScale.x, 1.5f, 2f);
+
+        tick(40);
+
+        Assert.Equal(new Vector3(2f, 2f, 2f), center.transform.localScale);
+        Assert.Equal(new Vector3(-2f, -4f, 0f), map.transform.localPosition);
+        Assert.Equal(1f, blackout.color.a);
+        Assert.True(SceneBlackoutTransitionOut.continueFadeTransition);
+        Assert.Equal("RivalScout", SceneManager.GetActiveScene().name);
+    }
+
+    private static List<FightEvent> fights()
+    {
+        return new List<FightEvent>
+        {
+            new FightEvent { result = FightEvent.Result.WIN, coins = 120, cargo = { { ResourceType.AMMO, 10 }, { ResourceType.MEDICINES, 5 } } },
+            new FightEvent { result = FightEvent.Result.WIN, coins = 80, cargo = { { ResourceType.FOOD, 15 } } },
+            new FightEvent { result = FightEvent.Result.DEFEAT, coins = -150, cargo = { { ResourceType.AMMO, -40 }, { ResourceType.FOOD, -15 } } },
+        };
+    }
+
+    /// <summary>The Map scene's MapModel and defense log popup manager with the popup prefab.</summary>
+    private DefenseLogPopupsManager defenseLogScene(out MapModel model)
+    {
+        model = new GameObject("MapModel").AddComponent<MapModel>();
+        GameObject popup = prefab("DefenseLogPopup");
+        DefenseLogView view = popup.AddComponent<DefenseLogView>();
+        set(view, "m_popupObject", popup);
+        set(view, "m_descriptionText", text(popup, "description", "Rivals attacked your convoy {0} times"));
+        foreach (string field in new[] { "m_winQtyText", "m_defeatQtyText", "m_coinsText", "m_ammoText", "m_foodText", "m_medicinesText" })
+        {
+            set(view, field, text(popup, field));
+        }
+        foreach (string field in new[] { "m_coinsSign", "m_ammoSign", "m_foodSign", "m_medicinesSign" })
+        {
+            set(view, field, child(popup, field));
+        }
+        set(view, "m_earnColor", Color.green);
+        set(view, "m_lostColor", Color.red);
+        set(view, "m_defaultColor", Color.white);
+        DefenseLogPopupsManager manager = new GameObject("DefenseLogPopups").AddComponent<DefenseLogPopupsManager>();
+        set(manager, "m_defenseLogPopupPrefab", popup);
+        set(manager, "m_mapModel", model);
+        return manager;
+    }
+
+    private static (string, Color) shown(DefenseLogView view, string name)
+    {
+        tk2dTextMesh mesh = view.GetComponentsInChildren<tk2dTextMesh>().Single(t => t.gameObject.name == name);
+        return (mesh.text, mesh.color);
+    }
+
+    [Fact]
+    public void theDefenseLogShowsWinsDefeatsAndTheNetCoinsAndCargoWithTheirSigns()
+    {
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", 38);
+        DefenseLogPopupsManager manager = defenseLogScene(out MapModel model);
+
+        model.defenseLog = fights();
+        tick();
+
+        DefenseLogView view = manager.GetComponentInChildren<DefenseLogView>();
+        Assert.Equal("Rivals attacked your convoy 3 times", shown(view, "description").Item1);
+        Assert.Equal("2", shown(view, "m_winQtyText").Item1);
+        Assert.Equal("1", shown(view, "m_defeatQtyText").Item1);
+        Assert.Equal(("50", Color.green), shown(view, "m_coinsText"));
+        Assert.Equal(("30", Color.red), shown(view, "m_ammoText"));
+        Assert.Equal(("0", Color.white), shown(view, "m_foodText"));
+        Assert.Equal(("5", Color.green), shown(view, "m_medicinesText"));
+        Assert.True(childShown(view, "m_coinsSign"));
+        Assert.True(childShown(view, "m_ammoSign"));
+        Assert.False(childShown(view, "m_foodSign"));
+        Assert.True(childShown(view, "m_medicinesSign"));
+        Assert.Contains("DEFENSE_LOG_SCREEN_SHOWN", loggedEvents());
+    }
+
+    [Theory]
+    [InlineData(38, 0, 3, true)]
+    [InlineData(5, 1, 3, true)]
+    [InlineData(5, 0, 3, false)]
+    [InlineData(38, 0, 0, false)]
+    public void theDefenseLogPopupOpensOnlyAtItsTutorialStateAndWithFights(int tutorialPart, int chapterEnd, int fightCount, bool opens)
+    {
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", tutorialPart);
+        PlayerPrefs.SetInt("STATE_TUTORIAL_CHAPTER_END_TUTOR", chapterEnd);
+        DefenseLogPopupsManager manager = defenseLogScene(out MapModel model);
+
+        model.defenseLog = fights().Take(fightCount).ToList();
+        tick();
+
+        Assert.Equal(opens, manager.GetComponentInChildren<DefenseLogView>() != null);
+        Assert.Equal(opens, loggedEvents().Contains("DEFENSE_LOG_SCREEN_SHOWN"));
+    }
+}
