@@ -11,4 +11,16 @@ public class CarFightModel : MonoBehaviour
         ATTACK_WIN,
         DEFENSE_WIN,
     }
+
+    [SerializeField]
+    private GameStatus m_gameStatus = GameStatus.IN_PROGRESS;
+
+    /// <summary>
+    /// Whether the fight still runs or which side has won.
+    /// </summary>
+    public GameStatus gameStatus
+    {
+        get { return m_gameStatus; }
+        set { m_gameStatus = value; }
+    }
 }
