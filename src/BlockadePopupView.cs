@@ -33,9 +33,9 @@ public class BlockadePopupView : MonoBehaviour
             // Each road joins the current location to one other, so this picks each road's far
             // end. With roads to A and B, arriving from A gives [A, B].
             var locations = Array.ConvertAll(roads.ToArray(), x => x.FirstLocationId == userData.LocationId ? x.SecondLocationId : x.FirstLocationId);
-            // Array.Find returns the location the player came from, or 0 when no road leads back
-            // there.
-            var destination = Array.Find(locations, x => x == lastLocation);
+            // Array.Find returns the first location that is not the one the player came from, or 0
+            // when every road leads back there.
+            var destination = Array.Find(locations, x => x != lastLocation);
 
             MapDBHelper.setDestination(destination);
             close();

@@ -190,7 +190,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void payingTheBlockadeTollSendsTheConvoyBackToTheLastVisitedLocation()
+    public void payingTheBlockadeTollSendsTheConvoyOnAlongTheRoadItDidNotComeBy()
     {
         setPlayer(1, 4, -1, "1,3,4");
         List<ConvoyMoveStartedEvent> moves = new List<ConvoyMoveStartedEvent>();
@@ -206,9 +206,9 @@ public class MapTests : GameTest
         User user = player();
         Assert.Equal(850, user.SoftCurrency);
         Assert.Equal(4, user.LocationId);
-        Assert.Equal(3, user.DestinationId);
-        Assert.Equal(60 - 8, user.Gas);
-        Assert.Equal(3, Assert.Single(moves).destinationId);
+        Assert.Equal(5, user.DestinationId);
+        Assert.Equal(60 - 10, user.Gas);
+        Assert.Equal(5, Assert.Single(moves).destinationId);
         Assert.True(popup == null);
         Assert.Contains("CURRENCY_SOFT_SPENT", loggedEvents());
     }
