@@ -184,8 +184,8 @@ public class GarageDBHelper {
         // Always reads user 0; the userId argument is not used.
         VehicleUnion vehicle = getVehicleData(0, vehicleId);
 
-        // Vehicles at level 10 or above cannot be upgraded.
-        if (vehicle.Level > 9) {
+        // Level 9 is the top level: vehicles there cannot be upgraded.
+        if (vehicle.Level > 8) {
             return false;
         }
 

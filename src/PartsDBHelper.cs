@@ -28,13 +28,13 @@ public class PartsDBHelper
 		PartType partType = getPartType(partTypeId);
 
 		Part targetPart = getPart(userId, partTypeId);
-		Part fusedPart = getPart(userId, partType.FusePartTypeId);
 
 		if(partType.FusePartTypeId == -1)
 		{
 			throw new System.Exception("Can't fuse part of higest rank.");
 		
 		}
+		Part fusedPart = getPart(userId, partType.FusePartTypeId);
 
 		if(targetPart.Qty < qtyToFuse)
 		{
