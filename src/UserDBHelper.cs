@@ -538,7 +538,7 @@ public class UserDBHelper : MonoBehaviour
 
                 DBProvider.instance<I_DBProvider>().updateRowValue(user);
                 m_generalUser = user;
-                EventManager.Instance.Raise(new XPChangeEvent(user.HardCurrency));
+                EventManager.Instance.Raise(new XPChangeEvent(user.XP));
             }
             level = user.XPLevel;
         }
