@@ -22,6 +22,12 @@ public static class Program
         };
         setField(gameInit, "m_loadScene", loadScene);
         setField(gameInit, "m_gameInitializerList", initializers);
+
+        GameObject soundGo = new GameObject("SoundPlayer");
+        soundGo.SetActive(false);
+        SoundPlayer soundPlayer = soundGo.AddComponent<SoundPlayer>();
+        setField(soundPlayer, "m_audioBank", Resources.Load<AudioBank>("AudioBank"));
+        soundGo.SetActive(true);
         initGo.SetActive(true);
 
         for (int frame = 0; frame < 5; frame++)

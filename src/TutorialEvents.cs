@@ -3,6 +3,32 @@
 /// </summary>
 public static class TutorialEvents
 {
+    /// <summary>
+    /// Raised by TutorialManager when a step becomes current; that step's prompts show.
+    /// </summary>
+    public class TutorialPartStart : GameEvent
+    {
+        public TutorialPartStart(TutorialManager.TutorialSequence partNumber)
+        {
+            this.partNumber = partNumber;
+        }
+
+        public TutorialManager.TutorialSequence partNumber { get; private set; }
+    }
+
+    /// <summary>
+    /// Raised when a step is done; the manager advances only if it names the current step.
+    /// </summary>
+    public class TutorialPartEnd : GameEvent
+    {
+        public TutorialPartEnd(TutorialManager.TutorialSequence partNumber)
+        {
+            this.partNumber = partNumber;
+        }
+
+        public TutorialManager.TutorialSequence partNumber { get; private set; }
+    }
+
     public class TutorialGoToMapEvent : GameEvent
     {
     }

@@ -14,7 +14,8 @@ namespace UnityEngine
     /// <summary>
     /// Reads and writes public and [SerializeField] fields (inherited ones too, never properties):
     /// numbers, bools, strings, enums (as numbers), nested classes and structs, arrays and List.
-    /// Fields holding engine objects are left as they are. Unknown keys are ignored.
+    /// Fields holding engine objects are left as they are, except that an empty {} there gives a blank
+    /// placeholder asset (art such as an AudioClip is not shipped). Unknown keys are ignored.
     /// </summary>
     public static class JsonUtility
     {
@@ -170,7 +171,7 @@ namespace UnityEngine
             Dictionary<string, FieldInfo> fields = fieldsByName(target.GetType());
             foreach (JsonProperty p in element.EnumerateObject())
             {
-                if (!fields.TryGetValue(p.Name, out FieldInfo f) || typeof(Object).IsAssignableFrom(f.FieldType))
+                if (!fields.TryGetValue(p.Name, out FieldInfo f))
                 {
                     continue;
                 }
@@ -186,7 +187,13 @@ namespace UnityEngine
             value = null;
             if (typeof(Object).IsAssignableFrom(type))
             {
-                return false;
+                if (e.ValueKind != JsonValueKind.Object || e.EnumerateObject().MoveNext() || type.IsAbstract || type == typeof(Object) || type == typeof(GameObject)
+                    || typeof(Component).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type))
+                {
+                    return false;
+                }
+                value = Activator.CreateInstance(type, true);
+                return true;
             }
             if (e.ValueKind == JsonValueKind.Null)
             {
