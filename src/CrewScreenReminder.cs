@@ -93,7 +93,7 @@ public class CrewScreenReminder : MonoBehaviour
 
     private void onUpdateUpgradedStateEvent(UpdateUpgradedStateEvent e)
     {
-        if(e.upgradedUnitType == UnitTypeProvider.UnitType.CREW)
+        if(e.upgradedUnitType == BaseInfoPopupController.InfoType.CREW)
         {
             tryChangeStateOfIcon();
         }

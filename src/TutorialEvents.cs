@@ -50,4 +50,30 @@ public static class TutorialEvents
     public class StartCarFightFromScoutView : GameEvent
     {
     }
+
+    /// <summary>
+    /// Raised when a tutorial step starts.
+    /// </summary>
+    public class TutorialPartStart : GameEvent
+    {
+        public TutorialPartStart(TutorialManager.TutorialSequence partNumber)
+        {
+            this.partNumber = partNumber;
+        }
+
+        public TutorialManager.TutorialSequence partNumber { get; private set; }
+    }
+
+    /// <summary>
+    /// Raised when the player has done what a tutorial step asks.
+    /// </summary>
+    public class TutorialPartEnd : GameEvent
+    {
+        public TutorialPartEnd(TutorialManager.TutorialSequence partNumber)
+        {
+            this.partNumber = partNumber;
+        }
+
+        public TutorialManager.TutorialSequence partNumber { get; private set; }
+    }
 }

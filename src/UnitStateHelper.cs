@@ -217,7 +217,9 @@ public class UnitStateHelper : MonoBehaviour
             // it.
             m_damagedVehicles.RemoveAll(x => x.IsBroken == 0);
 
-            m_inUpgradeVehicles.ForEach(obj =>
+            // A copy is walked: a finished-upgrade listener (the info popup) may reset the helper,
+            // which refills the list.
+            new List<Vehicle>(m_inUpgradeVehicles).ForEach(obj =>
             {
                 var milliseconds = obj.UpgradeFinishTime;
                 var timeNow = DateTime.Now;
