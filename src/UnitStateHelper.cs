@@ -248,7 +248,8 @@ public class UnitStateHelper : MonoBehaviour
             // set.
             m_inUpgradeVehicles.RemoveAll(x => x.IsUpgraded == 1);
 
-            m_inUpgradeCrews.ForEach(obj =>
+            // A copy is walked here too: the crew info popup may reset the helper.
+            new List<Crew>(m_inUpgradeCrews).ForEach(obj =>
             {
                 var milliseconds = obj.UpgradeFinishTime;
                 var timeNow = DateTime.Now;
