@@ -19,7 +19,7 @@ public class AnalyticsGeneralParamsCollector : MonoBehaviour
     /// </summary>
     public static Dictionary<string, object> getGeneralParams()
     {
-        if (isChanged || m_generalParams == null)
+        if (isChanged)
         {
             AnalyticsData data = DBProvider.instance<I_UserDBProvider>().getAnalyticsData();
             if (string.IsNullOrEmpty(data.Uuid))

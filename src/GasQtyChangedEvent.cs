@@ -1,5 +1,6 @@
 /// <summary>
-/// Carries the gas total after the change and the change itself.
+/// Raised when gas is refuelled: gas is the total after it (at most the capacity), delta the amount
+/// asked for.
 /// </summary>
 public class GasQtyChangedEvent : GameEvent
 {

@@ -11,7 +11,7 @@ public static class JsonUtils
     public static int GetInt(Dictionary<string, object> dict, string key, int defaultValue)
     {
         object value;
-        if (dict == null || !dict.TryGetValue(key, out value) || value == null)
+        if (!dict.TryGetValue(key, out value))
         {
             return defaultValue;
         }
@@ -21,7 +21,7 @@ public static class JsonUtils
     public static float GetFloat(Dictionary<string, object> dict, string key, float defaultValue)
     {
         object value;
-        if (dict == null || !dict.TryGetValue(key, out value) || value == null)
+        if (!dict.TryGetValue(key, out value))
         {
             return defaultValue;
         }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Raised when a location's stored data (city, market, blockade) changes.
+/// Raised when a location's stored data changes: a capital city's visit cooldown starts.
 /// </summary>
 public class LocationDataChanged : GameEvent
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Raised when a vehicle's repair was skipped and it is whole again.
+/// Raised when a broken vehicle's repair is paid for and the vehicle is whole again.
 /// </summary>
 public class UpdateRepairStateEvent : GameEvent
 {

@@ -2,7 +2,7 @@ using SQLite4Unity3d;
 
 /// <summary>
 /// One player or rival per row; Id 0 is the local player. LocationId, DestinationId and AreaId are
-/// -1 when unset, VisitedLocations is a comma list of map point ids, and the *Time columns hold
+/// -1 when unset, VisitedLocations is a comma list of map point ids, and the Last*Time columns hold
 /// DateTime ticks.
 /// </summary>
 public class User

@@ -3,12 +3,12 @@
 /// </summary>
 public class VehicleHPRestoreEvent : GameEvent
 {
-    public int unitId;
-    public int hp;
-
     public VehicleHPRestoreEvent(int unitId, int hp)
     {
         this.unitId = unitId;
         this.hp = hp;
     }
+
+    public int unitId { get; private set; }
+    public int hp { get; private set; }
 }

@@ -92,18 +92,6 @@ public class VehicleScrollDelegare : StaticScrollArea.StaticScrollAreaDelegate
         m_convoyData = JsonUtility.FromJson<ConvoyData>(convoy.ConvoyData);
     }
 
-    private void OnDrawGizmosSelected()
-    {
-        Vector3 vector3Min = Camera.main.ViewportToWorldPoint(new Vector3(0f, 0f, Camera.main.nearClipPlane));
-        Vector3 vector3Max = Camera.main.ViewportToWorldPoint(new Vector3(1f, 1f, Camera.main.nearClipPlane));
-
-        Gizmos.color = Color.yellow;
-        Gizmos.DrawSphere(vector3Min, 0.2f);
-
-        Gizmos.color = Color.yellow;
-        Gizmos.DrawSphere(vector3Max, 0.2f);
-    }
-
     /// <summary>
     /// Must be called with increasing indexes after reset(), because each call consumes the next
     /// vehicles from the cursors.
