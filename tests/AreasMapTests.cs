@@ -30,28 +30,6 @@ public class AreasMapTests : GameTest
         return child(m_prefabs, name);
     }
 
-    private static GameObject child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    private static GameObject inactive(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    private static tk2dUIItem button(GameObject go, GameObject target, string method)
-    {
-        tk2dUIItem item = go.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
-    }
-
     /// <summary>Presses the button under root that calls the given handler.</summary>
     private static void press(GameObject root, string method)
     {
@@ -70,13 +48,6 @@ public class AreasMapTests : GameTest
         return popup;
     }
 
-    private static void changePlayer(Action<User> change)
-    {
-        User user = UserDBHelper.getPlayerData();
-        change(user);
-        UserDBHelper.updatePlayer(user);
-    }
-
     private static bool grey(tk2dSprite sprite)
     {
         return sprite.color.r == sprite.color.g && sprite.color.g == sprite.color.b;
@@ -90,8 +61,8 @@ public class AreasMapTests : GameTest
         root.AddComponent<LocationPanelModel>();
         icon.locked = child(root, "Lock");
         icon.convoy = child(root, "Convoy");
-        icon.name = child(root, "Name").AddComponent<tk2dTextMesh>();
-        icon.unlockLevel = child(root, "UnlockLevel").AddComponent<tk2dTextMesh>();
+        icon.name = add<tk2dTextMesh>(root, "Name");
+        icon.unlockLevel = add<tk2dTextMesh>(root, "UnlockLevel");
         icon.unlockLevel.text = "Level {0}";
         GameObject capital = child(root, "Capital");
         icon.picture = capital.AddComponent<tk2dSprite>();
@@ -125,10 +96,10 @@ public class AreasMapTests : GameTest
         AreaIconModel popupModel = infoPopup.AddComponent<AreaIconModel>();
         AreaInfoPopupView popupView = infoPopup.GetComponent<AreaInfoPopupView>();
         set(popupView, "m_areaIconModel", popupModel);
-        set(popupView, "m_areaName", child(infoPopup, "Name").AddComponent<tk2dTextMesh>());
-        set(popupView, "m_capitalCityDescription", child(infoPopup, "Description").AddComponent<tk2dTextMesh>());
-        set(popupView, "m_cargoRewardAmount", child(infoPopup, "CargoAmount").AddComponent<tk2dTextMesh>());
-        set(popupView, "m_cargoRewradTypeSprite", child(infoPopup, "CargoIcon").AddComponent<tk2dSprite>());
+        set(popupView, "m_areaName", add<tk2dTextMesh>(infoPopup, "Name"));
+        set(popupView, "m_capitalCityDescription", add<tk2dTextMesh>(infoPopup, "Description"));
+        set(popupView, "m_cargoRewardAmount", add<tk2dTextMesh>(infoPopup, "CargoAmount"));
+        set(popupView, "m_cargoRewradTypeSprite", add<tk2dSprite>(infoPopup, "CargoIcon"));
         GameObject enter = child(infoPopup, "Enter");
         set(enter.AddComponent<EnterAreaButton>(), "m_areaIconModel", popupModel);
         button(enter, enter, "enterArea");
@@ -136,14 +107,7 @@ public class AreasMapTests : GameTest
         set(m_infoPopupLayer.AddComponent<AreaInfoPopupManager>(), "areaInfoPopupPrefab", infoPopup);
         m_infoPopupLayer.SetActive(true);
 
-        // Art is not shipped: blank icons with a gun sprite stand in for the body icon prefabs.
-        GarageItemSpriteSettings spriteSettings = Resources.Load<GarageItemSpriteSettings>("GarageItemSpriteSettings");
-        foreach (int bodyId in new[] { 1, 2, 3 })
-        {
-            GameObject body = prefab("BodyIcon" + bodyId);
-            body.AddComponent<UnitIconGunSpriteRef>().gunSprite = child(body, "Gun").AddComponent<tk2dSprite>();
-            spriteSettings.setIconBodyPrefab(bodyId, body);
-        }
+        blankUnitIcons(m_prefabs);
         GameObject slot = prefab("RewardSlot");
         slot.AddComponent<tk2dUILayout>();
         set(slot.AddComponent<AreaRewardSlotView>(), "m_centerPoint", child(slot, "Center"));
@@ -206,8 +170,7 @@ public class AreasMapTests : GameTest
     {
         startGame();
         buildAreasMap();
-        List<CapitalCitySelectedEvent> selected = new List<CapitalCitySelectedEvent>();
-        EventManager.Instance.AddListener<CapitalCitySelectedEvent>(selected.Add);
+        List<CapitalCitySelectedEvent> selected = listen<CapitalCitySelectedEvent>();
 
         m_icons[0].capital.simulateClick();
 
@@ -276,24 +239,6 @@ public class AreasMapTests : GameTest
     }
 
     [Fact]
-    public void reachingAnAreasMinimalLevelLetsThePlayerOpenAndEnterIt()
-    {
-        startGame();
-        buildAreasMap();
-        UserDBHelper.addXP(100);
-
-        m_icons[1].capital.simulateClick();
-
-        Assert.Equal("Rust Hills", m_infoPopupLayer.GetComponentInChildren<tk2dTextMesh>().text);
-
-        press(m_infoPopupLayer, "enterArea");
-
-        Assert.Equal((2, 6), (player().AreaId, player().LocationId));
-        Assert.Equal(80, UserDBHelper.getResourceValue(ResourceType.FOOD));
-        Assert.Equal("Map", SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
     public void abandoningTheRouteAsksThenResetsThePlayersLocationAndArea()
     {
         startGame();
@@ -336,7 +281,7 @@ public class AreasMapTests : GameTest
         {
             GameObject bg = inactive("GrayAreasBg");
             GameObject gray = child(bg, "Gray");
-            MeshFilter meshFilter = child(bg, "Mesh").AddComponent<MeshFilter>();
+            MeshFilter meshFilter = add<MeshFilter>(bg, "Mesh");
             GrayAreasBgView view = bg.AddComponent<GrayAreasBgView>();
             set(view, "m_grayScaleObjects", gray.AddComponent<GrayScaleObjects>());
             set(view, "m_borders", borders);

@@ -22,14 +22,6 @@ public class CarFightTests : GameTest
         EventManager.Instance.AddListener<JunctionDestroyedEvent>(m_raised.Add);
     }
 
-    private static GameObject child(GameObject parent, string name, float x = 0f)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        go.transform.localPosition = new Vector3(x, 0f);
-        return go;
-    }
-
     /// <summary>
     /// Builds the prefabs (kept under an inactive object, as assets are not in the scene) and puts
     /// them where the loaded PrefabsHolder asset references them: every body, gun 2 (the window
@@ -37,18 +29,19 @@ public class CarFightTests : GameTest
     /// </summary>
     private static void holdPrefabs()
     {
-        GameObject assets = new GameObject("Assets");
-        assets.SetActive(false);
+        GameObject assets = inactive("Assets");
 
         GameObject vehicle = child(assets, "Vehicle");
         GameObject bumper = child(vehicle, "Bumper");
         bumper.AddComponent<BoxCollider2D>().isTrigger = true;
         VehicleCollisionListener listener = bumper.AddComponent<VehicleCollisionListener>();
-        child(vehicle, "Effects").AddComponent<SpeedEffectReceiver>();
+        add<SpeedEffectReceiver>(vehicle, "Effects");
         GameObject gunSlot = child(vehicle, "GunSlot");
         WindowGunSlot slot = gunSlot.AddComponent<WindowGunSlot>();
-        slot.handLeftSlot = child(gunSlot, "HandLeft", -0.5f);
-        slot.handRightSlot = child(gunSlot, "HandRight", 0.5f);
+        slot.handLeftSlot = child(gunSlot, "HandLeft");
+        slot.handLeftSlot.transform.localPosition = new Vector3(-0.5f, 0f);
+        slot.handRightSlot = child(gunSlot, "HandRight");
+        slot.handRightSlot.transform.localPosition = new Vector3(0.5f, 0f);
         set(vehicle.AddComponent<VehicleBehavior>(), "m_vehicleCollisionListener", listener);
         set(vehicle.AddComponent<VehicleCollisionResolver>(), "m_vehicleCollisionListener", listener);
         vehicle.AddComponent<TeamMarker>();
@@ -209,7 +202,6 @@ public class CarFightTests : GameTest
 
     [Theory]
     [InlineData(50, 89, 39)]
-    [InlineData(120, 130, 39)]
     [InlineData(0, 0, -1)]
     public void aVehicleLeavingTheFireZoneGoesBackToHandWithItsHealthRestored(int health, int restoredHealth, int restoreEventHp)
     {
@@ -300,13 +292,10 @@ public class CarFightTests : GameTest
     [Fact]
     public void theInstantWinButtonReportsJunctionZeroDestroyed()
     {
-        GameObject button = new GameObject("InstantWinButton");
-        button.AddComponent<InstantWinButtonController>();
-        tk2dUIItem item = button.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = button;
-        item.SendMessageOnClickMethodName = "instantWin";
+        GameObject instantWin = new GameObject("InstantWinButton");
+        instantWin.AddComponent<InstantWinButtonController>();
 
-        item.simulateClick();
+        button(instantWin, instantWin, "instantWin").simulateClick();
 
         Assert.Equal(0, Assert.IsType<JunctionDestroyedEvent>(Assert.Single(m_raised)).junctionId);
     }

@@ -4,15 +4,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ConvoyTests : GameTest
+public class ConvoyTests : GarageScene
 {
     private const PossibleSlot.SlotType VEHICLE = PossibleSlot.SlotType.VEHICLE;
     private const PossibleSlot.SlotType CREW = PossibleSlot.SlotType.CREW;
 
-    private GameObject m_assets;
     private ConvoyController m_convoy;
     private GameObject m_picker;
-    private Transform m_content;
     private DragAndDropConvoySlotDelegate m_drag;
     private readonly List<VehicleSlot> m_vehicleSlots = new List<VehicleSlot>();
     private readonly List<CrewSlot> m_crewSlots = new List<CrewSlot>();
@@ -43,7 +41,7 @@ public class ConvoyTests : GameTest
         tick();
 
         Assert.True(m_picker.activeSelf);
-        Assert.Equal(new[] { "Scout Buggy (in convoy)", "Pickup (in convoy)", "Hauler" }, listed());
+        Assert.Equal(new[] { "Scout Buggy (in convoy)", "Pickup (in convoy)", "Hauler" }, offered());
 
         click(cell("Hauler"));
 
@@ -55,7 +53,7 @@ public class ConvoyTests : GameTest
         // A crew member chosen from another slot moves: no unit is in the convoy twice.
         click(m_crewSlots[2]);
         tick();
-        Assert.Equal(new[] { "Flamer (in convoy)", "Welder (in convoy)", "Shocker" }, listed());
+        Assert.Equal(new[] { "Flamer (in convoy)", "Welder (in convoy)", "Shocker" }, offered());
         click(cell("Flamer"));
 
         Assert.Equal(new[] { "-1@-1", "2@1", "1@2" }, saved(CREW));
@@ -67,8 +65,7 @@ public class ConvoyTests : GameTest
     public void draggingSnapsToTheNearestFreePositionOfTheSlotsKindTheDropSavesItAndADropFarFromAnyPutsItBack()
     {
         openConvoy();
-        List<SoundEvents.Play> sounds = new List<SoundEvents.Play>();
-        EventManager.Instance.AddListener<SoundEvents.Play>(sounds.Add);
+        List<SoundEvents.Play> sounds = listen<SoundEvents.Play>();
         GameObject buggy = m_vehicleSlots[0].gameObject;
 
         Assert.Null(m_drag.getDragObjectForTarget(buggy));
@@ -124,38 +121,6 @@ public class ConvoyTests : GameTest
         Assert.Equal(isBroken == 1, active(slot, "Broken"));
     }
 
-    [Fact]
-    public void theTestDragDelegatePutsEveryDroppedObjectBackWhereItsDragStarted()
-    {
-        TestDragAndDropDelegate drag = new GameObject("Drag").AddComponent<TestDragAndDropDelegate>();
-        GameObject item = new GameObject("Item");
-        item.transform.position = new Vector3(1f, 2f, 0f);
-
-        Assert.Same(item, drag.getDragObjectForTarget(item));
-        item.transform.position = new Vector3(5f, 5f, 0f);
-        drag.endDraging(item, new Vector2(5f, 5f));
-
-        Assert.Equal(new Vector3(1f, 2f, 0f), item.transform.position);
-    }
-
-    [Fact]
-    public void aPrefabSlotPutsItsPrefabAtItsOriginAndWritesTheConfiguredFieldsOfItsComponents()
-    {
-        GameObject assets = new GameObject("Prefabs");
-        assets.SetActive(false);
-        GameObject prefab = child(assets, "RepairButton");
-        add<tk2dUIItem>(prefab, "Button");
-        PrefabSlot slot = set(new GameObject("Slot").AddComponent<PrefabSlot>(), "m_prefab", prefab);
-        slot.transform.position = new Vector3(3f, 1f, 0f);
-        JsonUtility.FromJsonOverwrite("{\"prefabConfigList\": [{\"componentName\": \"tk2dUIItem\", \"fieldName\": \"SendMessageOnClickMethodName\", \"stringValue\": \"onRepairClick\"}]}", slot);
-
-        tick();
-
-        tk2dUIItem button = slot.GetComponentInChildren<tk2dUIItem>();
-        Assert.Equal(new Vector3(3f, 1f, 0f), button.transform.parent.position);
-        Assert.Equal("onRepairClick", button.SendMessageOnClickMethodName);
-    }
-
     // ---- the Convoy scene ----
 
     /// <summary>
@@ -165,13 +130,7 @@ public class ConvoyTests : GameTest
     /// </summary>
     private void openConvoy()
     {
-        m_assets = new GameObject("Prefabs");
-        m_assets.SetActive(false);
-        GameObject scene = new GameObject("Convoy");
-        scene.SetActive(false);
-        GameObject camera = child(scene, "Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<tk2dCamera>();
+        GameObject scene = newScene("Convoy");
         m_convoy = add<ConvoyController>(scene, "ConvoyController");
 
         for (int i = 0; i < 6; i++)
@@ -195,24 +154,9 @@ public class ConvoyTests : GameTest
 
         m_picker = child(scene, "Picker");
         m_picker.SetActive(false);
-        GameObject scroll = child(m_picker, "Scroll");
-        ConvoyScrollDelegare scrollDelegate = scroll.AddComponent<ConvoyScrollDelegare>();
-        m_content = child(scroll, "Content").transform;
-        StaticScrollArea scrollArea = with(scroll.AddComponent<StaticScrollArea>(), "m_delegate", scrollDelegate, "m_content", m_content);
-        with(scrollDelegate, "rowTemplate", rowPrefab(), "m_convoyController", m_convoy, "m_visibleAreaLengthMarker", child(scroll, "Bottom").transform);
-        with(m_convoy, "m_pickerWindow", m_picker, "m_garageScroll", scrollArea, "m_scrollUIItem", scroll.AddComponent<tk2dUIItem>());
+        scroll<ConvoyScrollDelegare>(m_picker, m_convoy, "m_convoyController", "m_vehicleCellPrefab", "m_crewCellPrefab");
+        set(m_convoy, "m_pickerWindow", m_picker);
         m_drag = add<DragAndDropConvoySlotDelegate>(scene, "DragAndDrop");
-
-        // The unit models are art: the asset's prefab references get a blank one.
-        GameObject model = child(m_assets, "Model");
-        model.AddComponent<UnitIconGunSpriteRef>().gunSprite = add<tk2dSprite>(model, "Gun");
-        GarageItemSpriteSettings sprites = Resources.Load<GarageItemSpriteSettings>("GarageItemSpriteSettings");
-        for (int type = 1; type <= 5; type++)
-        {
-            sprites.setIconBodyPrefab(Math.Min(type, 3), model);
-            sprites.setIconCrewPrefab(type, model);
-        }
-
         scene.SetActive(true);
         tick(2);
     }
@@ -226,19 +170,6 @@ public class ConvoyTests : GameTest
             "m_levelText", add<tk2dTextMesh>(slot.gameObject, "Level"), "m_nameText", add<tk2dTextMesh>(slot.gameObject, "Name"));
     }
 
-    private GarageScrollRow rowPrefab()
-    {
-        GarageScrollElement cell = add<GarageScrollElement>(m_assets, "Cell");
-        button(cell.gameObject, cell.gameObject, "onClick");
-        with(cell, "m_nameText", add<tk2dTextMesh>(cell.gameObject, "Name"), "m_levelText", add<tk2dTextMesh>(cell.gameObject, "Level"),
-            "m_timerText", add<tk2dTextMesh>(cell.gameObject, "Timer"), "m_lockedState", child(cell.gameObject, "Locked"), "m_inConvoyMark", child(cell.gameObject, "InConvoy"));
-        GarageScrollRow row = add<GarageScrollRow>(m_assets, "Row");
-        tk2dUILayout layout = row.gameObject.AddComponent<tk2dUILayout>();
-        layout.bMin = new Vector3(-4f, -1.5f, 0f);
-        return with(row, "m_rowLayout", layout, "m_vehicleCellPrefab", cell, "m_crewCellPrefab", cell,
-            "m_cellAnchors", Enumerable.Range(0, 5).Select(i => child(row.gameObject, "Anchor" + i).transform).ToArray());
-    }
-
     /// <summary>Sets serialized fields as the scene file would: name, value, name, value...</summary>
     private static T with<T>(T component, params object[] fields)
     {
@@ -249,34 +180,7 @@ public class ConvoyTests : GameTest
         return component;
     }
 
-    private static GameObject child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    private static T add<T>(GameObject parent, string name) where T : Component => child(parent, name).AddComponent<T>();
-
-    private static tk2dUIItem button(GameObject go, GameObject target, string method)
-    {
-        tk2dUIItem item = go.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
-    }
-
     // ---- what the player sees and does, and what the database holds ----
-
-    private static Vehicle vehicle(int id) => DBProvider.instance<I_GarageDBProvider>().getUserVehicleWithId(0, id);
-
-    private static void breakVehicle(int id, int minutesLeft)
-    {
-        Vehicle broken = vehicle(id);
-        broken.IsBroken = 1;
-        broken.RecoverFinishTime = DateTime.Now.AddMinutes(minutesLeft).ToBinary();
-        DBProvider.instance<I_DBProvider>().updateRowValue(broken);
-    }
 
     private static Convoy convoyRow() => DBProvider.instance<I_GarageDBProvider>().getConvoyForUserWithId(0, 0);
 
@@ -286,7 +190,7 @@ public class ConvoyTests : GameTest
         ConvoyData data = JsonUtility.FromJson<ConvoyData>(convoy.ConvoyData);
         data.vehicleIdElements[slotId] = new ConvoyData.SlotData { elementId = id, possibleSlotId = slotId };
         convoy.ConvoyData = JsonUtility.ToJson(data);
-        DBProvider.instance<I_DBProvider>().updateRowValue(convoy);
+        save(convoy);
     }
 
     /// <summary>The Convoy row's entries of a kind as "elementId@possibleSlotId".</summary>
@@ -302,10 +206,6 @@ public class ConvoyTests : GameTest
     private int at(ConvoySlot slot) => m_positions.First(p => p.slotType == slot.slotType && p.transform.position == slot.transform.parent.position).slotId;
     private static bool visible(PossibleSlot position) => position.GetComponent<MeshRenderer>().enabled;
     private static string shown(ConvoySlot slot) => active(slot, "Empty") ? "empty" : text(slot, "Name") + " " + text(slot, "Level");
-    private static string text(Component root, string path) => root.transform.Find(path).GetComponent<tk2dTextMesh>().text;
-    private static bool active(Component root, string path) => root.transform.Find(path).gameObject.activeSelf;
-    private static bool click(Component button) => button.GetComponent<tk2dUIItem>().simulateClick();
-    private List<string> listed() => m_content.GetComponentsInChildren<GarageScrollElement>()
+    private List<string> offered() => m_content.GetComponentsInChildren<GarageScrollElement>()
         .Select(c => text(c, "Name") + (active(c, "InConvoy") ? " (in convoy)" : "")).ToList();
-    private GarageScrollElement cell(string name) => m_content.GetComponentsInChildren<GarageScrollElement>().First(c => text(c, "Name") == name);
 }

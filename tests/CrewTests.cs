@@ -43,7 +43,7 @@ public class CrewTests : GarageScene
         Crew member = DBProvider.instance<I_GarageDBProvider>().getCrewsByBasicCrewId(0, id)[0];
         member.Level = 1;
         member.VictoriesCount = 1;
-        DBProvider.instance<I_DBProvider>().updateRowValue(member);
+        save(member);
         openCrew();
 
         CrewInfoController info = openInfo<CrewInfoController>(name);
@@ -106,7 +106,7 @@ public class CrewTests : GarageScene
         // Two minutes later the timer has ended.
         Crew flamer = crew(1);
         flamer.UpgradeFinishTime = DateTime.Now.AddSeconds(-1).ToBinary();
-        DBProvider.instance<I_DBProvider>().updateRowValue(flamer);
+        save(flamer);
         click(info, "BackButton");
         info = openInfo<CrewInfoController>("Flamer");
         tick(3);
@@ -176,18 +176,7 @@ public class CrewTests : GarageScene
     {
         buildScreen<CrewWindowController, CrewScrollDelegare, CrewInfoController>("Crew", "m_crewWindowController", "m_crewCellPrefab", out GameObject scene);
         m_crewIcon = reminder<CrewScreenReminder>(scene, "TopPanelCrewButton");
-
-        // The crew icons are art: the asset's prefab references get a blank icon.
-        GameObject crewIcon = child(m_assets, "CrewIcon");
-        GarageItemSpriteSettings sprites = Resources.Load<GarageItemSpriteSettings>("GarageItemSpriteSettings");
-        for (int type = 1; type <= 5; type++)
-        {
-            sprites.setIconCrewPrefab(type, crewIcon);
-        }
-
         scene.SetActive(true);
         tick(2);
     }
-
-    private static Crew crew(int id) => DBProvider.instance<I_GarageDBProvider>().getCrewForUserWithId(id, 0);
 }

@@ -9,7 +9,7 @@ using RewardType = UserDBHelper.RewardData.Type;
 /// 1000 soft and 50 hard currency, a cargo hold of 200 with a 0.25 safety share, 6 BOLT_1, 1 BOLT_2
 /// and 3 SPRING_1).
 /// </summary>
-public class EconomyTests : RulesTest
+public class EconomyTests : GameTest
 {
     [Fact]
     public void spendingCurrencyTakesItWhenTheBalanceCoversTheCostAndOtherwiseLeavesTheBalance()
@@ -172,9 +172,7 @@ public class EconomyTests : RulesTest
         Assert.Equal("Too low number of parts to fuse", Assert.Throws<Exception>(() => PartsDBHelper.fusePart(0, 2)).Message);
         Assert.Throws<Exception>(() => PartsDBHelper.sellPart(0, 4));
         Assert.Throws<Exception>(() => PartsDBHelper.spendPart(0, 4, 4));
-        User user = UserDBHelper.getPlayerData();
-        user.SoftCurrency = 49;
-        UserDBHelper.updatePlayer(user);
+        changePlayer(user => user.SoftCurrency = 49);
         Assert.Equal("Not enough soft currency", Assert.Throws<Exception>(() => PartsDBHelper.fusePart(0, 1)).Message);
 
         restart();

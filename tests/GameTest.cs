@@ -96,11 +96,109 @@ public abstract class GameTest : IDisposable
         return Amplitude.Instance.loggedEvents.Select(e => e.name).ToList();
     }
 
+    protected static Amplitude.LoggedEvent lastLogged(string name)
+    {
+        return Amplitude.Instance.loggedEvents.Last(e => e.name == name);
+    }
+
     protected static void tick(int frames = 1, float deltaTime = 1f / 30f)
     {
         for (int i = 0; i < frames; i++)
         {
             PlayerLoop.tick(deltaTime);
+        }
+    }
+
+    // ---- the data the tests change and read ----
+
+    protected static List<T> listen<T>() where T : GameEvent
+    {
+        List<T> raised = new List<T>();
+        EventManager.Instance.AddListener<T>(raised.Add);
+        return raised;
+    }
+
+    protected static void save(object row)
+    {
+        DBProvider.instance<I_DBProvider>().updateRowValue(row);
+    }
+
+    protected static void changePlayer(Action<User> change)
+    {
+        User user = UserDBHelper.getPlayerData();
+        change(user);
+        UserDBHelper.updatePlayer(user);
+    }
+
+    protected static Vehicle vehicle(int id)
+    {
+        return DBProvider.instance<I_GarageDBProvider>().getUserVehicleWithId(0, id);
+    }
+
+    protected static Crew crew(int id)
+    {
+        return DBProvider.instance<I_GarageDBProvider>().getCrewForUserWithId(id, 0);
+    }
+
+    protected static int partQty(int partTypeId)
+    {
+        return PartsDBHelper.getPart(0, partTypeId).Qty;
+    }
+
+    protected static void breakVehicle(int id, double minutesLeft)
+    {
+        Vehicle broken = vehicle(id);
+        broken.IsBroken = 1;
+        broken.RecoverFinishTime = DateTime.Now.AddMinutes(minutesLeft).ToBinary();
+        save(broken);
+    }
+
+    // ---- scene objects as a scene file holds them ----
+
+    /// <summary>
+    /// An inactive object: a holder of prefabs (assets stay out of the scene until instantiated),
+    /// or a part of the scene whose fields are set before it wakes.
+    /// </summary>
+    protected static GameObject inactive(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    protected static GameObject child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    protected static T add<T>(GameObject parent, string name) where T : Component => child(parent, name).AddComponent<T>();
+
+    /// <summary>
+    /// A touchable item sending its click to the target as the inspector's SendMessage setting does.
+    /// </summary>
+    protected static tk2dUIItem button(GameObject go, GameObject target, string method)
+    {
+        tk2dUIItem item = go.AddComponent<tk2dUIItem>();
+        item.sendMessageTarget = target;
+        item.SendMessageOnClickMethodName = method;
+        return item;
+    }
+
+    /// <summary>
+    /// Unit icons are art: the GarageItemSpriteSettings asset's body and crew prefab references
+    /// get one blank icon with a gun sprite, kept under the assets holder.
+    /// </summary>
+    protected static void blankUnitIcons(GameObject assets)
+    {
+        GameObject icon = child(assets, "UnitIcon");
+        icon.AddComponent<UnitIconGunSpriteRef>().gunSprite = add<tk2dSprite>(icon, "Gun");
+        GarageItemSpriteSettings sprites = Resources.Load<GarageItemSpriteSettings>("GarageItemSpriteSettings");
+        for (int id = 1; id <= 5; id++)
+        {
+            sprites.setIconBodyPrefab(Math.Min(id, 3), icon);
+            sprites.setIconCrewPrefab(id, icon);
         }
     }
 }

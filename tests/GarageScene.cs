@@ -3,8 +3,9 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Builds the objects the Garage and Crew scenes share (a garage controller with its scroll, rows,
-/// cells and info popup prefab) as the scenes hold them, and reads what the player sees there.
+/// Builds the objects the Garage, Crew and Convoy scenes share (a garage controller with its
+/// scroll, rows, cells and info popup prefab) as the scenes hold them, and reads what the player
+/// sees there.
 /// </summary>
 public abstract class GarageScene : GameTest
 {
@@ -14,33 +15,35 @@ public abstract class GarageScene : GameTest
     protected tk2dUIItem m_scrollItem;
 
     /// <summary>
-    /// The scene (left inactive for the caller to finish), its camera, the controller and its
-    /// scroll; the prefabs go under an inactive holder. The delegate reaches the controller through
-    /// controllerField and the row makes its cells from cellField.
+    /// The scene, left inactive for the caller to finish, with its camera; the unit icons and the
+    /// other prefabs go under an inactive holder.
     /// </summary>
-    protected TController buildScreen<TController, TDelegate, TInfo>(string sceneName, string controllerField, string cellField, out GameObject scene)
-        where TController : BaseGarageController
-        where TDelegate : StaticScrollArea.StaticScrollAreaDelegate
-        where TInfo : BaseInfoPopupController
+    protected GameObject newScene(string name)
     {
-        m_assets = new GameObject("Prefabs");
-        m_assets.SetActive(false);
-        scene = new GameObject(sceneName);
-        scene.SetActive(false);
-
+        m_assets = inactive("Prefabs");
+        blankUnitIcons(m_assets);
+        GameObject scene = inactive(name);
         GameObject camera = child(scene, "Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<tk2dCamera>();
+        return scene;
+    }
 
-        TController controller = add<TController>(scene, typeof(TController).Name);
-        GameObject scroll = child(scene, "Scroll");
+    /// <summary>
+    /// The controller's scroll under parent: its delegate reaches the controller through
+    /// controllerField, and its rows make their cells from cellFields.
+    /// </summary>
+    protected void scroll<TDelegate>(GameObject parent, BaseGarageController controller, string controllerField, params string[] cellFields)
+        where TDelegate : StaticScrollArea.StaticScrollAreaDelegate
+    {
+        GameObject scroll = child(parent, "Scroll");
         TDelegate scrollDelegate = scroll.AddComponent<TDelegate>();
         StaticScrollArea scrollArea = scroll.AddComponent<StaticScrollArea>();
         m_scrollItem = scroll.AddComponent<tk2dUIItem>();
         m_content = child(scroll, "Content").transform;
         set(scrollArea, "m_delegate", scrollDelegate);
         set(scrollArea, "m_content", m_content);
-        set(scrollDelegate, "rowTemplate", rowPrefab(cellField));
+        set(scrollDelegate, "rowTemplate", rowPrefab(cellFields));
         GarageScrollTextRow textRow = add<GarageScrollTextRow>(m_assets, "TextRow");
         set(textRow, "m_rowLayout", layout(textRow.gameObject, 0.5f));
         set(textRow, "m_titleText", add<tk2dTextMesh>(textRow.gameObject, "Title"));
@@ -49,10 +52,23 @@ public abstract class GarageScene : GameTest
         GameObject bottom = child(scroll, "Bottom");
         bottom.transform.localPosition = new Vector3(0f, -8f, 0f);
         set(scrollDelegate, "m_visibleAreaLengthMarker", bottom.transform);
-
-        m_unlockedTip = add<tk2dTextMesh>(scene, "UnlockedTip");
         set(controller, "m_scrollUIItem", m_scrollItem);
         set(controller, "m_garageScroll", scrollArea);
+    }
+
+    /// <summary>
+    /// The Garage or Crew screen: the scene with the controller, its scroll, unlocked tip, click
+    /// zones and info popup prefab.
+    /// </summary>
+    protected TController buildScreen<TController, TDelegate, TInfo>(string sceneName, string controllerField, string cellField, out GameObject scene)
+        where TController : BaseGarageController
+        where TDelegate : StaticScrollArea.StaticScrollAreaDelegate
+        where TInfo : BaseInfoPopupController
+    {
+        scene = newScene(sceneName);
+        TController controller = add<TController>(scene, typeof(TController).Name);
+        scroll<TDelegate>(scene, controller, controllerField, cellField);
+        m_unlockedTip = add<tk2dTextMesh>(scene, "UnlockedTip");
         set(controller, "m_afterClickZone", child(scene, "AfterClickZone"));
         set(controller, "m_afterClickInfoZone", child(scene, "AfterClickInfoZone"));
         set(controller, "m_unlockedTipText", m_unlockedTip);
@@ -71,7 +87,7 @@ public abstract class GarageScene : GameTest
         return icon;
     }
 
-    private GarageScrollRow rowPrefab(string cellField)
+    private GarageScrollRow rowPrefab(string[] cellFields)
     {
         GarageScrollElement cell = add<GarageScrollElement>(m_assets, "Cell");
         button(cell.gameObject, cell.gameObject, "onClick");
@@ -83,7 +99,10 @@ public abstract class GarageScene : GameTest
 
         GarageScrollRow row = add<GarageScrollRow>(m_assets, "Row");
         set(row, "m_rowLayout", layout(row.gameObject, 1.5f));
-        set(row, cellField, cell);
+        foreach (string cellField in cellFields)
+        {
+            set(row, cellField, cell);
+        }
         set(row, "m_cellAnchors", Enumerable.Range(0, 5).Select(i => child(row.gameObject, "Anchor" + i).transform).ToArray());
         return row;
     }
@@ -163,26 +182,6 @@ public abstract class GarageScene : GameTest
         tk2dUIItem back = button(child(root, "BackButton"), root, "onBackClick");
         set(info, "m_backButtonUIElement", back);
         return info;
-    }
-
-    protected static GameObject child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    protected static T add<T>(GameObject parent, string name) where T : Component => child(parent, name).AddComponent<T>();
-
-    /// <summary>
-    /// A touchable item sending its click to the target as the inspector's SendMessage setting does.
-    /// </summary>
-    protected static tk2dUIItem button(GameObject go, GameObject target, string method)
-    {
-        tk2dUIItem item = go.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
     }
 
     protected static tk2dUILayout layout(GameObject go, float height)

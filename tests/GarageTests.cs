@@ -44,7 +44,7 @@ public class GarageTests : GarageScene
     {
         Vehicle pickup = vehicle(2);
         pickup.VictoriesCount = 2;
-        DBProvider.instance<I_DBProvider>().updateRowValue(pickup);
+        save(pickup);
         openGarage();
 
         VehicleInfoController info = openInfo("Pickup");
@@ -74,8 +74,8 @@ public class GarageTests : GarageScene
         tick(3);
 
         Assert.Equal(900, player().SoftCurrency);
-        Assert.Equal(4, PartsDBHelper.getPart(0, 1).Qty);
-        Assert.Equal(2, PartsDBHelper.getPart(0, 4).Qty);
+        Assert.Equal(4, partQty(1));
+        Assert.Equal(2, partQty(4));
         Assert.Equal(0, vehicle(1).VictoriesCount);
         Assert.True(active(info, "SkipButton"));
         Assert.False(active(info, "UpgradeButton"));
@@ -85,7 +85,7 @@ public class GarageTests : GarageScene
         // A minute later the timer has ended.
         Vehicle buggy = vehicle(1);
         buggy.UpgradeFinishTime = DateTime.Now.AddSeconds(-1).ToBinary();
-        DBProvider.instance<I_DBProvider>().updateRowValue(buggy);
+        save(buggy);
         click(info, "BackButton");
         info = openInfo("Scout Buggy");
         tick(3);
@@ -161,12 +161,8 @@ public class GarageTests : GarageScene
     {
         // The Raider is unlocked first; the Scout Buggy is the player's already.
         MapDBHelper.createNewVehicleOfType(id);
-        Vehicle broken = vehicle(id);
-        broken.IsBroken = 1;
-        broken.RecoverFinishTime = DateTime.Now.AddMinutes(minutesLeft).ToBinary();
-        DBProvider.instance<I_DBProvider>().updateRowValue(broken);
-        List<UpdateRepairStateEvent> repaired = new List<UpdateRepairStateEvent>();
-        EventManager.Instance.AddListener<UpdateRepairStateEvent>(repaired.Add);
+        breakVehicle(id, minutesLeft);
+        List<UpdateRepairStateEvent> repaired = listen<UpdateRepairStateEvent>();
         openGarage();
 
         VehicleInfoController info = openInfo(name);
@@ -225,11 +221,8 @@ public class GarageTests : GarageScene
     {
         GameObject debug = new GameObject("OpenAllVehicles");
         debug.AddComponent<OpenAllVehicles>();
-        tk2dUIItem debugButton = debug.AddComponent<tk2dUIItem>();
-        debugButton.sendMessageTarget = debug;
-        debugButton.SendMessageOnClickMethodName = "openAllVehicles";
 
-        debugButton.simulateClick();
+        button(debug, debug, "openAllVehicles").simulateClick();
         openGarage();
 
         Assert.Equal("UNLOCKED 6/6", m_unlockedTip.text);
@@ -260,23 +253,9 @@ public class GarageTests : GarageScene
         }
 
         m_garageIcon = reminder<GarageScreenReminder>(scene, "TopPanelGarageButton");
-
-        // The body icons are art: the asset's prefab references get a blank icon.
-        GameObject bodyIcon = child(m_assets, "BodyIcon");
-        bodyIcon.AddComponent<UnitIconGunSpriteRef>().gunSprite = add<tk2dSprite>(bodyIcon, "Gun");
-        GarageItemSpriteSettings sprites = Resources.Load<GarageItemSpriteSettings>("GarageItemSpriteSettings");
-        for (int body = 1; body <= 3; body++)
-        {
-            sprites.setIconBodyPrefab(body, bodyIcon);
-        }
-
         scene.SetActive(true);
         tick(2);
     }
-
-    // ---- what the player sees and does ----
-
-    private static Vehicle vehicle(int id) => DBProvider.instance<I_GarageDBProvider>().getUserVehicleWithId(0, id);
 
     private VehicleInfoController openInfo(string name) => openInfo<VehicleInfoController>(name);
 }

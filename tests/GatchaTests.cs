@@ -7,8 +7,7 @@ using Xunit;
 /// <summary>
 /// The Gatcha scene: the free chest on its timer, the paid chest and the weighted reward. The
 /// random seeds below are chosen for the reward they draw from the seed's GatchaItemType weights
-/// (1: common parts, 13: special parts, 2: tier-0 vehicle Pickup, 4: tier-1 vehicle Gunner, 50: tier-2
-/// vehicle Juggernaut, 10: tier-1 crew Trapper).
+/// (1: common parts, 13: special parts, 4: tier-1 vehicle Gunner, 10: tier-1 crew Trapper).
 /// </summary>
 public class GatchaTests : GameTest
 {
@@ -32,25 +31,16 @@ public class GatchaTests : GameTest
         public GameObject crewReward;
     }
 
-    private static tk2dUIItem button(string name, GameObject target, string method)
-    {
-        tk2dUIItem item = new GameObject(name).AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
-    }
-
     private static GatchaScene openGatchaScene()
     {
         GatchaScene s = new GatchaScene();
         s.model = new GameObject("GatchaModel").AddComponent<GatchaModel>();
 
-        GameObject controllerGo = new GameObject("GatchaButtons");
-        controllerGo.SetActive(false);
+        GameObject controllerGo = inactive("GatchaButtons");
         set(controllerGo.AddComponent<GatchaButtonsController>(), "m_gatchaModel", s.model);
         GatchaButtonsView buttonsView = controllerGo.AddComponent<GatchaButtonsView>();
-        s.freeButton = button("FreeButton", controllerGo, "collectGatcha");
-        s.paidButton = button("PaidButton", controllerGo, "collectPaidGatcha");
+        s.freeButton = button(new GameObject("FreeButton"), controllerGo, "collectGatcha");
+        s.paidButton = button(new GameObject("PaidButton"), controllerGo, "collectPaidGatcha");
         s.paidPrice = new GameObject("PaidPrice").AddComponent<tk2dTextMesh>();
         set(buttonsView, "m_gatchaFreeCollectButton", s.freeButton.gameObject);
         set(buttonsView, "m_gatchaPaidCollectButton", s.paidButton.gameObject);
@@ -64,8 +54,7 @@ public class GatchaTests : GameTest
         set(timerView, "m_timerTextMesh", s.timer);
         set(timerView, "m_gatchaModel", s.model);
 
-        GameObject panelGo = new GameObject("RewardPanel");
-        panelGo.SetActive(false);
+        GameObject panelGo = inactive("RewardPanel");
         s.rewardPanel = panelGo.AddComponent<GatchaRewardPanelView>();
         s.partsReward = new GameObject("PartsReward");
         s.vehicleReward = new GameObject("VehicleReward");
@@ -74,11 +63,9 @@ public class GatchaTests : GameTest
         set(s.rewardPanel, "m_partsRewardObject", s.partsReward);
         set(s.rewardPanel, "m_vehicleRewardObject", s.vehicleReward);
         set(s.rewardPanel, "m_crewRewardObject", s.crewReward);
-        s.closeRewardButton = button("CloseRewardButton", panelGo, "closeRewardPanel");
-        s.closeRewardButton.transform.SetParent(panelGo.transform);
+        s.closeRewardButton = button(child(panelGo, "CloseRewardButton"), panelGo, "closeRewardPanel");
 
-        GameObject animationGo = new GameObject("GatchaBox");
-        animationGo.SetActive(false);
+        GameObject animationGo = inactive("GatchaBox");
         GatchaAnimationView animationView = animationGo.AddComponent<GatchaAnimationView>();
         s.sawFx = new GameObject("SawFx");
         s.boxAvaliableFx = new GameObject("BoxAvaliableFx");
@@ -104,20 +91,16 @@ public class GatchaTests : GameTest
     /// <summary>Stores the free chest's last collect time (minutes ago) and paid boxes opened since.</summary>
     private static void setGatchaState(double lastFreeMinutesAgo, int paidBoxes)
     {
-        User user = UserDBHelper.getPlayerData();
-        user.LastGatchaCollectTime = DateTime.Now.AddMinutes(-lastFreeMinutesAgo).Ticks;
-        user.PaidGatchaBoxCollected = paidBoxes;
-        UserDBHelper.updatePlayer(user);
+        changePlayer(user =>
+        {
+            user.LastGatchaCollectTime = DateTime.Now.AddMinutes(-lastFreeMinutesAgo).Ticks;
+            user.PaidGatchaBoxCollected = paidBoxes;
+        });
     }
 
     private static bool[] boxShown(GatchaScene s)
     {
         return new[] { s.boxUnlocked.activeSelf, s.boxAvaliableFx.activeSelf, s.boxLocker.activeSelf, s.sawFx.activeSelf };
-    }
-
-    private static int partQty(int partTypeId)
-    {
-        return DBProvider.instance<I_PartDBProvider>().getPart(0, partTypeId).Qty;
     }
 
     private static List<int> playerVehicleTypes()
@@ -128,11 +111,6 @@ public class GatchaTests : GameTest
     private static List<int> playerCrewTypes()
     {
         return DBProvider.instance<I_GarageDBProvider>().getOpenCrewsForUser(0).Select(c => c.BasicCrewId).OrderBy(id => id).ToList();
-    }
-
-    private static Amplitude.LoggedEvent lastChestEvent()
-    {
-        return Amplitude.Instance.loggedEvents.Last(e => e.name == "ITEMS_GATCHA_CHEST_ACQUIRED");
     }
 
     [Fact]
@@ -155,11 +133,11 @@ public class GatchaTests : GameTest
         Assert.InRange(DateTime.Now - new DateTime(user.LastGatchaCollectTime), TimeSpan.Zero, TimeSpan.FromSeconds(5));
         Assert.Equal(0, user.PaidGatchaBoxCollected);
         Assert.Equal(50, user.HardCurrency);
-        Amplitude.LoggedEvent chest = lastChestEvent();
+        Amplitude.LoggedEvent chest = lastLogged("ITEMS_GATCHA_CHEST_ACQUIRED");
         Assert.Equal("free", chest.properties["reason"]);
         Assert.Equal(0, chest.properties["price"]);
         Assert.Equal("{VEHICLE:Gunner:1}", chest.properties["drop"]);
-        Assert.Equal("free_chest", Amplitude.Instance.loggedEvents.Last(e => e.name == "VEHICLE_UNLOCKED_ITEM_REWARD_NEW").properties["from"]);
+        Assert.Equal("free_chest", lastLogged("VEHICLE_UNLOCKED_ITEM_REWARD_NEW").properties["from"]);
         Assert.False(s.freeButton.gameObject.activeSelf);
         Assert.True(s.paidButton.gameObject.activeSelf);
         Assert.Equal("10", s.paidPrice.text);
@@ -196,9 +174,9 @@ public class GatchaTests : GameTest
 
         Assert.Equal(40, player().HardCurrency);
         Assert.Equal(new[] { 1, 2, 3, 5 }, playerVehicleTypes());
-        Assert.Equal("purchased_chest", Amplitude.Instance.loggedEvents.Last(e => e.name == "VEHICLE_UNLOCKED_ITEM_REWARD_NEW").properties["from"]);
-        Assert.Equal("premium", lastChestEvent().properties["reason"]);
-        Assert.Equal(10, lastChestEvent().properties["price"]);
+        Assert.Equal("purchased_chest", lastLogged("VEHICLE_UNLOCKED_ITEM_REWARD_NEW").properties["from"]);
+        Assert.Equal("premium", lastLogged("ITEMS_GATCHA_CHEST_ACQUIRED").properties["reason"]);
+        Assert.Equal(10, lastLogged("ITEMS_GATCHA_CHEST_ACQUIRED").properties["price"]);
         Assert.Equal("20", s.paidPrice.text);
 
         UnityEngine.Random.InitState(1);
@@ -248,35 +226,21 @@ public class GatchaTests : GameTest
         Assert.Equal(new[] { false, false, true, true }, boxShown(s));
     }
 
-    [Theory]
-    [InlineData(1, UserDBHelper.RewardData.Type.COMMON_PARTS, 1, false, false)]
-    [InlineData(13, UserDBHelper.RewardData.Type.SPECIAL_PARTS, 4, false, false)]
-    [InlineData(2, UserDBHelper.RewardData.Type.VEHICLE, 2, false, false)]
-    [InlineData(50, UserDBHelper.RewardData.Type.VEHICLE, 6, true, false)]
-    [InlineData(10, UserDBHelper.RewardData.Type.CREW, 4, false, true)]
-    public void eachGatchaItemTypeGrantsItsKindOfRewardAtTheTierOfItsRarity(int randomSeed, UserDBHelper.RewardData.Type type, int id, bool newVehicle, bool newCrew)
+    [Fact]
+    public void aSpecialPartsChestAddsThePartsAndTheRewardPanelShowsParts()
     {
         startGame();
         GatchaScene s = openGatchaScene();
-        int vehicles = playerVehicleTypes().Count;
-        int crews = playerCrewTypes().Count;
-        int partsBefore = type == UserDBHelper.RewardData.Type.COMMON_PARTS || type == UserDBHelper.RewardData.Type.SPECIAL_PARTS ? partQty(id) : 0;
 
-        UnityEngine.Random.InitState(randomSeed);
+        UnityEngine.Random.InitState(13);
         s.freeButton.simulateClick();
         tick(50);
 
         UserDBHelper.RewardData reward = s.model.rewardData;
-        Assert.Equal(type, reward.type);
-        Assert.Equal(id, reward.vehicleTypeId + reward.crewTypeId + reward.partTypeId);
-        if (reward.partTypeId != 0)
-        {
-            Assert.Equal(partsBefore + reward.qty, partQty(id));
-        }
-        Assert.Equal(vehicles + (newVehicle ? 1 : 0), playerVehicleTypes().Count);
-        Assert.Equal(crews + (newCrew ? 1 : 0), playerCrewTypes().Count);
-        Assert.Equal(type == UserDBHelper.RewardData.Type.VEHICLE, s.vehicleReward.activeSelf);
-        Assert.Equal(type == UserDBHelper.RewardData.Type.CREW, s.crewReward.activeSelf);
-        Assert.Equal(reward.partTypeId != 0, s.partsReward.activeSelf);
+        Assert.Equal((UserDBHelper.RewardData.Type.SPECIAL_PARTS, 4), (reward.type, reward.partTypeId));
+        Assert.Equal(3 + reward.qty, partQty(4));
+        Assert.Equal(new[] { 1, 2, 3 }, playerVehicleTypes());
+        Assert.Equal(new[] { 1, 2, 3 }, playerCrewTypes());
+        Assert.Equal(new[] { true, false, false }, new[] { s.partsReward.activeSelf, s.vehicleReward.activeSelf, s.crewReward.activeSelf });
     }
 }

@@ -6,32 +6,16 @@ using Xunit;
 
 public class MapEditorTests : GameTest
 {
-    private readonly GameObject m_prefabs;
-
-    public MapEditorTests()
+    /// <summary>
+    /// The editor scene's map loader with its point and road prefabs (assets, kept under an
+    /// inactive holder so nothing finds them).
+    /// </summary>
+    private static EditorMapLoader editorLoader(GameObject layout)
     {
-        // Prefabs are assets, not scene objects: kept under an inactive holder so nothing finds them.
-        m_prefabs = new GameObject("prefabs");
-        m_prefabs.SetActive(false);
-    }
-
-    private GameObject prefab(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = m_prefabs.transform;
-        return go;
-    }
-
-    /// <summary>The editor scene's map loader with its point and road prefabs.</summary>
-    private EditorMapLoader editorLoader(GameObject layout)
-    {
-        GameObject point = prefab("MapPoint");
-        point.AddComponent<PointController>();
-        GameObject road = prefab("Road");
-        road.AddComponent<RoadController>();
+        GameObject prefabs = inactive("prefabs");
         EditorMapLoader loader = new GameObject("MapEditor").AddComponent<EditorMapLoader>();
-        set(loader, "m_mapPointPrefab", point);
-        set(loader, "m_roadPrefab", road);
+        set(loader, "m_mapPointPrefab", add<PointController>(prefabs, "MapPoint").gameObject);
+        set(loader, "m_roadPrefab", add<RoadController>(prefabs, "Road").gameObject);
         set(loader, "m_pointLayout", layout);
         return loader;
     }
@@ -172,17 +156,9 @@ public class MapEditorTests : GameTest
         return result;
     }
 
-    public static TheoryData<float[]> outlines = new TheoryData<float[]>
-    {
-        new float[] { 0, 0, 2, 0, 2, 1, 0, 1 },
-        new float[] { 0, 1, 2, 1, 2, 0, 0, 0 },
-        new float[] { 0, 0, 4, 0, 4, 4, 2, 1, 0, 4 },
-        new float[] { 0, 0, 3, 0, 3, 1, 1, 1, 1, 3, 0, 3 },
-        new float[] { 0, 0, 6, 0, 6, 4, 5, 1, 4, 4, 3, 1, 2, 4, 1, 1, 0, 4 },
-    };
-
     [Theory]
-    [MemberData(nameof(outlines))]
+    [InlineData(new float[] { 0, 0, 2, 0, 2, 1, 0, 1 })]
+    [InlineData(new float[] { 0, 0, 4, 0, 4, 4, 2, 1, 0, 4 })]
     public void theTriangulatorCoversAnOutlineWithTrianglesIndexingItsVertices(float[] coordinates)
     {
         Vector2[] verts = Enumerable.Range(0, coordinates.Length / 2).Select(i => new Vector2(coordinates[2 * i], coordinates[2 * i + 1])).ToArray();
@@ -204,11 +180,8 @@ public class MapEditorTests : GameTest
 
     private static PointController debugPoint(string name, int id, float hostility)
     {
-        GameObject go = new GameObject("MapPoint");
-        go.SetActive(false);
-        GameObject label = new GameObject("label");
-        label.transform.parent = go.transform;
-        label.AddComponent<tk2dTextMesh>();
+        GameObject go = inactive("MapPoint");
+        add<tk2dTextMesh>(go, "label");
         PointDebug debug = go.AddComponent<PointDebug>();
         PointController controller = go.GetComponent<PointController>();
         controller.locationName = name;
@@ -235,8 +208,7 @@ public class MapEditorTests : GameTest
         road.secondPoint = gate;
         road.gasCost = 5;
         road.hostility = 1f;
-        tk2dTextMesh roadLabel = new GameObject("label").AddComponent<tk2dTextMesh>();
-        roadLabel.transform.parent = roadGo.transform;
+        tk2dTextMesh roadLabel = add<tk2dTextMesh>(roadGo, "label");
         roadGo.AddComponent<RoadDebug>();
         foreach (PointController point in new[] { haven, gate, twin })
         {

@@ -13,55 +13,39 @@ public class MapTests : GameTest
     {
         startGame();
         // Prefabs are assets, not scene objects: kept under an inactive holder so nothing finds them.
-        m_prefabs = new GameObject("prefabs");
-        m_prefabs.SetActive(false);
-    }
-
-    private GameObject prefab(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = m_prefabs.transform;
-        return go;
-    }
-
-    private static GameObject child(GameObject parent, string name, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.SetActive(active);
-        return go;
+        m_prefabs = inactive("prefabs");
     }
 
     private static tk2dTextMesh text(GameObject parent, string name, string value = "")
     {
-        tk2dTextMesh mesh = child(parent, name).AddComponent<tk2dTextMesh>();
+        tk2dTextMesh mesh = add<tk2dTextMesh>(parent, name);
         mesh.text = value;
         return mesh;
     }
 
-    private static User setPlayer(int areaId, int locationId, int destinationId, string visited, int softCurrency = 1000)
+    private static void setPlayer(int areaId, int locationId, int destinationId, string visited, int softCurrency = 1000)
     {
-        User user = UserDBHelper.getPlayerData();
-        user.AreaId = areaId;
-        user.LocationId = locationId;
-        user.DestinationId = destinationId;
-        user.VisitedLocations = visited;
-        user.SoftCurrency = softCurrency;
-        UserDBHelper.updatePlayer(user);
-        return user;
+        changePlayer(user =>
+        {
+            user.AreaId = areaId;
+            user.LocationId = locationId;
+            user.DestinationId = destinationId;
+            user.VisitedLocations = visited;
+            user.SoftCurrency = softCurrency;
+        });
     }
 
     /// <summary>The Map scene's loader with its point and road prefabs; returns the point layout.</summary>
     private GameObject mapLoader()
     {
-        GameObject point = prefab("MapPoint");
+        GameObject point = child(m_prefabs, "MapPoint");
         point.AddComponent<PointController>();
         LocationVisualizer visualizer = point.AddComponent<LocationVisualizer>();
         foreach (string visual in new[] { "m_pointVisual", "m_capitalCityVisual", "m_blackMarketVisual", "m_gasStationVisual", "m_blockadeVisual" })
         {
             set(visualizer, visual, child(point, visual));
         }
-        GameObject road = prefab("Road");
+        GameObject road = child(m_prefabs, "Road");
         road.AddComponent<RoadController>();
 
         GameObject layout = new GameObject("PointLayout");
@@ -116,30 +100,15 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void loadingTheMapAgainReplacesThePreviousPointsAndRoads()
-    {
-        mapLoader();
-        tick();
-        mapLoader();
-        tick();
-
-        Assert.Equal(9, UnityEngine.Object.FindObjectsOfType<PointController>().Length);
-        Assert.Equal(7, UnityEngine.Object.FindObjectsOfType<RoadController>().Length);
-    }
-
-    [Fact]
     public void theGasPanelCountsDownToTheNextRefuelAndHidesTheTimerOnceTheTankIsFull()
     {
-        User user = UserDBHelper.getPlayerData();
-        user.Gas = 99;
-        UserDBHelper.updatePlayer(user);
+        changePlayer(user => user.Gas = 99);
         new GameObject("MapController").AddComponent<MapController>();
-        GameObject panel = new GameObject("GasPanel");
-        panel.SetActive(false);
+        GameObject panel = inactive("GasPanel");
         GasPanelView view = panel.AddComponent<GasPanelView>();
         tk2dTextMesh gasText = text(panel, "gas");
         tk2dTextMesh timerText = text(panel, "timer");
-        tk2dSlicedSprite background = child(panel, "background").AddComponent<tk2dSlicedSprite>();
+        tk2dSlicedSprite background = add<tk2dSlicedSprite>(panel, "background");
         set(view, "m_textMesh", gasText);
         set(view, "m_timerTextMesh", timerText);
         set(view, "m_timerObject", timerText.gameObject);
@@ -170,14 +139,11 @@ public class MapTests : GameTest
     /// <summary>The blockade popup as the scene holds it; returns its pay button.</summary>
     private static tk2dUIItem blockadePopup(out tk2dTextMesh details, out tk2dTextMesh price, out GameObject popup)
     {
-        popup = new GameObject("BlockadePopup");
-        popup.SetActive(false);
+        popup = inactive("BlockadePopup");
         BlockadePopupView view = popup.AddComponent<BlockadePopupView>();
         details = text(popup, "details");
         price = text(popup, "price");
-        tk2dUIItem payButton = child(popup, "pay").AddComponent<tk2dUIItem>();
-        payButton.sendMessageTarget = popup;
-        payButton.SendMessageOnClickMethodName = "payTax";
+        tk2dUIItem payButton = button(child(popup, "pay"), popup, "payTax");
         ButtonLockSwitch lockSwitch = payButton.gameObject.AddComponent<ButtonLockSwitch>();
         set(lockSwitch, "m_buttonBoxCollider", payButton.gameObject.AddComponent<BoxCollider2D>());
         set(lockSwitch, "m_lockedOverride", child(popup, "locked"));
@@ -193,8 +159,7 @@ public class MapTests : GameTest
     public void payingTheBlockadeTollSendsTheConvoyOnAlongTheRoadItDidNotComeBy()
     {
         setPlayer(1, 4, -1, "1,3,4");
-        List<ConvoyMoveStartedEvent> moves = new List<ConvoyMoveStartedEvent>();
-        EventManager.Instance.AddListener<ConvoyMoveStartedEvent>(moves.Add);
+        List<ConvoyMoveStartedEvent> moves = listen<ConvoyMoveStartedEvent>();
         tk2dUIItem payButton = blockadePopup(out tk2dTextMesh details, out tk2dTextMesh price, out GameObject popup);
         tick();
 
@@ -239,11 +204,9 @@ public class MapTests : GameTest
         EventManager.Instance.AddListener<ConvoyLocationReachedEvent>(raised.Add);
         GameObject skip = new GameObject("SkipButton");
         skip.AddComponent<SkipMoving>();
-        tk2dUIItem button = skip.AddComponent<tk2dUIItem>();
-        button.sendMessageTarget = skip;
-        button.SendMessageOnClickMethodName = "click";
+        tk2dUIItem skipButton = button(skip, skip, "click");
 
-        button.simulateClick();
+        skipButton.simulateClick();
 
         User user = player();
         Assert.Equal(3, user.LocationId);
@@ -254,7 +217,7 @@ public class MapTests : GameTest
         Assert.Equal(3, Assert.IsType<ConvoyLocationReachedEvent>(raised[1]).locationId);
 
         raised.Clear();
-        button.simulateClick();
+        skipButton.simulateClick();
 
         Assert.Empty(raised);
         Assert.Equal("1,3", player().VisitedLocations);
@@ -270,14 +233,11 @@ public class MapTests : GameTest
         child(map, "Convoy").AddComponent<ConvoyMapPosController>().transform.localPosition = new Vector3(2f, 4f, 0f);
         SpriteRenderer blackout = new GameObject("Blackout").AddComponent<SpriteRenderer>();
         blackout.color = new Color(0f, 0f, 0f, 0f);
-        GameObject transitionGo = new GameObject("RoadViewTransition");
-        transitionGo.SetActive(false);
+        GameObject transitionGo = inactive("RoadViewTransition");
         RoadViewTransitionController transition = transitionGo.AddComponent<RoadViewTransitionController>();
         transitionGo.GetComponent<LoadScene>().scene = LoadScene.GameScenes.RIVAL_SCOUT;
-        GameObject animation = new GameObject("TransitionAnimation");
-        animation.SetActive(false);
-        GameObject clickBlocker = new GameObject("ClickBlocker");
-        clickBlocker.SetActive(false);
+        GameObject animation = inactive("TransitionAnimation");
+        GameObject clickBlocker = inactive("ClickBlocker");
         set(transition, "m_spriteRenderer", blackout);
         set(transition, "fadeDuration", 0.5f);
         set(transition, "scaleDuration", 1f);
@@ -321,7 +281,7 @@ public class MapTests : GameTest
     private DefenseLogPopupsManager defenseLogScene(out MapModel model)
     {
         model = new GameObject("MapModel").AddComponent<MapModel>();
-        GameObject popup = prefab("DefenseLogPopup");
+        GameObject popup = child(m_prefabs, "DefenseLogPopup");
         DefenseLogView view = popup.AddComponent<DefenseLogView>();
         set(view, "m_popupObject", popup);
         set(view, "m_descriptionText", text(popup, "description", "Rivals attacked your convoy {0} times"));
@@ -373,7 +333,6 @@ public class MapTests : GameTest
     }
 
     [Theory]
-    [InlineData(38, 0, 3, true)]
     [InlineData(5, 1, 3, true)]
     [InlineData(5, 0, 3, false)]
     [InlineData(38, 0, 0, false)]

@@ -9,8 +9,25 @@ using Xunit;
 /// (3) to the blockade (4) and the capital Fort Dust (5). The player has 60 gas of 100 and 50 hard
 /// currency; rivals 1 and 2 fit the area's level, rival 3 does not.
 /// </summary>
-public class TravelTests : RulesTest
+public class TravelTests : GameTest
 {
+    /// <summary>
+    /// What AreaMapController.enterAreaInternal writes: the area's start point, no destination,
+    /// the start point added to the visited ones.
+    /// </summary>
+    private static void enterArea(int areaId)
+    {
+        Area area = MapDBHelper.getArea(areaId);
+        changePlayer(user =>
+        {
+            user.LocationId = area.StartPointId;
+            user.AreaId = area.Id;
+            user.DestinationId = -1;
+            user.Position = 0;
+            user.VisitedLocations = MapDBHelper.updateVisitedPoints(user.VisitedLocations, area.StartPointId);
+        });
+    }
+
     [Fact]
     public void choosingARoadTakesItsGasAndPutsRivalsOnItThenArrivingNowCostsTheGasLeft()
     {
@@ -37,9 +54,7 @@ public class TravelTests : RulesTest
         Assert.Equal((-1, 0L), (rival.TargetUserId, rival.AimingTimestamp));
         Assert.Equal(new[] { 0, rival.UserId }, MapDBHelper.findUsersOnRoad(1, 3).Select(u => u.Id));
 
-        User user = UserDBHelper.getPlayerData();
-        user.Position = 5;
-        UserDBHelper.updatePlayer(user);
+        changePlayer(user => user.Position = 5);
         Assert.True(MapDBHelper.tryToSkipRoad());
 
         Assert.Equal((3, -1, 43), (player().LocationId, player().DestinationId, player().HardCurrency));
@@ -57,9 +72,7 @@ public class TravelTests : RulesTest
     {
         enterArea(1);
         Assert.False(MapDBHelper.tryToSkipRoad());
-        User user = UserDBHelper.getPlayerData();
-        user.HardCurrency = 11;
-        UserDBHelper.updatePlayer(user);
+        changePlayer(user => user.HardCurrency = 11);
         MapDBHelper.setDestination(3);
 
         Assert.False(MapDBHelper.tryToSkipRoad());

@@ -65,14 +65,6 @@ public class TutorialTests : GameTest
         return (Step)PlayerPrefs.GetInt("CURRENT_TUTORIAL_PART", 0);
     }
 
-    private static void breakPlayerVehicle()
-    {
-        Vehicle vehicle = DBProvider.instance<I_GarageDBProvider>().getUserVehicles().First();
-        vehicle.IsBroken = 1;
-        vehicle.RecoverFinishTime = DateTime.Now.AddHours(1).ToBinary();
-        DBProvider.instance<I_DBProvider>().updateRowValue(vehicle);
-    }
-
     [Fact]
     public void tutorialStartsAtTheSavedStepAndAdvancesOnlyOnTheEndOfTheCurrentStep()
     {
@@ -156,12 +148,10 @@ public class TutorialTests : GameTest
     public void generalChapterEndsAfterCarfightSurviveAndTheNextChapterFollowsFromThePlayersState(int areaId, bool broken, Step next)
     {
         startTutorial(Step.CARFIGHT_SURVIVE);
-        User user = UserDBHelper.getPlayerData();
-        user.AreaId = areaId;
-        UserDBHelper.updatePlayer(user);
+        changePlayer(user => user.AreaId = areaId);
         if (broken)
         {
-            breakPlayerVehicle();
+            breakVehicle(1, 60);
         }
 
         end(Step.CARFIGHT_SURVIVE);
@@ -202,8 +192,7 @@ public class TutorialTests : GameTest
         foreach (Step step in new[] { Step.CARFIGHT_DRAG_AND_DROP, Step.CARFIGHT_TIME_LIMIT, Step.CARFIGHT_SURVIVE })
         {
             GameObject promptGo = new GameObject(step.ToString());
-            arrows[step] = new GameObject("Arrow");
-            arrows[step].transform.parent = promptGo.transform;
+            arrows[step] = child(promptGo, "Arrow");
             arrows[step].SetActive(false);
             ArrowPrompt prompt = promptGo.AddComponent<ArrowPrompt>();
             prompt.part = step;

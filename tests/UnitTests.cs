@@ -11,7 +11,7 @@ using FilterType = GarageFilter.FilterType;
 /// Pickup (2) and Hauler (3), all of tier 0, and the crews Flamer (1), Welder (2) and Shocker (3,
 /// at the top level 5).
 /// </summary>
-public class UnitTests : RulesTest
+public class UnitTests : GameTest
 {
     private static int[] openVehicles(FilterType filter)
     {
@@ -64,18 +64,16 @@ public class UnitTests : RulesTest
     public void aVehicleThatLacksSomethingIsInUpgradeOrIsAtTheTopLevelCannotBeUpgraded(string lack)
     {
         Vehicle scout = vehicle(1);
-        User user = UserDBHelper.getPlayerData();
         switch (lack)
         {
             case "bolts": PartsDBHelper.spendPart(0, 1, 5); break;
             case "springs": PartsDBHelper.spendPart(0, 4, 3); break;
-            case "coins": user.SoftCurrency = 99; break;
+            case "coins": changePlayer(user => user.SoftCurrency = 99); break;
             case "upgrading": scout.UpgradeFinishTime = DateTime.Now.AddMinutes(5).ToBinary(); break;
             case "upgraded": scout.IsUpgraded = 1; break;
             case "topLevel": scout.Level = 9; break;
         }
         save(scout);
-        UserDBHelper.updatePlayer(user);
 
         Assert.False(GarageDBHelper.isVehicleUpgradeAvalible(0, 1));
     }
@@ -128,17 +126,11 @@ public class UnitTests : RulesTest
     [Fact]
     public void theForceUpdatesFinishDueRepairsAndUpgradesAndSaveThem()
     {
-        Vehicle scout = vehicle(1);
-        scout.IsBroken = 1;
-        scout.RecoverFinishTime = DateTime.Now.AddMinutes(-1).ToBinary();
-        save(scout);
+        breakVehicle(1, -1);
         Vehicle pickup = vehicle(2);
         pickup.UpgradeFinishTime = DateTime.Now.AddSeconds(-1).ToBinary();
         save(pickup);
-        Vehicle hauler = vehicle(3);
-        hauler.IsBroken = 1;
-        hauler.RecoverFinishTime = DateTime.Now.AddHours(1).ToBinary();
-        save(hauler);
+        breakVehicle(3, 60);
         Crew flamer = crew(1);
         flamer.UpgradeFinishTime = DateTime.Now.AddMinutes(-3).ToBinary();
         save(flamer);
@@ -159,10 +151,7 @@ public class UnitTests : RulesTest
     [Fact]
     public void thePollingRoutineReportsTheTimeLeftAndThenTheFinishAsThePlayerLoopTicks()
     {
-        Vehicle scout = vehicle(1);
-        scout.IsBroken = 1;
-        scout.RecoverFinishTime = DateTime.Now.AddMilliseconds(300).ToBinary();
-        save(scout);
+        breakVehicle(1, 0.005);
         Vehicle pickup = vehicle(2);
         pickup.UpgradeFinishTime = DateTime.Now.AddHours(1).ToBinary();
         save(pickup);
