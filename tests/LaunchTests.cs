@@ -38,9 +38,7 @@ public class LaunchTests : GameTest
     public void startRepairsAnInterruptedTutorial(int savedPart, int repairedPart, int upgradeChapterFlag)
     {
         startGame();
-        User user = player();
-        user.SoftCurrency = 5;
-        DBProvider.instance<I_DBProvider>().updateRowValue(user);
+        changePlayer(user => user.SoftCurrency = 5);
         restart();
         PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", savedPart);
         PlayerPrefs.SetInt("SOME_SETTING", 7);
