@@ -145,6 +145,7 @@ public class GatchaTests : GameTest
         tick(70);
 
         Assert.StartsWith("03:59:5", s.timer.text);
+        Assert.Equal(new[] { false, true, false }, new[] { s.partsReward.activeSelf, s.vehicleReward.activeSelf, s.crewReward.activeSelf });
     }
 
     [Fact]
