@@ -49,7 +49,6 @@ public class Amplitude
     }
 
     public string apiKey { get; private set; }
-    public bool sessionEventsTracked { get; private set; }
     public IDictionary<string, object> userProperties { get { return m_userProperties; } }
     public IList<LoggedEvent> loggedEvents { get { return m_loggedEvents; } }
 
@@ -60,16 +59,11 @@ public class Amplitude
 
     public void trackSessionEvents(bool enabled)
     {
-        sessionEventsTracked = enabled;
     }
 
     /// <summary>Merges into the kept properties (a key given again is replaced).</summary>
     public void setUserProperties(IDictionary<string, object> properties)
     {
-        if (properties == null)
-        {
-            return;
-        }
         foreach (KeyValuePair<string, object> p in properties)
         {
             m_userProperties[p.Key] = p.Value;

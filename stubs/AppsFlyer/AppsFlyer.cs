@@ -1,6 +1,6 @@
-// Stand-in for the AppsFlyer SDK: keeps the dev key, app id and conversion-data callback object name; nothing is sent.
+// Stand-in for the AppsFlyer SDK: keeps the dev key and app id; nothing is sent.
 /// <summary>
-/// Tests read devKey, appId, callbackObjectName and isInitialized. PlayerLoop.reset clears them.
+/// Tests read devKey and appId. PlayerLoop.reset clears them.
 /// </summary>
 public static class AppsFlyer
 {
@@ -10,15 +10,11 @@ public static class AppsFlyer
         {
             devKey = null;
             appId = null;
-            callbackObjectName = null;
-            isInitialized = false;
         });
     }
 
     public static string devKey { get; private set; }
     public static string appId { get; private set; }
-    public static string callbackObjectName { get; private set; }
-    public static bool isInitialized { get; private set; }
 
     public static void setAppsFlyerKey(string key)
     {
@@ -33,12 +29,9 @@ public static class AppsFlyer
     public static void init(string devKey)
     {
         AppsFlyer.devKey = devKey;
-        isInitialized = true;
     }
 
-    /// <summary>Names the GameObject that would receive the conversion-data callbacks.</summary>
     public static void loadConversionData(string callbackObject)
     {
-        callbackObjectName = callbackObject;
     }
 }

@@ -7,14 +7,6 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum RotateMode
-    {
-        Fast = 0,
-        FastBeyond360 = 1,
-        WorldAxisAdd = 2,
-        LocalAxisAdd = 3,
-    }
-
     /// <summary>
     /// A running tween. Its start value is read on the first tick; each tick moves it linearly by
     /// deltaTime / duration; at the end it calls onComplete once. A zero duration ends on the next tick.
@@ -27,18 +19,12 @@ namespace DG.Tweening
         internal float m_duration;
         internal float m_elapsed;
         internal bool m_started;
-        internal bool m_complete;
 
         internal abstract bool targetAlive();
 
         internal abstract void startup();
 
         internal abstract void apply(float t);
-
-        public bool IsComplete()
-        {
-            return m_complete;
-        }
     }
 
     public abstract class Tweener : Tween
@@ -117,7 +103,6 @@ namespace DG.Tweening
                 tween.apply(t);
                 if (t >= 1f)
                 {
-                    tween.m_complete = true;
                     s_tweens.Remove(tween);
                     if (tween.onComplete != null)
                     {
@@ -130,25 +115,20 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return new ValueTweener<Vector3>(target, () => target.localPosition, v => target.localPosition = v, Vector3.LerpUnclamped, endValue, duration);
         }
 
         /// <summary>Rotates to the world euler angles, each axis the short way round.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
             return new ValueTweener<Vector3>(target, () => target.eulerAngles, v => target.eulerAngles = v, lerpAngles, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        }
-
-        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
-        {
-            return new ValueTweener<Vector3>(target, () => target.localScale, v => target.localScale = v, Vector3.LerpUnclamped, endValue, duration);
+            return new ValueTweener<Vector3>(target, () => target.localScale, v => target.localScale = v, Vector3.LerpUnclamped, new Vector3(endValue, endValue, endValue), duration);
         }
 
         private static Vector3 lerpAngles(Vector3 from, Vector3 to, float t)

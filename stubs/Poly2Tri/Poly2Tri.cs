@@ -18,11 +18,6 @@ namespace Poly2Tri.Triangulation
             X = x;
             Y = y;
         }
-
-        public override string ToString()
-        {
-            return "[" + X + "," + Y + "]";
-        }
     }
 
     /// <summary>Three values in fields _0, _1 and _2.</summary>
@@ -31,30 +26,6 @@ namespace Poly2Tri.Triangulation
         public T _0;
         public T _1;
         public T _2;
-
-        public T this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return _0;
-                    case 1: return _1;
-                    case 2: return _2;
-                    default: throw new IndexOutOfRangeException();
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: _0 = value; break;
-                    case 1: _1 = value; break;
-                    case 2: _2 = value; break;
-                    default: throw new IndexOutOfRangeException();
-                }
-            }
-        }
     }
 }
 
@@ -96,7 +67,6 @@ namespace Poly2Tri.Triangulation.Polygon
             m_points = new List<PolygonPoint>(points);
         }
 
-        public IList<PolygonPoint> Points { get { return m_points; } }
         public IList<DelaunayTriangle> Triangles { get { return m_triangles; } }
     }
 }
@@ -124,10 +94,6 @@ namespace Poly2Tri.Triangulation.Delaunay.Sweep
         public static void Triangulate(DTSweepContext tcx)
         {
             PolygonShape polygon = tcx.m_polygon;
-            if (polygon == null)
-            {
-                throw new InvalidOperationException("PrepareTriangulation was not called.");
-            }
             polygon.m_triangles.Clear();
             var pts = polygon.m_points;
             int n = pts.Count;

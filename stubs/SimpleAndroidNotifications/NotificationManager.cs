@@ -5,15 +5,11 @@ using UnityEngine;
 
 namespace Assets.SimpleAndroidNotifications
 {
-    /// <summary>A notification kept by NotificationManager.</summary>
+    /// <summary>A notification kept by NotificationManager: when it would show and its title.</summary>
     public sealed class ScheduledNotification
     {
-        public int id;
         public TimeSpan delay;
         public string title;
-        public string message;
-        public Color smallIconColor;
-        public NotificationIcon smallIcon;
     }
 
     /// <summary>
@@ -22,33 +18,17 @@ namespace Assets.SimpleAndroidNotifications
     public static class NotificationManager
     {
         private static readonly List<ScheduledNotification> s_scheduled = new List<ScheduledNotification>();
-        private static int s_lastId;
 
         static NotificationManager()
         {
-            PlayerLoop.addResetHook(() =>
-            {
-                s_scheduled.Clear();
-                s_lastId = 0;
-            });
+            PlayerLoop.addResetHook(() => s_scheduled.Clear());
         }
 
         public static IList<ScheduledNotification> scheduledNotifications { get { return s_scheduled; } }
 
-        /// <summary>Schedules a notification and returns its id.</summary>
-        public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon = NotificationIcon.Bell)
+        public static void SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon)
         {
-            ScheduledNotification n = new ScheduledNotification
-            {
-                id = ++s_lastId,
-                delay = delay,
-                title = title,
-                message = message,
-                smallIconColor = smallIconColor,
-                smallIcon = smallIcon,
-            };
-            s_scheduled.Add(n);
-            return n.id;
+            s_scheduled.Add(new ScheduledNotification { delay = delay, title = title });
         }
 
         public static void CancelAll()

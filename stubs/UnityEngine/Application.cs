@@ -51,27 +51,7 @@ namespace UnityEngine
             write(message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            write(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            write(message);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            write(message);
-        }
-
         public static void LogError(object message)
-        {
-            write(message);
-        }
-
-        public static void LogError(object message, Object context)
         {
             write(message);
         }
@@ -87,11 +67,11 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+        private static readonly Dictionary<string, int> s_values = new Dictionary<string, int>();
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key, int defaultValue)
         {
-            return s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+            return s_values.TryGetValue(key, out int i) ? i : defaultValue;
         }
 
         public static void SetInt(string key, int value)
@@ -99,43 +79,9 @@ namespace UnityEngine
             s_values[key] = value;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return s_values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            s_values[key] = value;
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            s_values[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return s_values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            s_values.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             s_values.Clear();
-        }
-
-        public static void Save()
-        {
         }
     }
 }

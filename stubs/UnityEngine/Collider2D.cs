@@ -2,41 +2,23 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// Keeps trigger flag and offset; bounds are a point at the transform's position unless a subclass
-    /// gives a shape. No collisions are computed.
+    /// Keeps its trigger flag. No collisions are computed.
     /// </summary>
     public class Collider2D : Behaviour
     {
-        [SerializeField]
-        private bool m_IsTrigger;
-
-        [SerializeField]
-        private Vector2 m_Offset;
-
-        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
-        public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
-
-        public Bounds bounds { get { return computeBounds(); } }
-
-        internal virtual Bounds computeBounds()
-        {
-            return new Bounds(transform.TransformPoint(m_Offset), Vector3.zero);
-        }
+        public bool isTrigger { get; set; }
     }
 
-    /// <summary>A box of size (default 1 x 1) around offset, scaled by the transform's lossyScale.</summary>
+    /// <summary>A 1 x 1 box around the transform's position, scaled by its lossyScale.</summary>
     public class BoxCollider2D : Collider2D
     {
-        [SerializeField]
-        private Vector2 m_Size = Vector2.one;
-
-        public Vector2 size { get { return m_Size; } set { m_Size = value; } }
-
-        internal override Bounds computeBounds()
+        public Bounds bounds
         {
-            Vector3 s = transform.lossyScale;
-            Vector3 worldSize = new Vector3(System.Math.Abs(m_Size.x * s.x), System.Math.Abs(m_Size.y * s.y), 0f);
-            return new Bounds(transform.TransformPoint(offset), worldSize);
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.position, new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), 0f));
+            }
         }
     }
 }

@@ -1,15 +1,11 @@
-// Stand-in for UnityEngine (the Unity engine): coroutines and what they can yield (WaitForSeconds, WaitForEndOfFrame, AsyncOperation).
+// Stand-in for UnityEngine (the Unity engine): coroutines and what they can yield (WaitForSeconds, WaitForEndOfFrame).
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
     /// <summary>Resumes on the first tick where Time.time reaches the start time plus seconds.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
 
@@ -20,30 +16,20 @@ namespace UnityEngine
     }
 
     /// <summary>Resumes on the next tick.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
-    }
-
-    /// <summary>A finished operation (scene loads complete at once here).</summary>
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     /// <summary>
-    /// A running routine of a MonoBehaviour; yield it to wait until it ends.
+    /// A running routine of a MonoBehaviour.
     /// </summary>
-    public sealed class Coroutine : YieldInstruction
+    internal sealed class Coroutine
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly IEnumerator m_routine;
         internal bool m_done;
         internal int m_yieldFrame;
         internal double m_resumeTime = -1.0;
-        internal Coroutine m_waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -59,12 +45,11 @@ namespace UnityEngine
     {
         private static readonly List<Coroutine> s_running = new List<Coroutine>();
 
-        internal static Coroutine start(MonoBehaviour owner, IEnumerator routine)
+        internal static void start(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine co = new Coroutine(owner, routine);
             s_running.Add(co);
             step(co);
-            return co;
         }
 
         private static void step(Coroutine co)
@@ -88,32 +73,14 @@ namespace UnityEngine
                 finish(co);
                 return;
             }
-            object current = co.m_routine.Current;
             co.m_yieldFrame = Time.frameCount;
-            co.m_resumeTime = -1.0;
-            co.m_waitFor = null;
-            if (current is WaitForSeconds wait)
-            {
-                co.m_resumeTime = Time.s_time + wait.m_Seconds;
-            }
-            else if (current is Coroutine other)
-            {
-                co.m_waitFor = other;
-            }
-            else if (current is IEnumerator nested)
-            {
-                co.m_waitFor = start(co.m_owner, nested);
-            }
+            co.m_resumeTime = co.m_routine.Current is WaitForSeconds wait ? Time.s_time + wait.m_Seconds : -1.0;
         }
 
         private static void finish(Coroutine co)
         {
             co.m_done = true;
-            int i = s_running.FindIndex(x => ReferenceEquals(x, co));
-            if (i >= 0)
-            {
-                s_running.RemoveAt(i);
-            }
+            s_running.Remove(co);
         }
 
         private static bool ready(Coroutine co)
@@ -122,11 +89,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            if (co.m_resumeTime >= 0.0 && Time.s_time + 1e-6 < co.m_resumeTime)
-            {
-                return false;
-            }
-            return co.m_waitFor == null || co.m_waitFor.m_done;
+            return co.m_resumeTime < 0.0 || Time.s_time + 1e-6 >= co.m_resumeTime;
         }
 
         /// <summary>One pass of PlayerLoop.tick: steps every routine whose wait is over.</summary>
@@ -139,7 +102,7 @@ namespace UnityEngine
                     continue;
                 }
                 MonoBehaviour owner = co.m_owner;
-                if (owner.m_destroyed || ReferenceEquals(owner.m_gameObject, null) || !owner.m_gameObject.activeInHierarchy)
+                if (owner.m_destroyed || !owner.m_gameObject.activeInHierarchy)
                 {
                     finish(co);
                     continue;
@@ -151,20 +114,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void stop(Coroutine co)
-        {
-            if (co != null && !co.m_done)
-            {
-                finish(co);
-            }
-        }
-
         internal static void stop(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null)
-            {
-                return;
-            }
             foreach (Coroutine co in s_running.ToArray())
             {
                 if (ReferenceEquals(co.m_owner, owner) && ReferenceEquals(co.m_routine, routine))
@@ -179,17 +130,6 @@ namespace UnityEngine
             foreach (Coroutine co in s_running.ToArray())
             {
                 if (ReferenceEquals(co.m_owner, owner))
-                {
-                    finish(co);
-                }
-            }
-        }
-
-        internal static void stopAllOn(GameObject go)
-        {
-            foreach (Coroutine co in s_running.ToArray())
-            {
-                if (ReferenceEquals(co.m_owner.m_gameObject, go))
                 {
                     finish(co);
                 }

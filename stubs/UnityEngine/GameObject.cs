@@ -5,12 +5,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1,
-    }
-
     /// <summary>
     /// Every GameObject has a Transform. Adding a component runs its Awake then OnEnable when the object
     /// is active in the hierarchy, otherwise when it first becomes active.
@@ -23,8 +17,6 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal readonly Transform m_transform;
         internal bool m_activeSelf = true;
-        internal bool m_dontDestroyOnLoad;
-        private string m_tag = "Untagged";
 
         public GameObject() : this("New Game Object")
         {
@@ -38,28 +30,10 @@ namespace UnityEngine
             s_all.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         public Transform transform { get { return m_transform; } }
         public GameObject gameObject { get { return this; } }
-        public int layer { get; set; }
 
-        public string tag
-        {
-            get { return m_tag; }
-            set { m_tag = value ?? "Untagged"; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_tag == tag;
-        }
+        public string tag { get; set; } = "Untagged";
 
         public bool activeSelf { get { return m_activeSelf; } }
 
@@ -106,32 +80,17 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
+            return (T)addComponent(typeof(T));
         }
 
         /// <summary>Components named by [RequireComponent] on the type are added first when missing.</summary>
-        public Component AddComponent(Type componentType)
+        private Component addComponent(Type componentType)
         {
-            if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
-            {
-                throw new ArgumentException("AddComponent asking for invalid type " + componentType);
-            }
-            if (m_destroyed)
-            {
-                throw new InvalidOperationException("AddComponent on a destroyed GameObject");
-            }
-            if (componentType == typeof(Transform))
-            {
-                return m_transform;
-            }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                if (GetComponent(req.m_Type0) == null)
                 {
-                    if (needed != null && !needed.IsAbstract && !needed.IsAssignableFrom(componentType) && GetComponent(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
+                    addComponent(req.m_Type0);
                 }
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
@@ -182,19 +141,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            foreach (Component c in m_components)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    result.Add(c);
-                }
-            }
-            return result.ToArray();
-        }
-
         /// <summary>Depth-first from this object; only active objects unless includeInactive.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -207,37 +153,11 @@ namespace UnityEngine
             return findInChildren(this, type, false);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            return findInChildren(this, type, includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
-            List<Component> found = new List<Component>();
-            collectInChildren(this, typeof(T), includeInactive, found);
-            T[] result = new T[found.Count];
-            for (int i = 0; i < found.Count; i++)
-            {
-                result[i] = (T)(object)found[i];
-            }
-            return result;
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (GameObject g = this; g != null; g = g.m_transform.m_parent == null ? null : g.m_transform.m_parent.m_gameObject)
-            {
-                if (includeInactive || g.activeInHierarchy)
-                {
-                    T c = g.GetComponent<T>();
-                    if (c != null)
-                    {
-                        return c;
-                    }
-                }
-            }
-            return default(T);
+            List<T> found = new List<T>();
+            collectInChildren(this, includeInactive, found);
+            return found.ToArray();
         }
 
         private static Component findInChildren(GameObject g, Type type, bool includeInactive)
@@ -262,40 +182,24 @@ namespace UnityEngine
             return null;
         }
 
-        private static void collectInChildren(GameObject g, Type type, bool includeInactive, List<Component> found)
+        private static void collectInChildren<T>(GameObject g, bool includeInactive, List<T> found)
         {
             if (!includeInactive && !g.activeInHierarchy)
             {
                 return;
             }
-            found.AddRange(g.GetComponents(type));
+            found.AddRange(g.GetComponents<T>());
             foreach (Transform child in g.m_transform.m_children)
             {
-                collectInChildren(child.m_gameObject, type, includeInactive, found);
+                collectInChildren(child.m_gameObject, includeInactive, found);
             }
         }
 
         // ---- messages ----
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
+        /// <summary>Calls the named method (with value, or with no argument) on every MonoBehaviour here.</summary>
         public void SendMessage(string methodName, object value)
         {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        /// <summary>Calls the named method (with value, or with no argument) on every MonoBehaviour here.</summary>
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
             foreach (Component c in m_components.ToArray())
             {
                 if (c.m_destroyed || !(c is MonoBehaviour))
@@ -305,13 +209,8 @@ namespace UnityEngine
                 MethodInfo m = Messages.findForValue(c.GetType(), methodName, value);
                 if (m != null)
                 {
-                    received = true;
                     Messages.invoke(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
                 }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
     }

@@ -3,7 +3,10 @@ namespace UnityEngine
 {
     public static class Gizmos
     {
-        public static Color color { get; set; } = Color.white;
+        public static Color color
+        {
+            set { }
+        }
 
         public static void DrawCube(Vector3 center, Vector3 size)
         {
@@ -18,17 +21,13 @@ namespace UnityEngine
         }
     }
 
-    public sealed class GUILayoutOption
-    {
-    }
-
     public class GUIStyle
     {
     }
 
     public static class GUILayout
     {
-        public static void BeginHorizontal(params GUILayoutOption[] options)
+        public static void BeginHorizontal()
         {
         }
 
@@ -36,11 +35,11 @@ namespace UnityEngine
         {
         }
 
-        public static void BeginVertical(params GUILayoutOption[] options)
+        public static void BeginVertical()
         {
         }
 
-        public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options)
+        public static void BeginVertical(GUIStyle style)
         {
         }
 

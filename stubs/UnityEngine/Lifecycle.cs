@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine (the Unity engine): internal object lifecycle (activation, destruction) and message calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -43,7 +42,7 @@ namespace UnityEngine
                         continue;
                     }
                     ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)))
+                    if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(value))
                     {
                         return m;
                     }
@@ -52,36 +51,27 @@ namespace UnityEngine
             return find(type, name);
         }
 
-        internal static bool send(object target, string name)
+        internal static void send(object target, string name)
         {
             MethodInfo m = find(target.GetType(), name);
-            if (m == null)
+            if (m != null)
             {
-                return false;
+                invoke(target, m, null);
             }
-            invoke(target, m, null);
-            return true;
         }
 
-        internal static bool send(object target, string name, bool arg)
+        internal static void send(object target, string name, bool arg)
         {
             MethodInfo m = find(target.GetType(), name, typeof(bool));
-            if (m == null)
+            if (m != null)
             {
-                return false;
+                invoke(target, m, new object[] { arg });
             }
-            invoke(target, m, new object[] { arg });
-            return true;
         }
 
-        /// <summary>A message returning IEnumerator (e.g. IEnumerator Start) runs as a coroutine.</summary>
         internal static void invoke(object target, MethodInfo m, object[] args)
         {
-            object result = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
-            if (result is IEnumerator routine && target is MonoBehaviour mb)
-            {
-                mb.StartCoroutine(routine);
-            }
+            m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
     }
 
@@ -151,27 +141,13 @@ namespace UnityEngine
             {
                 destroyGameObject(go);
             }
-            else if (obj is Transform t)
-            {
-                Debug.LogError("Destroying the transform component of " + t.name + " is not permitted. Destroy the GameObject instead.");
-            }
             else if (obj is Component c)
             {
                 destroyComponent(c);
             }
             else
             {
-                obj.m_destroying = true;
-                if (obj is ScriptableObject so)
-                {
-                    if (so.m_enableCalled)
-                    {
-                        so.m_enableCalled = false;
-                        Messages.send(so, "OnDisable");
-                    }
-                    Messages.send(so, "OnDestroy");
-                }
-                markDestroyed(obj);
+                obj.m_destroyed = true;
             }
         }
 
@@ -205,7 +181,6 @@ namespace UnityEngine
             }
             foreach (GameObject g in tree)
             {
-                CoroutineRunner.stopAllOn(g);
                 int i = GameObject.s_all.FindIndex(x => ReferenceEquals(x, g));
                 if (i >= 0)
                 {
@@ -213,9 +188,9 @@ namespace UnityEngine
                 }
                 foreach (Component c in g.m_components)
                 {
-                    markDestroyed(c);
+                    c.m_destroyed = true;
                 }
-                markDestroyed(g);
+                g.m_destroyed = true;
             }
         }
 
@@ -248,23 +223,20 @@ namespace UnityEngine
                     go.m_components.RemoveAt(i);
                 }
             }
-            markDestroyed(c);
+            c.m_destroyed = true;
         }
 
-        private static void markDestroyed(Object obj)
-        {
-            obj.m_destroyed = true;
-            Object.s_live.Remove(obj);
-        }
-
-        /// <summary>Ends every object without any message (PlayerLoop.reset).</summary>
+        /// <summary>Ends every GameObject and component without any message (PlayerLoop.reset).</summary>
         internal static void destroyAllSilently()
         {
-            foreach (Object o in new List<Object>(Object.s_live))
+            foreach (GameObject go in GameObject.s_all)
             {
-                o.m_destroyed = true;
+                go.m_destroyed = true;
+                foreach (Component c in go.m_components)
+                {
+                    c.m_destroyed = true;
+                }
             }
-            Object.s_live.Clear();
             GameObject.s_all.Clear();
         }
     }

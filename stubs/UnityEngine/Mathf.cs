@@ -4,31 +4,17 @@ using System;
 namespace UnityEngine
 {
     /// <summary>
-    /// Float maths helpers. RoundToInt and Round round halves to even, like the engine.
+    /// Float maths helpers. RoundToInt rounds halves to even, like the engine.
     /// </summary>
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
-        public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
-        public static readonly float Epsilon = float.Epsilon;
 
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int value) { return Math.Abs(value); }
-        public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-        public static float Round(float f) { return (float)Math.Round(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
@@ -56,22 +42,6 @@ namespace UnityEngine
 
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
-        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-
-        public static float InverseLerp(float a, float b, float value)
-        {
-            return a != b ? Clamp01((value - a) / (b - a)) : 0f;
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Math.Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
-        }
-
         /// <summary>Wraps t into [0, length).</summary>
         public static float Repeat(float t, float length)
         {
@@ -88,11 +58,6 @@ namespace UnityEngine
             }
             return d;
         }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
     }
 
     /// <summary>
@@ -105,12 +70,6 @@ namespace UnityEngine
         public static void InitState(int seed)
         {
             s_random = new System.Random(seed);
-        }
-
-        /// <summary>A float in [0, 1], both ends included.</summary>
-        public static float value
-        {
-            get { return (float)(s_random.Next() / (double)(int.MaxValue - 1)); }
         }
 
         /// <summary>An int from min up to max - 1; min when max is not above min.</summary>
@@ -126,7 +85,7 @@ namespace UnityEngine
         /// <summary>A float from min to max, both ends included.</summary>
         public static float Range(float min, float max)
         {
-            return min + (max - min) * value;
+            return min + (max - min) * (float)(s_random.Next() / (double)(int.MaxValue - 1));
         }
     }
 }

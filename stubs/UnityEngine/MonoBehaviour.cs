@@ -4,9 +4,9 @@ using System.Collections;
 namespace UnityEngine
 {
     /// <summary>
-    /// Game script base. Message methods (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate,
-    /// OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit) are found by reflection and called by
-    /// the lifecycle and PlayerLoop.
+    /// Game script base. Message methods (Awake, OnEnable, Start, Update, LateUpdate, OnDisable,
+    /// OnDestroy, OnApplicationPause, OnApplicationQuit) are found by reflection and called by the
+    /// lifecycle and PlayerLoop.
     /// </summary>
     public class MonoBehaviour : Behaviour
     {
@@ -16,7 +16,7 @@ namespace UnityEngine
 
         internal override void enabledChanged()
         {
-            if (!m_awoken || m_destroyed || m_destroying || ReferenceEquals(m_gameObject, null))
+            if (!m_awoken || m_destroyed || m_destroying)
             {
                 return;
             }
@@ -66,36 +66,22 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs the routine at once up to its first yield; PlayerLoop.tick resumes it. Fails (null) when the
+        /// Runs the routine at once up to its first yield; PlayerLoop.tick resumes it. Fails when the
         /// object is inactive, like the engine.
         /// </summary>
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
-            if (routine == null)
-            {
-                throw new System.ArgumentNullException(nameof(routine));
-            }
             if (m_destroyed || ReferenceEquals(m_gameObject, null) || !m_gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
-                return null;
+                return;
             }
-            return CoroutineRunner.start(this, routine);
+            CoroutineRunner.start(this, routine);
         }
 
         public void StopCoroutine(IEnumerator routine)
         {
             CoroutineRunner.stop(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            CoroutineRunner.stop(routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            CoroutineRunner.stopAll(this);
         }
     }
 }

@@ -4,18 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags]
     public enum HideFlags
     {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
         DontSave = 52,
-        HideAndDontSave = 61,
     }
 
     /// <summary>
@@ -23,22 +14,9 @@ namespace UnityEngine
     /// </summary>
     public class Object
     {
-        private static int s_nextInstanceId;
-
-        /// <summary>Every object not yet destroyed, so PlayerLoop.reset can end them all.</summary>
-        internal static readonly HashSet<Object> s_live = new HashSet<Object>(ReferenceEqualityComparer.Instance);
-
-        private readonly int m_instanceId;
         private string m_name = "";
-        private HideFlags m_hideFlags;
         internal bool m_destroyed;
         internal bool m_destroying;
-
-        public Object()
-        {
-            m_instanceId = ++s_nextInstanceId;
-            s_live.Add(this);
-        }
 
         /// <summary>A component's name is its GameObject's name.</summary>
         public string name
@@ -64,12 +42,7 @@ namespace UnityEngine
             }
         }
 
-        public HideFlags hideFlags { get { return m_hideFlags; } set { m_hideFlags = value; } }
-
-        public int GetInstanceID()
-        {
-            return m_instanceId;
-        }
+        public HideFlags hideFlags { get; set; }
 
         internal static bool isNull(Object o)
         {
@@ -112,136 +85,54 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return m_instanceId;
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
+            return base.GetHashCode();
         }
 
         // ---- destroying ----
 
-        /// <summary>
-        /// Destroys at once (t = 0) or on the first PlayerLoop.tick at or after t seconds. A GameObject
-        /// takes its components and children with it: OnDisable, then OnDestroy.
-        /// </summary>
-        public static void Destroy(Object obj, float t = 0f)
+        /// <summary>Destroys at once. A GameObject takes its components and children with it: OnDisable, then OnDestroy.</summary>
+        public static void Destroy(Object obj)
         {
-            if (isNull(obj))
-            {
-                return;
-            }
-            if (t > 0f)
-            {
-                PlayerLoop.scheduleDestroy(obj, t);
-                return;
-            }
             Lifecycle.destroy(obj);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
+        public static void DestroyImmediate(Object obj)
         {
             Destroy(obj);
         }
 
-        /// <summary>Only marks the object; scenes are never unloaded here.</summary>
+        /// <summary>Does nothing: scenes are never unloaded here.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
-            if (isNull(target))
-            {
-                return;
-            }
-            GameObject go = target as GameObject;
-            if (go == null && target is Component c)
-            {
-                go = c.gameObject;
-            }
-            if (go != null)
-            {
-                go.m_dontDestroyOnLoad = true;
-            }
         }
 
         // ---- finding ----
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T), false);
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
         }
 
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T), includeInactive);
-        }
-
+        /// <summary>Live components of the type on active objects, in creation order.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return FindObjectsOfType<T>(false);
-        }
-
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-        {
             List<T> result = new List<T>();
-            foreach (Object o in findAll(typeof(T), includeInactive, false))
+            foreach (GameObject go in GameObject.s_all)
             {
-                result.Add((T)o);
-            }
-            return result.ToArray();
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            return FindObjectOfType(type, false);
-        }
-
-        public static Object FindObjectOfType(Type type, bool includeInactive)
-        {
-            List<Object> found = findAll(type, includeInactive, true);
-            return found.Count > 0 ? found[0] : null;
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return findAll(type, false, false).ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive)
-        {
-            return findAll(type, includeInactive, false).ToArray();
-        }
-
-        /// <summary>Live components (and GameObjects) of the type on active objects, in creation order.</summary>
-        private static List<Object> findAll(Type type, bool includeInactive, bool firstOnly)
-        {
-            List<Object> result = new List<Object>();
-            foreach (GameObject go in GameObject.s_all.ToArray())
-            {
-                if (go.m_destroyed || (!includeInactive && !go.activeInHierarchy))
+                if (!go.activeInHierarchy)
                 {
                     continue;
                 }
-                if (type.IsInstanceOfType(go))
-                {
-                    result.Add(go);
-                }
                 foreach (Component c in go.m_components)
                 {
-                    if (!c.m_destroyed && type.IsInstanceOfType(c))
+                    if (!c.m_destroyed && c is T t)
                     {
-                        result.Add(c);
-                        if (firstOnly)
-                        {
-                            return result;
-                        }
+                        result.Add(t);
                     }
                 }
-                if (firstOnly && result.Count > 0)
-                {
-                    return result;
-                }
             }
-            return result;
+            return result.ToArray();
         }
 
         // ---- instantiating ----
@@ -252,38 +143,13 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)ObjectCloner.instantiate(original, null, false, false, Vector3.zero, Quaternion.identity);
+            return (T)ObjectCloner.instantiate(original, null);
         }
 
         /// <summary>The copy keeps the original's local position, rotation and scale under parent.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)ObjectCloner.instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)ObjectCloner.instantiate(original, parent, worldPositionStays, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)ObjectCloner.instantiate(original, null, false, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)ObjectCloner.instantiate(original, parent, false, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return ObjectCloner.instantiate(original, null, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return ObjectCloner.instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
+            return (T)ObjectCloner.instantiate(original, parent);
         }
     }
 
@@ -292,15 +158,7 @@ namespace UnityEngine
     /// </summary>
     public class UnityException : Exception
     {
-        public UnityException()
-        {
-        }
-
         public UnityException(string message) : base(message)
-        {
-        }
-
-        public UnityException(string message, Exception innerException) : base(message, innerException)
         {
         }
     }

@@ -12,30 +12,15 @@ namespace UnityEngine
     {
         private static readonly List<Action<float>> s_tickHooks = new List<Action<float>>();
         private static readonly List<Action> s_resetHooks = new List<Action>();
-        private static readonly List<(Object obj, double time)> s_pendingDestroys = new List<(Object, double)>();
 
         /// <summary>
         /// One frame: advances Time; for the live enabled MonoBehaviours on active objects at that moment,
-        /// Start (once), FixedUpdate, Update and LateUpdate; then resumes coroutines whose wait is over;
-        /// then advances tweens and other per-tick work.
+        /// Start (once), Update and LateUpdate; then resumes coroutines whose wait is over; then advances
+        /// tweens and other per-tick work.
         /// </summary>
-        public static void tick(float deltaTime = 1f / 30f)
+        public static void tick(float deltaTime)
         {
             Time.advance(deltaTime);
-
-            List<Object> due = new List<Object>();
-            for (int i = s_pendingDestroys.Count - 1; i >= 0; i--)
-            {
-                if (Time.s_time + 1e-6 >= s_pendingDestroys[i].time)
-                {
-                    due.Insert(0, s_pendingDestroys[i].obj);
-                    s_pendingDestroys.RemoveAt(i);
-                }
-            }
-            foreach (Object obj in due)
-            {
-                Object.Destroy(obj);
-            }
 
             List<MonoBehaviour> behaviours = liveBehaviours();
             foreach (MonoBehaviour b in behaviours)
@@ -46,7 +31,6 @@ namespace UnityEngine
                     Messages.send(b, "Start");
                 }
             }
-            runPhase(behaviours, "FixedUpdate");
             runPhase(behaviours, "Update");
             runPhase(behaviours, "LateUpdate");
 
@@ -77,14 +61,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A fresh engine: every object ends without messages, coroutines and tweens stop, PlayerPrefs are
-        /// cleared, Time is 0 and the active scene is "Init".
+        /// A fresh engine: every GameObject and component ends without messages, coroutines and tweens
+        /// stop, loaded assets and PlayerPrefs are cleared, Time is 0 and the active scene is "Init".
         /// </summary>
         public static void reset()
         {
             Lifecycle.destroyAllSilently();
             CoroutineRunner.clear();
-            s_pendingDestroys.Clear();
             foreach (Action hook in s_resetHooks.ToArray())
             {
                 hook();
@@ -122,11 +105,6 @@ namespace UnityEngine
             return result;
         }
 
-        internal static void scheduleDestroy(Object obj, float delay)
-        {
-            s_pendingDestroys.Add((obj, Time.s_time + delay));
-        }
-
         /// <summary>Per-tick work of other stand-ins (e.g. DOTween), called after coroutines.</summary>
         internal static void addTickHook(Action<float> hook)
         {
@@ -150,11 +128,7 @@ namespace UnityEngine
         private static int s_frameCount;
 
         public static float time { get { return (float)s_time; } }
-        public static double timeAsDouble { get { return s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float unscaledTime { get { return (float)s_time; } }
-        public static float unscaledDeltaTime { get { return s_deltaTime; } }
-        public static float realtimeSinceStartup { get { return (float)s_time; } }
         public static int frameCount { get { return s_frameCount; } }
 
         internal static void advance(float deltaTime)

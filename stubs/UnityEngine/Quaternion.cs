@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine (the Unity engine): Quaternion, a rotation.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -8,7 +7,7 @@ namespace UnityEngine
     /// A unit quaternion. Euler angles are in degrees and applied z, then x, then y, like the engine.
     /// </summary>
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         private const double Deg2Rad = Math.PI / 180.0;
 
@@ -88,10 +87,6 @@ namespace UnityEngine
                 }
                 return new Vector3(normalizeAngle(ex / Deg2Rad), normalizeAngle(ey / Deg2Rad), normalizeAngle(ez / Deg2Rad));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         private static float normalizeAngle(double degrees)
@@ -123,23 +118,6 @@ namespace UnityEngine
             Vector3 u = new Vector3(q.x, q.y, q.z);
             Vector3 t = Vector3.Cross(u, v) * 2f;
             return v + t * q.w + Vector3.Cross(u, t);
-        }
-
-        public static float Dot(Quaternion a, Quaternion b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-        }
-
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-        public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
-        public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
         }
     }
 }

@@ -11,12 +11,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get { return m_name; } }
-        public bool isLoaded { get { return m_name != null; } }
-
-        public bool IsValid()
-        {
-            return m_name != null;
-        }
     }
 
     /// <summary>
@@ -37,10 +31,9 @@ namespace UnityEngine.SceneManagement
             s_activeSceneName = sceneName;
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName)
+        public static void LoadSceneAsync(string sceneName)
         {
             s_activeSceneName = sceneName;
-            return new AsyncOperation();
         }
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -69,17 +68,13 @@ namespace UnityEngine
             }
             if (t.IsArray)
             {
-                return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && isSerializableType(t.GetElementType());
+                return isSerializableType(t.GetElementType());
             }
             if (isList(t))
             {
                 return isSerializableType(t.GetGenericArguments()[0]);
             }
-            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t.IsPointer || t.IsGenericTypeDefinition)
-            {
-                return false;
-            }
-            if (t.Assembly == typeof(object).Assembly)
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsAbstract || t.Assembly == typeof(object).Assembly)
             {
                 return false;
             }
@@ -90,19 +85,6 @@ namespace UnityEngine
         {
             return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
         }
-
-        /// <summary>A new instance running field initializers when there is a parameterless constructor.</summary>
-        internal static object create(Type t)
-        {
-            try
-            {
-                return Activator.CreateInstance(t, true);
-            }
-            catch (MissingMethodException)
-            {
-                return RuntimeHelpers.GetUninitializedObject(t);
-            }
-        }
     }
 
     /// <summary>
@@ -112,26 +94,10 @@ namespace UnityEngine
     {
         private const int MaxDepth = 10;
 
-        internal static Object instantiate(Object original, Transform parent, bool worldPositionStays, bool hasPose, Vector3 position, Quaternion rotation)
+        /// <summary>Without a parent the copy is placed at the original's world position and rotation.</summary>
+        internal static Object instantiate(Object original, Transform parent)
         {
-            if (Object.isNull(original))
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject root = original as GameObject;
-            if (root == null)
-            {
-                Component component = original as Component;
-                if (component == null)
-                {
-                    return cloneAsset(original);
-                }
-                root = component.gameObject;
-                if (root == null)
-                {
-                    throw new ArgumentException("The component to instantiate is not attached to a GameObject.");
-                }
-            }
+            GameObject root = original as GameObject ?? ((Component)original).gameObject;
 
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<(Component from, Component to)> pairs = new List<(Component, Component)>();
@@ -143,23 +109,15 @@ namespace UnityEngine
             }
 
             Transform t = copy.m_transform;
-            if (parent == null || worldPositionStays)
+            if (parent == null)
             {
                 t.m_localPosition = root.m_transform.position;
                 t.m_localRotation = root.m_transform.rotation;
             }
-            if (parent != null && worldPositionStays)
+            else
             {
-                t.m_localScale = root.m_transform.lossyScale;
-            }
-            if (parent != null)
-            {
-                t.reparent(parent, worldPositionStays, false);
-            }
-            if (hasPose)
-            {
-                t.position = position;
-                t.rotation = rotation;
+                t.m_parent = parent;
+                parent.m_children.Add(t);
             }
 
             if (copy.activeInHierarchy)
@@ -174,8 +132,6 @@ namespace UnityEngine
             GameObject g = new GameObject(source.name);
             g.m_activeSelf = source.m_activeSelf;
             g.tag = source.tag;
-            g.layer = source.layer;
-            g.hideFlags = source.hideFlags;
             map[source] = g;
 
             Transform st = source.m_transform;
@@ -197,7 +153,6 @@ namespace UnityEngine
                     continue;
                 }
                 Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                cc.hideFlags = c.hideFlags;
                 g.attach(cc);
                 map[c] = cc;
                 pairs.Add((c, cc));
@@ -207,20 +162,6 @@ namespace UnityEngine
                 cloneTree(child.m_gameObject, gt, map, pairs);
             }
             return g;
-        }
-
-        /// <summary>A ScriptableObject or other asset: a copy of its serialized fields; Awake / OnEnable for a ScriptableObject.</summary>
-        private static Object cloneAsset(Object original)
-        {
-            Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-            copyFields(original, copy, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance), 0);
-            copy.name = original.name + "(Clone)";
-            copy.hideFlags = original.hideFlags;
-            if (copy is ScriptableObject so)
-            {
-                so.awakeAndEnable();
-            }
-            return copy;
         }
 
         internal static void copyFields(object source, object target, Dictionary<Object, Object> map, int depth)
@@ -269,7 +210,7 @@ namespace UnityEngine
             {
                 return value;
             }
-            object copy = SerializationRules.create(t);
+            object copy = Activator.CreateInstance(t, true);
             copyFields(value, copy, map, depth + 1);
             return copy;
         }

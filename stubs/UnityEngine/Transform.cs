@@ -21,7 +21,6 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
-        public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
 
         public Vector3 position
@@ -37,7 +36,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
 
         public Vector3 lossyScale
         {
@@ -61,24 +59,11 @@ namespace UnityEngine
 
         // ---- hierarchy ----
 
-        /// <summary>Setting the parent keeps the world position, like SetParent(p, true).</summary>
+        /// <summary>Setting the parent keeps the world position, like SetParent.</summary>
         public Transform parent
         {
             get { return m_parent; }
-            set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (!ReferenceEquals(t.m_parent, null))
-                {
-                    t = t.m_parent;
-                }
-                return t;
-            }
+            set { SetParent(value); }
         }
 
         public int childCount { get { return m_children.Count; } }
@@ -88,26 +73,14 @@ namespace UnityEngine
             return m_children[index];
         }
 
+        /// <summary>
+        /// Moves under p keeping the world position, rotation and scale; runs OnEnable / OnDisable when
+        /// activeInHierarchy changes.
+        /// </summary>
         public void SetParent(Transform p)
-        {
-            SetParent(p, true);
-        }
-
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
-            reparent(p, worldPositionStays, true);
-        }
-
-        /// <summary>Moves under p; with notify, runs OnEnable / OnDisable when activeInHierarchy changes.</summary>
-        internal void reparent(Transform p, bool worldPositionStays, bool notify)
         {
             if (ReferenceEquals(p, m_parent))
             {
-                return;
-            }
-            if (!ReferenceEquals(p, null) && (p.m_destroyed || p.IsChildOf(this)))
-            {
-                Debug.LogError("Cannot set the parent of " + name + " to " + p.name);
                 return;
             }
             Vector3 worldPosition = position;
@@ -125,24 +98,18 @@ namespace UnityEngine
                 p.m_children.Add(this);
             }
 
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                rotation = worldRotation;
-                m_localScale = ReferenceEquals(p, null) ? worldScale : divide(worldScale, p.lossyScale);
-            }
+            position = worldPosition;
+            rotation = worldRotation;
+            m_localScale = ReferenceEquals(p, null) ? worldScale : divide(worldScale, p.lossyScale);
 
-            if (notify)
+            bool nowActive = m_gameObject.activeInHierarchy;
+            if (!wasActive && nowActive)
             {
-                bool nowActive = m_gameObject.activeInHierarchy;
-                if (!wasActive && nowActive)
-                {
-                    Lifecycle.activate(m_gameObject);
-                }
-                else if (wasActive && !nowActive)
-                {
-                    Lifecycle.deactivate(m_gameObject);
-                }
+                Lifecycle.activate(m_gameObject);
+            }
+            else if (wasActive && !nowActive)
+            {
+                Lifecycle.deactivate(m_gameObject);
             }
         }
 
@@ -153,18 +120,6 @@ namespace UnityEngine
             {
                 m_children.RemoveAt(i);
             }
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; !ReferenceEquals(t, null); t = t.m_parent)
-            {
-                if (ReferenceEquals(t, p))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         /// <summary>Finds a child by name; "a/b" goes down a path.</summary>
@@ -189,14 +144,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_children.ToArray())
-            {
-                child.SetParent(null, true);
-            }
         }
 
         /// <summary>Enumerates the children as they are when enumeration starts.</summary>

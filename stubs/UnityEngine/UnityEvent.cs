@@ -1,42 +1,10 @@
-// Stand-in for UnityEngine.Events (the Unity engine's events): UnityAction delegates and UnityEvent.
+// Stand-in for UnityEngine.Events (the Unity engine's events): the UnityAction delegate and UnityEvent.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public delegate void UnityAction<T0>(T0 arg0);
-
-    /// <summary>Listeners added at run time; a copied object gets an empty event.</summary>
-    [Serializable]
-    public class UnityEvent
-    {
-        private List<UnityAction> m_listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
-        {
-            m_listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            m_listeners.RemoveAll(l => l == call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_listeners.Clear();
-        }
-
-        public void Invoke()
-        {
-            foreach (UnityAction l in m_listeners.ToArray())
-            {
-                l();
-            }
-        }
-    }
 
     /// <summary>Listeners added at run time; a copied object gets an empty event.</summary>
     [Serializable]
@@ -47,16 +15,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             m_listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_listeners.RemoveAll(l => l == call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_listeners.Clear();
         }
 
         public void Invoke(T0 arg0)

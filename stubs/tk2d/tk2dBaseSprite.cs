@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit (tk2d): sprites. They keep sprite name / id, colour, scale and bounds; nothing is drawn.
+// Stand-in for 2D Toolkit (tk2d): sprites. They keep sprite name, colour and scale; nothing is drawn.
 using UnityEngine;
 
 /// <summary>
@@ -10,8 +10,8 @@ public class tk2dSpriteDefinition
 }
 
 /// <summary>
-/// Base of tk2d sprites. SetSprite keeps the name (or id) and always succeeds; GetBounds returns the
-/// kept local bounds (1 x 1 around the origin until setBounds) times scale.
+/// Base of tk2d sprites. SetSprite keeps the name; GetBounds returns 1 x 1 around the origin times
+/// scale.
 /// </summary>
 [RequireComponent(typeof(MeshRenderer))]
 public abstract class tk2dBaseSprite : MonoBehaviour
@@ -20,20 +20,13 @@ public abstract class tk2dBaseSprite : MonoBehaviour
     private string m_spriteName;
 
     [SerializeField]
-    private int _spriteId;
-
-    [SerializeField]
     private Color _color = Color.white;
 
     [SerializeField]
     private Vector3 _scale = Vector3.one;
 
-    [SerializeField]
-    private Bounds m_localBounds = new Bounds(Vector3.zero, new Vector3(1f, 1f, 0f));
-
     public Color color { get { return _color; } set { _color = value; } }
     public Vector3 scale { get { return _scale; } set { _scale = value; } }
-    public int spriteId { get { return _spriteId; } set { _spriteId = value; } }
 
     /// <summary>The definition of the sprite last set by name.</summary>
     public tk2dSpriteDefinition CurrentSprite
@@ -41,39 +34,19 @@ public abstract class tk2dBaseSprite : MonoBehaviour
         get { return new tk2dSpriteDefinition { name = m_spriteName }; }
     }
 
-    public bool SetSprite(string spriteName)
+    public void SetSprite(string spriteName)
     {
         m_spriteName = spriteName;
-        return true;
     }
 
-    public bool SetSprite(int newSpriteId)
+    public void Build()
     {
-        _spriteId = newSpriteId;
-        return true;
-    }
-
-    public virtual void Build()
-    {
-    }
-
-    public void ForceBuild()
-    {
-        Build();
     }
 
     /// <summary>Local bounds of the sprite, scaled by scale.</summary>
     public Bounds GetBounds()
     {
-        Vector3 s = _scale;
-        Vector3 size = Vector3.Scale(m_localBounds.size, s);
-        return new Bounds(Vector3.Scale(m_localBounds.center, s), new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), Mathf.Abs(size.z)));
-    }
-
-    /// <summary>Stand-in only: sets the unscaled local bounds that GetBounds reports.</summary>
-    public void setBounds(Bounds localBounds)
-    {
-        m_localBounds = localBounds;
+        return new Bounds(Vector3.zero, new Vector3(Mathf.Abs(_scale.x), Mathf.Abs(_scale.y), 0f));
     }
 }
 

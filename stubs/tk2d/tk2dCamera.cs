@@ -28,12 +28,5 @@ public class tk2dCamera : MonoBehaviour
 /// <summary>Keeps the camera it anchors to; no positioning is done.</summary>
 public class tk2dCameraAnchor : MonoBehaviour
 {
-    [SerializeField]
-    private Camera anchorCamera;
-
-    public Camera AnchorCamera
-    {
-        get { return anchorCamera; }
-        set { anchorCamera = value; }
-    }
+    public Camera AnchorCamera { get; set; }
 }

@@ -9,17 +9,12 @@ using UnityEngine;
 [Serializable]
 public class tk2dUILayoutItem
 {
-    public bool fixedSize;
-    public float fillPercentage;
-    public float sizeProportion = 1f;
     public tk2dUILayout layout;
     public GameObject gameObj;
 
     public static tk2dUILayoutItem FixedSizeLayoutItem()
     {
-        tk2dUILayoutItem item = new tk2dUILayoutItem();
-        item.fixedSize = true;
-        return item;
+        return new tk2dUILayoutItem();
     }
 }
 
@@ -48,7 +43,7 @@ public class tk2dUILayout : MonoBehaviour
         bMax = transform.InverseTransformPoint(pMax);
     }
 
-    public virtual void Refresh()
+    public void Refresh()
     {
     }
 }
@@ -64,21 +59,15 @@ public class tk2dUILayoutContainer : tk2dUILayout
         item.layout = layout;
         layoutItems.Add(item);
         layout.transform.parent = transform;
-        Refresh();
     }
 
     public void RemoveLayout(tk2dUILayout layout)
     {
         layoutItems.RemoveAll(i => ReferenceEquals(i.layout, layout));
-        Refresh();
     }
 }
 
 /// <summary>A container that sizes its items in a row or column (not computed here).</summary>
 public class tk2dUILayoutContainerSizer : tk2dUILayoutContainer
 {
-    public bool horizontal;
-    public bool expand = true;
-    public Vector2 margin = Vector2.zero;
-    public float spacing;
 }
