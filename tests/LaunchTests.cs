@@ -92,17 +92,21 @@ public class LaunchTests : GameTest
     }
 
     [Fact]
-    public void pausingSchedulesTheTwoLocalNotifications()
+    public void pausingCancelsAndSchedulesTheTwoLocalNotifications()
     {
         startGame();
 
+        PlayerLoop.sendApplicationPause(true);
+        PlayerLoop.sendApplicationPause(false);
         PlayerLoop.sendApplicationPause(true);
 
         var scheduled = NotificationManager.scheduledNotifications;
         Assert.Equal(2, scheduled.Count);
         Assert.Equal(TimeSpan.FromHours(24), scheduled[0].delay);
         Assert.Equal("Your convoy is waiting", scheduled[0].title);
+        Assert.Equal("The roads are open. Come back and lead your convoy!", scheduled[0].message);
         Assert.Equal(TimeSpan.FromHours(26), scheduled[1].delay);
         Assert.Equal("Rivals are on the move", scheduled[1].title);
+        Assert.Equal("Rival convoys are taking your routes. Drive out and stop them!", scheduled[1].message);
     }
 }

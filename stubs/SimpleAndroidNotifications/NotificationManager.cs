@@ -5,11 +5,12 @@ using UnityEngine;
 
 namespace Assets.SimpleAndroidNotifications
 {
-    /// <summary>A notification kept by NotificationManager: when it would show and its title.</summary>
+    /// <summary>A notification kept by NotificationManager: when it would show, its title and text.</summary>
     public sealed class ScheduledNotification
     {
         public TimeSpan delay;
         public string title;
+        public string message;
     }
 
     /// <summary>
@@ -28,7 +29,7 @@ namespace Assets.SimpleAndroidNotifications
 
         public static void SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon)
         {
-            s_scheduled.Add(new ScheduledNotification { delay = delay, title = title });
+            s_scheduled.Add(new ScheduledNotification { delay = delay, title = title, message = message });
         }
 
         public static void CancelAll()
