@@ -70,7 +70,6 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected static void startGame()
     {
-
         GameObject initGo = new GameObject("GameInit");
         initGo.SetActive(false);
         GameInit gameInit = initGo.AddComponent<GameInit>();
