@@ -12,6 +12,11 @@ public class CarFightModel : MonoBehaviour
         DEFENSE_WIN,
     }
 
+    /// <summary>
+    /// The rival user that the road view hands on to the fight (a bot's UserId for a bot).
+    /// </summary>
+    public static int rivalUserId = -1;
+
     [SerializeField]
     private GameStatus m_gameStatus = GameStatus.IN_PROGRESS;
 
