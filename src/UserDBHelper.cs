@@ -78,13 +78,19 @@ public class UserDBHelper : MonoBehaviour
         get { return m_userId; }
     }
 
+    /// <summary>
+    /// Pays an owned vehicle or crew as the SoftCurrencyPrice of its gatcha row: the reward types
+    /// match the gatcha type ids, and rarity n is tier n-1.
+    /// </summary>
     private static void applySoftCurrencyReward(RewardData rewardData)
     {
+        int tier = rewardData.type == RewardData.Type.VEHICLE ? GarageDBHelper.getVehicleBasicData(rewardData.vehicleTypeId).Tier : GarageDBHelper.getCrewBasicData(rewardData.crewTypeId).Tier;
+        addSoftCurrency(GatchaDBHelper.getGatchaItemTypes().Find(x => x.TypeId == (int)rewardData.type && x.Rarity == tier + 1).SoftCurrencyPrice);
     }
 
     /// <summary>
-    /// Collects the part ranks that open vehicles need for their next level at their own tier.
-    /// Duplicate ranks collapse in the set.
+    /// Collects the part ranks that open vehicles below the top level (9) need for their next level
+    /// at their own tier. Duplicate ranks collapse in the set.
     /// </summary>
     private static HashSet<int> getRequiredPartRankList(int partSubType)
     {
@@ -92,6 +98,8 @@ public class UserDBHelper : MonoBehaviour
         List<VehicleUnion> vehicles = GarageDBHelper.getOpenVehiclesData(0, GarageFilter.FilterType.NONE);
         foreach (var v in vehicles)
         {
+            if (v.Level > 8)
+                continue;
             VehicleLevelRequirement vlr = DBProvider.instance<I_LevelProgressionProvider>().getVehicleLevelRequirementForLevelAndTier(v.Level + 1, v.Tier);
             PartRequirementData prd;
             // Subtype 1 reads Part1, any higher subtype reads Part2, and zero or negative throws.

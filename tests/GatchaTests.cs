@@ -244,4 +244,29 @@ public class GatchaTests : GameTest
         Assert.Equal(new[] { 1, 2, 3 }, playerCrewTypes());
         Assert.Equal(new[] { true, false, false }, new[] { s.partsReward.activeSelf, s.vehicleReward.activeSelf, s.crewReward.activeSelf });
     }
+
+    [Fact]
+    public void partsAreDrawnWithAVehicleAtTheTopLevelAndAnOwnedVehicleIsPaidItsGatchaPrice()
+    {
+        startGame();
+        setGatchaState(241, 0);
+        Vehicle buggy = vehicle(1);
+        buggy.Level = 9;
+        save(buggy);
+        GatchaScene s = openGatchaScene();
+
+        UnityEngine.Random.InitState(1);
+        s.freeButton.simulateClick();
+
+        Assert.Equal(6 + s.model.rewardData.qty, partQty(1));
+        Assert.False(s.freeButton.gameObject.activeSelf);
+
+        UnityEngine.Random.InitState(4);
+        s.paidButton.simulateClick();
+        UnityEngine.Random.InitState(4);
+        s.paidButton.simulateClick();
+
+        Assert.Equal(new[] { 1, 2, 3, 5 }, playerVehicleTypes());
+        Assert.Equal(1000 + 600, player().SoftCurrency);
+    }
 }
