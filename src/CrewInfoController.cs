@@ -88,10 +88,11 @@ public class CrewInfoController : BaseInfoPopupController
 		}
 		else
 		{
-			// Only levels up to 4 get an upgrade requirement; levels 5 to 8 stop here without a
-			// plate, cost or stat cells.
+			// Level 5 is the top level: the upgrade button is disabled, with no plate, cost or stat
+			// cells.
 			if (m_activeCrew.Level > 4)
 			{
+				setUpgradeButtonEnableState(false);
 				return;
 			}
 			// Looks up the next level's requirement: a level 3 crew shows what level 4 needs.

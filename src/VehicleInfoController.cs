@@ -84,10 +84,11 @@ public class VehicleInfoController : BaseInfoPopupController
 		vehicleRepresentation.transform.localScale = new Vector3 (1, 1, 1);
 		setIconObj (vehicleRepresentation);
 
-		// 9 is the top level: only the broken state is refreshed and no requirements are shown.
-		// Above 9 nothing more is drawn.
+		// 9 is the top level: only the broken state is refreshed, the upgrade button is disabled and
+		// no requirements are shown. Above 9 nothing more is drawn.
 		if (m_activeVehicle.Level == 9) {
 			setIsBroken (m_activeVehicle.IsBroken == 1);
+			setUpgradeButtonEnableState (false);
 			return;
 		} else if (m_activeVehicle.Level > 9) {
 			return;

@@ -17,7 +17,7 @@ public class ParametersVisualSetuper
     /// <summary>
     /// Highest crew level, used the same way by the crew overload of getParameterVisual.
     /// </summary>
-    private int MAX_LVL_CREW = 4;
+    private int MAX_LVL_CREW = 5;
 
     /// <summary>
     /// Maps a parameter key to a tk2d sprite name; an unknown key throws KeyNotFoundException when

@@ -144,6 +144,25 @@ public class CrewTests : GarageScene
     }
 
     [Fact]
+    public void theLastUpgradeShowsItsGainsAndFinishingItLeavesTheUpgradeButtonUnusable()
+    {
+        Crew flamer = crew(1);
+        flamer.Level = 4;
+        flamer.IsUpgraded = 1;
+        flamer.VictoriesCount = 4;
+        save(flamer);
+        openCrew();
+        CrewInfoController info = openInfo<CrewInfoController>("Flamer");
+        Assert.Equal(new[] { "DAMAGE 10 +2", "DPS 8 +2", "RANGE 3", "BURN 25 +11" }, stats(info));
+
+        click(info, "FinishButton");
+
+        Assert.Equal("5", text(info, "TierPlate/Level"));
+        Assert.False(click(info, "UpgradeButton"));
+        Assert.Equal((5, 0L, 1000), (crew(1).Level, crew(1).UpgradeFinishTime, player().SoftCurrency));
+    }
+
+    [Fact]
     public void theCrewIconShowsWhileAMemberCanBeUpgradedOrHasFinishedItsUpgradeAndFollowsSoftCurrency()
     {
         openCrew();

@@ -139,6 +139,27 @@ public class GarageTests : GarageScene
     }
 
     [Fact]
+    public void finishingTheLastUpgradeLeavesTheUpgradeButtonUnusable()
+    {
+        Vehicle buggy = vehicle(1);
+        buggy.Level = 8;
+        buggy.IsUpgraded = 1;
+        buggy.VictoriesCount = 8;
+        save(buggy);
+        PartsDBHelper.addParts(0, 3, 5);
+        PartsDBHelper.addParts(0, 6, 4);
+        UserDBHelper.addSoftCurrency(1000);
+        openGarage();
+        VehicleInfoController info = openInfo("Scout Buggy");
+
+        click(info, "FinishButton");
+
+        Assert.Equal("9", text(info, "TierPlate/Level"));
+        Assert.False(click(info, "UpgradeButton"));
+        Assert.Equal((9, 0L, 2000), (vehicle(1).Level, vehicle(1).UpgradeFinishTime, player().SoftCurrency));
+    }
+
+    [Fact]
     public void duringTheTutorialFinishingAnUpgradeClosesTheInfoPopup()
     {
         PlayerPrefs.SetInt("STATE_TUTORIAL_CHAPTER_END_TUTOR", 0);
