@@ -17,11 +17,9 @@ public class EditorMapLoader : MonoBehaviour {
     [SerializeField]
     private GameObject m_pointLayout;
 
+    [SerializeField]
     private MapParser.MapPoints m_mapPoints = null;
 
-    /// <summary>
-    /// Hostility is not copied here, so loaded points keep the prefab's value.
-    /// </summary>
     public List<PointController> createPoints(List<MapParser.Point> points)
     {
         var pointObjects = new List<PointController>();
@@ -42,6 +40,7 @@ public class EditorMapLoader : MonoBehaviour {
             var pointController = pointObject.GetComponent<PointController>();
             pointController.id = point.id;
             pointController.locationName = point.locationName;
+            pointController.hostility = point.hostility;
             pointObjects.Add(pointController);
         }
         return pointObjects;
@@ -64,8 +63,7 @@ public class EditorMapLoader : MonoBehaviour {
     }
 
     /// <summary>
-    /// A road is created even when an end is missing, leaving that end null; hostility is not
-    /// copied.
+    /// A road is created even when an end is missing, leaving that end null.
     /// </summary>
     public void createRoads(List<PointController> pointObjects, List<MapParser.Road> roads)
     {
@@ -80,6 +78,7 @@ public class EditorMapLoader : MonoBehaviour {
             roadController.firstPoint = firstPoint;
             roadController.secondPoint = secondPoint;
             roadController.gasCost = road.gasCost;
+            roadController.hostility = road.hostility;
         }
     }
 
@@ -136,6 +135,6 @@ public class EditorMapLoader : MonoBehaviour {
 
     void Start()
     {
-
+        createMap(m_mapPoints);
     }
 }

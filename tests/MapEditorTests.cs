@@ -84,14 +84,14 @@ public class MapEditorTests : GameTest
     }
 
     [Fact]
-    public void theEditorReadsTheSceneMapBackIntoTheSameData()
+    public void theEditorSceneBuildsItsOwnMapAtStartAndReadsItBackIntoTheSameData()
     {
-        GameObject layout = new GameObject("PointLayout");
         MapParser.MapPoints map = sampleMap();
-        editorLoader(layout).createMap(map);
-        // The designer raises the danger of the gate and of the road to it.
-        layout.GetComponentsInChildren<PointController>().Single(p => p.id == 4).hostility = 2f;
-        layout.GetComponentsInChildren<RoadController>().Single(r => ends(r) == "3-4").hostility = 1.5f;
+        // The designer raised the danger of the gate and of the road to it.
+        map.points[3].hostility = 2f;
+        map.roads[2].hostility = 1.5f;
+        set(editorLoader(new GameObject("PointLayout")), "m_mapPoints", map);
+        tick();
 
         MapParser.MapPoints parsed = new GameObject("EditorController").AddComponent<EditorController>().parseMap();
 
