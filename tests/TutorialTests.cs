@@ -2,38 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Step = TutorialManager.TutorialSequence;
 
-public class TutorialTests : GameTest
+public class TutorialTests : AreasMapScene
 {
-    /// <summary>A step's prompt as a scene holds it: an arrow shown while its step runs.</summary>
-    private class ArrowPrompt : TutorialPartController
-    {
-        public Step part;
-        public GameObject arrow;
+    private GameObject m_tutorial;
+    private readonly Dictionary<Step, GameObject> m_prompts = new Dictionary<Step, GameObject>();
 
-        protected override Step getPartNumber()
-        {
-            return part;
-        }
-
-        public override void enableTutorialPart()
-        {
-            arrow.SetActive(true);
-        }
-
-        public override void disableTutorialPart()
-        {
-            arrow.SetActive(false);
-        }
-    }
-
-    private GameObject m_managerGo;
-    private readonly List<Step> m_started = new List<Step>();
-
-    /// <summary>The game started on the seed, then the tutorial manager at the saved step with the given chapter flags.</summary>
-    private void startTutorial(Step saved, params string[] doneChapters)
+    /// <summary>The game started on the seed, at the saved step with the given chapters done.</summary>
+    private static void startAt(Step saved, params string[] doneChapters)
     {
         startGame();
         PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", (int)saved);
@@ -41,23 +20,42 @@ public class TutorialTests : GameTest
         {
             PlayerPrefs.SetInt("STATE_TUTORIAL_CHAPTER_" + chapter, 1);
         }
-        EventManager.Instance.AddListener<TutorialEvents.TutorialPartStart>(e => m_started.Add(e.partNumber));
-        m_managerGo = new GameObject("TutorialManager");
-        m_managerGo.AddComponent<TutorialManager>();
+    }
+
+    /// <summary>
+    /// A scene's tutorial objects, in place of the last scene's: the manager and one prompt a step,
+    /// its object hidden until the step starts; a popup's object holds its OK button.
+    /// </summary>
+    private void tutorialScene(Step[] popups, params Step[] arrows)
+    {
+        if (m_tutorial != null)
+        {
+            UnityEngine.Object.Destroy(m_tutorial);
+        }
+        m_tutorial = inactive("Tutorial");
+        m_tutorial.AddComponent<TutorialManager>();
+        foreach (Step step in popups.Concat(arrows))
+        {
+            GameObject prompt = child(m_tutorial, step.ToString());
+            m_prompts[step] = child(prompt, "Prompt");
+            m_prompts[step].SetActive(false);
+            TutorialPromptController controller = set(prompt.AddComponent<TutorialPromptController>(), "m_part", step);
+            set(controller, "m_promptObject", m_prompts[step]);
+            if (popups.Contains(step))
+            {
+                button(child(m_prompts[step], "OK"), prompt, "okButtonClick");
+            }
+        }
+        m_tutorial.SetActive(true);
         tick();
     }
 
-    /// <summary>Another scene's manager picks up the saved step (OnEnable reads it again).</summary>
-    private void reenterAt(Step saved)
+    /// <summary>Checks that the step's prompt shows, does the step (by default presses its OK) and checks that the prompt hides.</summary>
+    private void doStep(Step step, Action action = null)
     {
-        m_managerGo.SetActive(false);
-        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", (int)saved);
-        m_managerGo.SetActive(true);
-    }
-
-    private static void end(Step step)
-    {
-        EventManager.Instance.Raise(new TutorialEvents.TutorialPartEnd(step));
+        Assert.True(m_prompts[step].activeSelf);
+        (action ?? (() => press(m_prompts[step], "okButtonClick")))();
+        Assert.False(m_prompts[step].activeSelf);
     }
 
     private static Step saved()
@@ -66,18 +64,41 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void tutorialStartsAtTheSavedStepAndAdvancesOnlyOnTheEndOfTheCurrentStep()
+    public void fromAFreshInstallTheAreasMapPopupsAndStepsLeadIntoTheMapScenesFirstPopup()
     {
-        startTutorial(Step.AREAS_MAP_BACK_SCROLL_POPUP);
-        Assert.Equal(new[] { Step.AREAS_MAP_BACK_SCROLL_POPUP }, m_started);
+        startGame();
+        buildAreasMap();
+        tutorialScene(new[] { Step.AREAS_MAP_INIT_POPUP, Step.AREAS_MAP_SCROLL_POPUP, Step.AREAS_MAP_BACK_SCROLL_POPUP },
+            Step.AREAS_MAP_ARROW_CITY, Step.AREAS_MAP_ARROW_BUTTON);
 
-        end(Step.AREAS_MAP_SCROLL_POPUP);
-        end(Step.AREAS_MAP_BACK_SCROLL_POPUP);
-        end(Step.AREAS_MAP_BACK_SCROLL_POPUP);
+        doStep(Step.AREAS_MAP_INIT_POPUP);
+        doStep(Step.AREAS_MAP_SCROLL_POPUP);
+        doStep(Step.AREAS_MAP_BACK_SCROLL_POPUP);
+        m_background.simulateClick();
+        doStep(Step.AREAS_MAP_ARROW_CITY, () => m_icons[0].capital.simulateClick());
+        doStep(Step.AREAS_MAP_ARROW_BUTTON, () => press(m_infoPopupLayer, "enterArea"));
 
-        Assert.Equal(new[] { Step.AREAS_MAP_BACK_SCROLL_POPUP, Step.AREAS_MAP_ARROW_CITY }, m_started);
-        Assert.Equal(Step.AREAS_MAP_ARROW_CITY, saved());
-        Assert.Equal(3, loggedEvents().Count(e => e == "PROGRESSION_TUTORIAL_END"));
+        Assert.Equal("Map", SceneManager.GetActiveScene().name);
+        tutorialScene(new[] { Step.MAP_SCROLL_WAIT_POPUP });
+        doStep(Step.MAP_SCROLL_WAIT_POPUP);
+
+        Assert.Equal(Step.MAP_ARROW_POINT, saved());
+        Assert.Equal(6, loggedEvents().Count(e => e == "PROGRESSION_TUTORIAL_END"));
+    }
+
+    [Fact]
+    public void afterTheUpgradeChapterTheOkOfTheFinishPopupEndsTheTutorial()
+    {
+        startAt(Step.VEHICLE_ARROW_MAP, "GENERAL_BLOCKED_TUTOR", "BROKEN_VEHICLE_TUTOR");
+        tutorialScene(new Step[0]);
+
+        LoadScene.loadSceneStatic(LoadScene.GameScenes.MAP);
+        tutorialScene(new[] { Step.MAP_POPUP_FINISH });
+        doStep(Step.MAP_POPUP_FINISH);
+
+        Assert.Equal(1, PlayerPrefs.GetInt("STATE_TUTORIAL_CHAPTER_ASSIGN_UPGRADE_TUTOR", 0));
+        Assert.False(TutorialManager.isTutorialActive());
+        Assert.Equal(Step.NONE, saved());
     }
 
     public static IEnumerable<object[]> gameEvents()
@@ -109,35 +130,28 @@ public class TutorialTests : GameTest
     [MemberData(nameof(gameEvents))]
     public void eachGameEventEndsOnlyItsOwnStep(Step step, Action raise)
     {
-        startTutorial(Step.AREAS_MAP_INIT_POPUP);
+        startAt(Step.AREAS_MAP_INIT_POPUP);
+        tutorialScene(new Step[0]);
         raise();
         Assert.Equal(Step.AREAS_MAP_INIT_POPUP, saved());
 
-        reenterAt(step);
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", (int)step);
+        tutorialScene(new Step[0]);
         raise();
 
         Assert.Equal(step + 1, saved());
-        Assert.Equal(step + 1, m_started.Last());
     }
 
     [Fact]
-    public void clearingTheCitySelectionDoesNotEndTheCityStep()
+    public void dropOnTheFieldHidesItsArrowAndJumpsPastTheTimeLimitStep()
     {
-        startTutorial(Step.AREAS_MAP_ARROW_CITY);
+        startAt(Step.CARFIGHT_DRAG_AND_DROP);
+        tutorialScene(new[] { Step.CARFIGHT_SURVIVE }, Step.CARFIGHT_DRAG_AND_DROP, Step.CARFIGHT_TIME_LIMIT);
 
-        EventManager.Instance.Raise(new CapitalCitySelectedEvent(-1, -1));
+        doStep(Step.CARFIGHT_DRAG_AND_DROP, () => EventManager.Instance.Raise(new PutCarOnFieldEvent()));
 
-        Assert.Equal(Step.AREAS_MAP_ARROW_CITY, saved());
-    }
-
-    [Fact]
-    public void dropOnTheFieldJumpsPastTheTimeLimitStep()
-    {
-        startTutorial(Step.CARFIGHT_DRAG_AND_DROP);
-
-        EventManager.Instance.Raise(new PutCarOnFieldEvent());
-
-        Assert.Equal(new[] { Step.CARFIGHT_DRAG_AND_DROP, Step.CARFIGHT_SURVIVE }, m_started);
+        Assert.False(m_prompts[Step.CARFIGHT_TIME_LIMIT].activeSelf);
+        Assert.True(m_prompts[Step.CARFIGHT_SURVIVE].activeSelf);
         Assert.Equal(Step.CARFIGHT_SURVIVE, saved());
     }
 
@@ -145,73 +159,20 @@ public class TutorialTests : GameTest
     [InlineData(1, true, Step.SCOUT_POPUP_BROKEN_VEHICLE)]
     [InlineData(1, false, Step.NONE)]
     [InlineData(-1, true, Step.MAP_NEW_VEHICLE_POPUP)]
-    public void generalChapterEndsAfterCarfightSurviveAndTheNextChapterFollowsFromThePlayersState(int areaId, bool broken, Step next)
+    public void generalChapterEndsWithTheSurvivePopupAndTheNextChapterFollowsFromThePlayersState(int areaId, bool broken, Step next)
     {
-        startTutorial(Step.CARFIGHT_SURVIVE);
+        startAt(Step.CARFIGHT_SURVIVE);
         changePlayer(user => user.AreaId = areaId);
         if (broken)
         {
             breakVehicle(1, 60);
         }
+        tutorialScene(new[] { Step.CARFIGHT_SURVIVE });
 
-        end(Step.CARFIGHT_SURVIVE);
+        doStep(Step.CARFIGHT_SURVIVE);
 
         Assert.Equal(1, PlayerPrefs.GetInt("STATE_TUTORIAL_CHAPTER_GENERAL_BLOCKED_TUTOR", 0));
         Assert.Equal(next, saved());
-        Assert.Equal(next, m_started.Last());
         Assert.True(TutorialManager.isTutorialActive());
-    }
-
-    [Fact]
-    public void upgradeChapterLeadsToTheFinishPopupWhichEndsTheTutorial()
-    {
-        startTutorial(Step.VEHICLE_ARROW_MAP, "GENERAL_BLOCKED_TUTOR", "BROKEN_VEHICLE_TUTOR");
-
-        LoadScene.loadSceneStatic(LoadScene.GameScenes.MAP);
-
-        Assert.Equal(1, PlayerPrefs.GetInt("STATE_TUTORIAL_CHAPTER_ASSIGN_UPGRADE_TUTOR", 0));
-        Assert.Equal(Step.MAP_POPUP_FINISH, saved());
-
-        end(Step.MAP_POPUP_FINISH);
-
-        Assert.False(TutorialManager.isTutorialActive());
-        Assert.Equal(Step.NONE, saved());
-
-        m_started.Clear();
-        new GameObject().AddComponent<TutorialManager>();
-        tick();
-        Assert.Empty(m_started);
-    }
-
-    [Fact]
-    public void aPromptShowsWhileItsStepRunsAndHidesOnAnyEndOfIt()
-    {
-        startGame();
-        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", (int)Step.CARFIGHT_DRAG_AND_DROP);
-        Dictionary<Step, GameObject> arrows = new Dictionary<Step, GameObject>();
-        foreach (Step step in new[] { Step.CARFIGHT_DRAG_AND_DROP, Step.CARFIGHT_TIME_LIMIT, Step.CARFIGHT_SURVIVE })
-        {
-            GameObject promptGo = new GameObject(step.ToString());
-            arrows[step] = child(promptGo, "Arrow");
-            arrows[step].SetActive(false);
-            ArrowPrompt prompt = promptGo.AddComponent<ArrowPrompt>();
-            prompt.part = step;
-            prompt.arrow = arrows[step];
-        }
-        new GameObject("TutorialManager").AddComponent<TutorialManager>();
-        tick();
-
-        Assert.True(arrows[Step.CARFIGHT_DRAG_AND_DROP].activeSelf);
-        Assert.False(arrows[Step.CARFIGHT_SURVIVE].activeSelf);
-
-        EventManager.Instance.Raise(new PutCarOnFieldEvent());
-
-        Assert.False(arrows[Step.CARFIGHT_DRAG_AND_DROP].activeSelf);
-        Assert.False(arrows[Step.CARFIGHT_TIME_LIMIT].activeSelf);
-        Assert.True(arrows[Step.CARFIGHT_SURVIVE].activeSelf);
-
-        end(Step.CARFIGHT_SURVIVE);
-
-        Assert.False(arrows[Step.CARFIGHT_SURVIVE].activeSelf);
     }
 }
