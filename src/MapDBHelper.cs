@@ -464,6 +464,18 @@ public class MapDBHelper
 		if(!UserDBHelper.trySpendPlayerHardCorrency(skipCost))
 			return false;
 
+		EventManager.Instance.Raise(new HardCurrencyChangeEvent(user.HardCurrency));
+		reachDestination();
+		return true;
+	}
+
+	/// <summary>
+	/// The convoy arrives: the destination becomes its location and is added to the visited ones,
+	/// and it is on no road.
+	/// </summary>
+	public static void reachDestination()
+	{
+		User user = UserDBHelper.getPlayerData();
 		user.LocationId = user.DestinationId;
 		user.VisitedLocations = updateVisitedPoints(user.VisitedLocations, user.LocationId);
 
@@ -473,11 +485,9 @@ public class MapDBHelper
 
 		updateUser(user);
 
-		EventManager.Instance.Raise(new HardCurrencyChangeEvent(user.HardCurrency));
 		EventManager.Instance.Raise(new ConvoyPositionChanged(user.LocationId, user.DestinationId));
 		EventManager.Instance.Raise(new ConvoyLocationReachedEvent(user.LocationId));
 		GameAnalyticsController.destinationReached(user);
-		return true;
 	}
 
 	/// <summary>
