@@ -8,9 +8,14 @@ using UnityEngine;
 /// </summary>
 public class RivalScoutController : MonoBehaviour
 {
-    [SerializeField] private RivalConvoyView m_rivalConvoyPrefab;
-    [SerializeField] private Transform m_rivalsLayout;
-    [SerializeField] private GameObject m_attackButton;
+    [SerializeField]
+    private RivalConvoyView m_rivalConvoyPrefab;
+
+    [SerializeField]
+    private Transform m_rivalsLayout;
+
+    [SerializeField]
+    private GameObject m_attackButton;
 
     private int m_selectedRivalUserId = -1;
 
