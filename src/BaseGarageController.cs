@@ -118,11 +118,13 @@ public class BaseGarageController : MonoBehaviour
 	{
 		m_activeVehicleElement = null;
 		
-		// m_scrollElementFake must be set when this runs; with a null value the Destroy call
-		// throws.
 		m_IsScroolInteracted = false;
 
-		UnityEngine.Object.Destroy (m_scrollElementFake.gameObject);
+		// The Convoy screen's picker never sets m_scrollElementFake.
+		if (m_scrollElementFake != null)
+		{
+			UnityEngine.Object.Destroy (m_scrollElementFake.gameObject);
+		}
 		
 		m_scrollElementFake = null;
 		m_scrollUIItem.enabled = true;

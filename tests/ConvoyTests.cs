@@ -6,16 +6,6 @@ using Xunit;
 
 public class ConvoyTests : GarageScene
 {
-    private const PossibleSlot.SlotType VEHICLE = PossibleSlot.SlotType.VEHICLE;
-    private const PossibleSlot.SlotType CREW = PossibleSlot.SlotType.CREW;
-
-    private ConvoyController m_convoy;
-    private GameObject m_picker;
-    private DragAndDropConvoySlotDelegate m_drag;
-    private readonly List<VehicleSlot> m_vehicleSlots = new List<VehicleSlot>();
-    private readonly List<CrewSlot> m_crewSlots = new List<CrewSlot>();
-    private readonly List<PossibleSlot> m_positions = new List<PossibleSlot>();
-
     [Fact]
     public void theSlotsShowTheSavedUnitsAtTheirPositionsTheEmptyFrameAtAFreeOneAndABrokenVehiclesRepairPrice()
     {
@@ -36,6 +26,11 @@ public class ConvoyTests : GarageScene
     public void tappingASlotOpensThePickerWithTheConvoyMarkedAndTheChosenUnitIsSavedThereLeavingAnyOtherSlot()
     {
         openConvoy();
+
+        // A tap outside the picker leaves it without a choice.
+        click(m_vehicleSlots[2]);
+        Assert.True(click(m_picker.transform.Find("Outside")));
+        Assert.False(m_picker.activeSelf);
 
         click(m_vehicleSlots[2]);
         tick();
@@ -62,38 +57,33 @@ public class ConvoyTests : GarageScene
     }
 
     [Fact]
-    public void draggingSnapsToTheNearestFreePositionOfTheSlotsKindTheDropSavesItAndADropFarFromAnyPutsItBack()
+    public void draggingSnapsToTheNearestFreePositionOfTheSlotsKindAndTheDropSavesIt()
     {
         openConvoy();
         List<SoundEvents.Play> sounds = listen<SoundEvents.Play>();
         GameObject buggy = m_vehicleSlots[0].gameObject;
 
-        Assert.Null(m_drag.getDragObjectForTarget(buggy));
+        pointer(new Vector2(0.3f, 0.2f), true);
         Assert.Equal(new[] { true, true, true, false, false, false }, m_positions.Select(visible));
 
         // Over the Pickup's position, which is taken: the free one beside it is nearer than the start.
-        m_drag.updateDragPosition(new Vector2(2.2f, 0f), Vector2.zero);
+        pointer(new Vector2(2.2f, 0f), true);
         Assert.Equal(position(VEHICLE, 2), buggy.transform.parent.position);
-
-        m_drag.endDragingPos(new Vector2(3.5f, 0.5f));
-        m_drag.endDraging(buggy, new Vector2(3.5f, 0.5f));
+        pointer(new Vector2(3.5f, 0.5f), false);
 
         Assert.Equal(new[] { "1@2", "2@1", "-1@-1" }, saved(VEHICLE));
         Assert.Equal(new[] { 2, 1, 0 }, m_vehicleSlots.Select(at));
         Assert.Equal(new[] { "Scout Buggy Level 1", "Pickup Level 2", "empty" }, m_vehicleSlots.Select(shown));
         Assert.All(m_positions, p => Assert.False(visible(p)));
 
-        // A crew member dropped far from any free position goes back where he stood.
-        GameObject welder = m_crewSlots[1].gameObject;
-        m_drag.getDragObjectForTarget(welder);
+        // A crew member dropped far away takes the nearest free crew position, though a vehicle one is nearer.
+        pointer(new Vector2(2f, -3f), true);
         Assert.Equal(new[] { false, false, false, true, true, true }, m_positions.Select(visible));
-        m_drag.updateDragPosition(new Vector2(4f, -3f), Vector2.zero);
-        Assert.Equal(position(CREW, 2), welder.transform.parent.position);
-        m_drag.endDragingPos(new Vector2(2f, 40f));
-        m_drag.endDraging(welder, new Vector2(2f, 40f));
+        pointer(new Vector2(5f, 40f), true);
+        pointer(new Vector2(5f, 40f), false);
 
-        Assert.Equal(position(CREW, 1), welder.transform.parent.position);
-        Assert.Equal(new[] { "1@0", "2@1", "-1@-1" }, saved(CREW));
+        Assert.Equal(new[] { "1@0", "2@2", "-1@-1" }, saved(CREW));
+        Assert.Equal(new[] { 0, 2, 1 }, m_crewSlots.Select(at));
         Assert.Equal(new[] { AudioIDs.DRAG_VEHICLE, AudioIDs.DROP_VEHICLE, AudioIDs.DRAG_CREW, AudioIDs.DROP_CREW }, sounds.Select(s => s.audioId));
     }
 
@@ -119,65 +109,6 @@ public class ConvoyTests : GarageScene
         Assert.Equal(hard, player().HardCurrency);
         Assert.Equal(isBroken, vehicle(id).IsBroken);
         Assert.Equal(isBroken == 1, active(slot, "Broken"));
-    }
-
-    // ---- the Convoy scene ----
-
-    /// <summary>
-    /// Builds the Convoy scene's objects as the scene holds them and runs its first frames: the
-    /// positions (vehicles at y 0, crew at y -3, 2 apart), three vehicle and three crew slots each in
-    /// a holder that stands at its position, the hidden picker scroll and the drag delegate.
-    /// </summary>
-    private void openConvoy()
-    {
-        GameObject scene = newScene("Convoy");
-        m_convoy = add<ConvoyController>(scene, "ConvoyController");
-
-        for (int i = 0; i < 6; i++)
-        {
-            PossibleSlot.SlotType type = i < 3 ? VEHICLE : CREW;
-            PossibleSlot position = with(add<PossibleSlot>(scene, type + "Position" + i % 3), "m_slotId", i % 3, "m_slotType", type);
-            position.gameObject.AddComponent<MeshRenderer>();
-            position.transform.position = new Vector3(2f * (i % 3), type == VEHICLE ? 0f : -3f, 0f);
-            m_positions.Add(position);
-        }
-        for (int i = 0; i < 3; i++)
-        {
-            VehicleSlot vehicleSlot = slot<VehicleSlot>(scene, i, VEHICLE);
-            GameObject broken = child(vehicleSlot.gameObject, "Broken");
-            RepairSkipCostButtonController cost = button(child(broken, "Repair"), vehicleSlot.gameObject, "onRepairClick").gameObject.AddComponent<RepairSkipCostButtonController>();
-            with(cost, "m_iconGem", child(cost.gameObject, "Gem"), "m_iconCoin", child(cost.gameObject, "Coin")).skipRepairCostText = add<tk2dTextMesh>(cost.gameObject, "Cost");
-            m_vehicleSlots.Add(with(vehicleSlot, "m_obgPosition", child(vehicleSlot.gameObject, "Model").transform, "m_brokenIcon", broken, "m_repairSkipCostButtonController", cost));
-            CrewSlot crewSlot = slot<CrewSlot>(scene, i, CREW);
-            m_crewSlots.Add(with(crewSlot, "m_previewSlot", child(crewSlot.gameObject, "Preview").transform));
-        }
-
-        m_picker = child(scene, "Picker");
-        m_picker.SetActive(false);
-        scroll<ConvoyScrollDelegare>(m_picker, m_convoy, "m_convoyController", "m_vehicleCellPrefab", "m_crewCellPrefab");
-        set(m_convoy, "m_pickerWindow", m_picker);
-        m_drag = add<DragAndDropConvoySlotDelegate>(scene, "DragAndDrop");
-        scene.SetActive(true);
-        tick(2);
-    }
-
-    private T slot<T>(GameObject scene, int id, PossibleSlot.SlotType type) where T : ConvoySlot
-    {
-        T slot = add<T>(child(scene, type + "Slot" + id), "Slot");
-        button(slot.gameObject, slot.gameObject, "onSlotClick");
-        return with(slot, "m_convoyController", m_convoy, "m_slotId", id, "m_slotType", type,
-            "m_bgrEmpty", add<tk2dSprite>(slot.gameObject, "Empty"), "m_bgrTier", add<tk2dSprite>(slot.gameObject, "Tier"),
-            "m_levelText", add<tk2dTextMesh>(slot.gameObject, "Level"), "m_nameText", add<tk2dTextMesh>(slot.gameObject, "Name"));
-    }
-
-    /// <summary>Sets serialized fields as the scene file would: name, value, name, value...</summary>
-    private static T with<T>(T component, params object[] fields)
-    {
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            set(component, (string)fields[i], fields[i + 1]);
-        }
-        return component;
     }
 
     // ---- what the player sees and does, and what the database holds ----

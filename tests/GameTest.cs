@@ -108,6 +108,16 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>
+    /// One frame with the pointer at a world point, pressed or not; the scene's camera stands at the
+    /// origin, 10 units high on the 1080-pixel screen (108 pixels a unit, 1920 wide).
+    /// </summary>
+    protected static void pointer(Vector2 world, bool pressed)
+    {
+        Input.simulatePointer(new Vector3(960f + 108f * world.x, 540f + 108f * world.y, 0f), pressed);
+        tick();
+    }
+
     // ---- the data the tests change and read ----
 
     protected static List<T> listen<T>() where T : GameEvent

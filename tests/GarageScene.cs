@@ -14,6 +14,15 @@ public abstract class GarageScene : GameTest
     protected tk2dTextMesh m_unlockedTip;
     protected tk2dUIItem m_scrollItem;
 
+    protected const PossibleSlot.SlotType VEHICLE = PossibleSlot.SlotType.VEHICLE;
+    protected const PossibleSlot.SlotType CREW = PossibleSlot.SlotType.CREW;
+
+    protected ConvoyController m_convoy;
+    protected GameObject m_picker;
+    protected readonly List<VehicleSlot> m_vehicleSlots = new List<VehicleSlot>();
+    protected readonly List<CrewSlot> m_crewSlots = new List<CrewSlot>();
+    protected readonly List<PossibleSlot> m_positions = new List<PossibleSlot>();
+
     /// <summary>
     /// The scene, left inactive for the caller to finish, with its camera; the unit icons and the
     /// other prefabs go under an inactive holder.
@@ -85,6 +94,67 @@ public abstract class GarageScene : GameTest
         GameObject icon = child(reminder.gameObject, "UpgradeIcon");
         set(reminder, "m_upgradedIcon", icon);
         return icon;
+    }
+
+    /// <summary>
+    /// Builds the Convoy scene's objects as the scene holds them and runs its first frames: the
+    /// positions (vehicles at y 0, crew at y -3, 2 apart), three vehicle and three crew slots each in
+    /// a holder that stands at its position (a 1 x 1 collider on each slot), the hidden picker (its
+    /// scroll, and the zone outside it that closes it) and the drag and drop driver with its delegate.
+    /// </summary>
+    protected void openConvoy()
+    {
+        GameObject scene = newScene("Convoy");
+        m_convoy = add<ConvoyController>(scene, "ConvoyController");
+
+        for (int i = 0; i < 6; i++)
+        {
+            PossibleSlot.SlotType type = i < 3 ? VEHICLE : CREW;
+            PossibleSlot position = with(add<PossibleSlot>(scene, type + "Position" + i % 3), "m_slotId", i % 3, "m_slotType", type);
+            position.gameObject.AddComponent<MeshRenderer>();
+            position.transform.position = new Vector3(2f * (i % 3), type == VEHICLE ? 0f : -3f, 0f);
+            m_positions.Add(position);
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            VehicleSlot vehicleSlot = slot<VehicleSlot>(scene, i, VEHICLE);
+            GameObject broken = child(vehicleSlot.gameObject, "Broken");
+            RepairSkipCostButtonController cost = button(child(broken, "Repair"), vehicleSlot.gameObject, "onRepairClick").gameObject.AddComponent<RepairSkipCostButtonController>();
+            with(cost, "m_iconGem", child(cost.gameObject, "Gem"), "m_iconCoin", child(cost.gameObject, "Coin")).skipRepairCostText = add<tk2dTextMesh>(cost.gameObject, "Cost");
+            m_vehicleSlots.Add(with(vehicleSlot, "m_obgPosition", child(vehicleSlot.gameObject, "Model").transform, "m_brokenIcon", broken, "m_repairSkipCostButtonController", cost));
+            CrewSlot crewSlot = slot<CrewSlot>(scene, i, CREW);
+            m_crewSlots.Add(with(crewSlot, "m_previewSlot", child(crewSlot.gameObject, "Preview").transform));
+        }
+
+        m_picker = child(scene, "Picker");
+        m_picker.SetActive(false);
+        scroll<ConvoyScrollDelegare>(m_picker, m_convoy, "m_convoyController", "m_vehicleCellPrefab", "m_crewCellPrefab");
+        set(m_convoy, "m_pickerWindow", m_picker);
+        set(m_convoy, "m_afterClickZone", m_picker);
+        button(child(m_picker, "Outside"), m_convoy.gameObject, "onAfterClickZoneClick");
+        GameObject dragAndDrop = child(scene, "DragAndDrop");
+        set(dragAndDrop.AddComponent<UIDragAndDrop.DragAndDropController>(), "m_dragAndDropDelegate", dragAndDrop.AddComponent<DragAndDropConvoySlotDelegate>());
+        scene.SetActive(true);
+        tick(2);
+    }
+
+    private T slot<T>(GameObject scene, int id, PossibleSlot.SlotType type) where T : ConvoySlot
+    {
+        T slot = add<T>(child(scene, type + "Slot" + id), "Slot");
+        button(slot.gameObject, slot.gameObject, "onSlotClick").gameObject.AddComponent<BoxCollider2D>();
+        return with(slot, "m_convoyController", m_convoy, "m_slotId", id, "m_slotType", type,
+            "m_bgrEmpty", add<tk2dSprite>(slot.gameObject, "Empty"), "m_bgrTier", add<tk2dSprite>(slot.gameObject, "Tier"),
+            "m_levelText", add<tk2dTextMesh>(slot.gameObject, "Level"), "m_nameText", add<tk2dTextMesh>(slot.gameObject, "Name"));
+    }
+
+    /// <summary>Sets serialized fields as the scene file would: name, value, name, value...</summary>
+    protected static T with<T>(T component, params object[] fields)
+    {
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            set(component, (string)fields[i], fields[i + 1]);
+        }
+        return component;
     }
 
     private GarageScrollRow rowPrefab(string[] cellFields)

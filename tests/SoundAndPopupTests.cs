@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class SoundAndPopupTests : GameTest
+public class SoundAndPopupTests : GarageScene
 {
     private GameObject m_soundGo;
     private AudioBank m_bank;
@@ -51,14 +51,14 @@ public class SoundAndPopupTests : GameTest
     }
 
     [Fact]
-    public void aDragAndADropPlayTheirSoundsOnceAndAnIdWithoutAClipPlaysNothing()
+    public void aVehicleDraggedAndDroppedOnTheConvoyScreenPlaysEachSoundOnceAndAnIdWithoutAClipPlaysNothing()
     {
         placeSoundPlayer();
         startGame();
+        openConvoy();
 
-        // As DragAndDropConvoySlotDelegate raises them when a vehicle is picked up and dropped.
-        EventManager.Instance.Raise(new SoundEvents.Play(AudioIDs.DRAG_VEHICLE));
-        EventManager.Instance.Raise(new SoundEvents.Play(AudioIDs.DROP_VEHICLE));
+        pointer(Vector2.zero, true);
+        pointer(Vector2.zero, false);
         EventManager.Instance.Raise(new SoundEvents.Play(AudioIDs.CLICK_BUTTON_01));
 
         List<AudioSource> sources = playing();

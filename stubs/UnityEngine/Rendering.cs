@@ -52,6 +52,12 @@ namespace UnityEngine
             float halfWidth = m_orthographicSize * m_aspect;
             return new Vector3(c.x + (position.x * 2f - 1f) * halfWidth, c.y + (position.y * 2f - 1f) * halfHeight, c.z + position.z);
         }
+
+        /// <summary>The screen is 1080 pixels high and aspect times that wide; (0,0) is its bottom-left.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return ViewportToWorldPoint(new Vector3(position.x / (1080f * m_aspect), position.y / 1080f, position.z));
+        }
     }
 
     /// <summary>
