@@ -73,6 +73,7 @@ public class ConvoyTests : GarageScene
 
         Assert.Equal(new[] { "1@2", "2@1", "-1@-1" }, saved(VEHICLE));
         Assert.Equal(new[] { 2, 1, 0 }, m_vehicleSlots.Select(at));
+        Assert.Equal(buggy.transform.parent.position, buggy.transform.position);
         Assert.Equal(new[] { "Scout Buggy Level 1", "Pickup Level 2", "empty" }, m_vehicleSlots.Select(shown));
         Assert.All(m_positions, p => Assert.False(visible(p)));
 
