@@ -40,4 +40,16 @@ public class PointController :
 		get { return m_hostility; }
 		set { m_hostility = value; }
 	}
+
+    /// <summary>
+    /// A tap on the point: a reachable point goes to the location panel; any other opens nothing.
+    /// </summary>
+    void pointClick()
+    {
+        if (MapDBHelper.isReachable(m_id))
+        {
+            FindObjectOfType<LocationPanelModel>().pointController = this;
+            EventManager.Instance.Raise(new NextLocationClicked());
+        }
+    }
 }

@@ -129,6 +129,23 @@ public abstract class GameTest : IDisposable
         UserDBHelper.updatePlayer(user);
     }
 
+    /// <summary>
+    /// What AreaMapController.enterAreaInternal writes: the area's start point, no destination,
+    /// the start point added to the visited ones.
+    /// </summary>
+    protected static void enterArea(int areaId)
+    {
+        Area area = MapDBHelper.getArea(areaId);
+        changePlayer(user =>
+        {
+            user.LocationId = area.StartPointId;
+            user.AreaId = area.Id;
+            user.DestinationId = -1;
+            user.Position = 0;
+            user.VisitedLocations = MapDBHelper.updateVisitedPoints(user.VisitedLocations, area.StartPointId);
+        });
+    }
+
     protected static Vehicle vehicle(int id)
     {
         return DBProvider.instance<I_GarageDBProvider>().getUserVehicleWithId(0, id);

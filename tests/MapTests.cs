@@ -40,6 +40,7 @@ public class MapTests : GameTest
     {
         GameObject point = child(m_prefabs, "MapPoint");
         point.AddComponent<PointController>();
+        button(point, point, "pointClick");
         LocationVisualizer visualizer = point.AddComponent<LocationVisualizer>();
         foreach (string visual in new[] { "m_pointVisual", "m_capitalCityVisual", "m_blackMarketVisual", "m_gasStationVisual", "m_blockadeVisual" })
         {
@@ -61,6 +62,102 @@ public class MapTests : GameTest
     private static bool childShown(Component parent, string name)
     {
         return parent.transform.Cast<Transform>().Single(t => t.gameObject.name == name).gameObject.activeSelf;
+    }
+
+    /// <summary>
+    /// The Map scene: the map and the convoy marker under Map, the location panel, the map controller
+    /// with the blockade popup prefab, the skip button and the tutorial manager. Returns Map.
+    /// </summary>
+    private GameObject mapScene()
+    {
+        GameObject map = new GameObject("Map");
+        mapLoader().transform.parent = map.transform;
+        child(map, "Convoy").AddComponent<ConvoyMapPosController>();
+        GameObject panel = new GameObject("LocationPanel");
+        LocationPanelView view = panel.AddComponent<LocationPanelView>();
+        GameObject shown = child(panel, "panel");
+        shown.SetActive(false);
+        set(view, "m_locationPanelModel", panel.AddComponent<LocationPanelModel>());
+        set(view, "m_panelObject", shown);
+        set(view, "m_locationNameText", text(shown, "name"));
+        set(view, "m_gasCostText", text(shown, "gasCost"));
+        button(child(shown, "go"), panel, "go");
+        set(new GameObject("MapController").AddComponent<MapController>(), "m_blockadePopupPrefab", blockadePopupPrefab());
+        GameObject skip = new GameObject("SkipButton");
+        button(skip, skip.AddComponent<SkipMoving>().gameObject, "click");
+        new GameObject("TutorialManager").AddComponent<TutorialManager>();
+        tick(2);
+        return map;
+    }
+
+    private static tk2dUIItem item(string name)
+    {
+        return Object.FindObjectsOfType<tk2dUIItem>().Single(i => i.name == name);
+    }
+
+    private static bool tapPoint(int id)
+    {
+        return Object.FindObjectsOfType<PointController>().Single(p => p.id == id).GetComponent<tk2dUIItem>().simulateClick();
+    }
+
+    private static string shownText(string name)
+    {
+        return Object.FindObjectsOfType<tk2dTextMesh>().Single(t => t.name == name).text;
+    }
+
+    private static int tutorialPart()
+    {
+        return PlayerPrefs.GetInt("CURRENT_TUTORIAL_PART", 0);
+    }
+
+    [Fact]
+    public void tappingAReachablePointShowsItsNameAndRoadGasCostAndEndsTheTutorialsPointStep()
+    {
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", 7);
+        enterArea(1);
+        mapScene();
+
+        Assert.True(tapPoint(3));
+
+        Assert.Equal("Scrap Bazaar", shownText("name"));
+        Assert.Equal("12", shownText("gasCost"));
+        Assert.True(item("go").isActiveAndEnabled);
+        Assert.Equal(8, tutorialPart());
+    }
+
+    [Fact]
+    public void anUnreachablePointOpensNothingAndGoIsRefusedWithTooLittleGas()
+    {
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", 7);
+        enterArea(1);
+        changePlayer(user => user.Gas = 11);
+        mapScene();
+
+        tapPoint(4);
+
+        Assert.Empty(Object.FindObjectsOfType<tk2dTextMesh>());
+        Assert.Equal(7, tutorialPart());
+
+        tapPoint(3);
+        item("go").simulateClick();
+
+        Assert.Equal((11, -1), (player().Gas, player().DestinationId));
+        Assert.Equal(8, tutorialPart());
+    }
+
+    [Fact]
+    public void theConvoyMarkerStandsOnItsPointOrAlongTheRoadByItsPosition()
+    {
+        setPlayer(1, 1, 3, "1");
+        changePlayer(user => user.Position = 3);
+        mapScene();
+        Transform convoy = Object.FindObjectOfType<ConvoyMapPosController>().transform;
+
+        Assert.Equal(new Vector3(0.5f, 1f, 0f), convoy.position);
+
+        item("SkipButton").simulateClick();
+
+        Assert.Equal(new Vector3(2f, 4f, 0f), convoy.position);
     }
 
     [Fact]
@@ -136,13 +233,13 @@ public class MapTests : GameTest
         Assert.Equal(40f, background.dimensions.y);
     }
 
-    /// <summary>The blockade popup as the scene holds it; returns its pay button.</summary>
-    private static tk2dUIItem blockadePopup(out tk2dTextMesh details, out tk2dTextMesh price, out GameObject popup)
+    /// <summary>The blockade popup prefab that the Map controller opens.</summary>
+    private GameObject blockadePopupPrefab()
     {
-        popup = inactive("BlockadePopup");
+        GameObject popup = child(m_prefabs, "BlockadePopup");
         BlockadePopupView view = popup.AddComponent<BlockadePopupView>();
-        details = text(popup, "details");
-        price = text(popup, "price");
+        tk2dTextMesh details = text(popup, "details");
+        tk2dTextMesh price = text(popup, "price");
         tk2dUIItem payButton = button(child(popup, "pay"), popup, "payTax");
         ButtonLockSwitch lockSwitch = payButton.gameObject.AddComponent<ButtonLockSwitch>();
         set(lockSwitch, "m_buttonBoxCollider", payButton.gameObject.AddComponent<BoxCollider2D>());
@@ -151,8 +248,7 @@ public class MapTests : GameTest
         set(view, "m_priceText", price);
         set(view, "m_popupObject", popup);
         set(view, "m_payButtonLockSwitch", lockSwitch);
-        popup.SetActive(true);
-        return payButton;
+        return popup;
     }
 
     [Fact]
@@ -160,13 +256,13 @@ public class MapTests : GameTest
     {
         setPlayer(1, 4, -1, "1,3,4");
         List<ConvoyMoveStartedEvent> moves = listen<ConvoyMoveStartedEvent>();
-        tk2dUIItem payButton = blockadePopup(out tk2dTextMesh details, out tk2dTextMesh price, out GameObject popup);
-        tick();
+        mapScene();
+        GameObject popup = Object.FindObjectOfType<BlockadePopupView>().gameObject;
 
-        Assert.Equal("Raiders hold the checkpoint. Pay the toll to pass.", details.text);
-        Assert.Equal("150", price.text);
+        Assert.Equal("Raiders hold the checkpoint. Pay the toll to pass.", shownText("details"));
+        Assert.Equal("150", shownText("price"));
 
-        Assert.True(payButton.simulateClick());
+        Assert.True(item("pay").simulateClick());
 
         User user = player();
         Assert.Equal(850, user.SoftCurrency);
@@ -182,10 +278,10 @@ public class MapTests : GameTest
     public void withoutEnoughCoinsTheBlockadePayButtonIsLockedAndPayingChangesNothing()
     {
         setPlayer(1, 4, -1, "1,3,4", softCurrency: 149);
-        tk2dUIItem payButton = blockadePopup(out _, out _, out GameObject popup);
-        tick();
+        mapScene();
+        GameObject popup = Object.FindObjectOfType<BlockadePopupView>().gameObject;
 
-        Assert.False(payButton.simulateClick());
+        Assert.False(item("pay").simulateClick());
         popup.GetComponent<BlockadePopupView>().payTax();
 
         User user = player();
@@ -193,6 +289,19 @@ public class MapTests : GameTest
         Assert.Equal(-1, user.DestinationId);
         Assert.True(popup != null);
         Assert.DoesNotContain("CURRENCY_SOFT_SPENT", loggedEvents());
+    }
+
+    [Fact]
+    public void arrivingAtTheBlockadeOpensItsPopup()
+    {
+        setPlayer(1, 3, 4, "1,3");
+        mapScene();
+        Assert.Null(Object.FindObjectOfType<BlockadePopupView>());
+
+        item("SkipButton").simulateClick();
+        tick();
+
+        Assert.Equal("150", shownText("price"));
     }
 
     [Fact]
@@ -224,13 +333,13 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void whenTheConvoyStartsMovingTheMapZoomsToItFadesAndOpensTheRoadView()
+    public void goSpendsTheRoadsGasSavesTheDestinationEndsTheTutorialsGoStepAndZoomsIntoTheRoadView()
     {
-        setPlayer(1, 1, -1, "1");
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", 8);
+        setPlayer(1, 3, -1, "1,3");
         SceneBlackoutTransitionOut.continueFadeTransition = false;
         GameObject center = new GameObject("ZoomCenter");
-        GameObject map = new GameObject("Map");
-        child(map, "Convoy").AddComponent<ConvoyMapPosController>().transform.localPosition = new Vector3(2f, 4f, 0f);
+        GameObject map = mapScene();
         SpriteRenderer blackout = new GameObject("Blackout").AddComponent<SpriteRenderer>();
         blackout.color = new Color(0f, 0f, 0f, 0f);
         GameObject transitionGo = inactive("RoadViewTransition");
@@ -247,8 +356,11 @@ public class MapTests : GameTest
         set(transition, "m_clickBlocker", clickBlocker);
         transitionGo.SetActive(true);
 
-        MapDBHelper.setDestination(3);
+        tapPoint(4);
+        item("go").simulateClick();
 
+        Assert.Equal((52, 4), (player().Gas, player().DestinationId));
+        Assert.Equal(9, tutorialPart());
         Assert.True(animation.activeSelf);
         Assert.True(clickBlocker.activeSelf);
         Assert.Same(center.transform, map.transform.parent);
@@ -264,7 +376,8 @@ public class MapTests : GameTest
         Assert.Equal(new Vector3(-2f, -4f, 0f), map.transform.localPosition);
         Assert.Equal(1f, blackout.color.a);
         Assert.True(SceneBlackoutTransitionOut.continueFadeTransition);
-        Assert.Equal("RivalScout", SceneManager.GetActiveScene().name);
+        // At the tutorial's scout step the road view is its tutorial version.
+        Assert.Equal("RivalScoutTutorial", SceneManager.GetActiveScene().name);
     }
 
     private static List<FightEvent> fights()
@@ -277,9 +390,15 @@ public class MapTests : GameTest
         };
     }
 
-    /// <summary>The Map scene's MapModel and defense log popup manager with the popup prefab.</summary>
-    private DefenseLogPopupsManager defenseLogScene(out MapModel model)
+    /// <summary>
+    /// The Map scene's MapModel and defense log popup manager with the popup prefab, started the
+    /// given hours after the player's last command.
+    /// </summary>
+    private DefenseLogPopupsManager defenseLogScene(out MapModel model, double hoursAway = 0)
     {
+        User user = UserDBHelper.getPlayerData();
+        user.LastCommandTime = System.DateTime.Now.AddHours(-hoursAway).Ticks;
+        save(user);
         model = new GameObject("MapModel").AddComponent<MapModel>();
         GameObject popup = child(m_prefabs, "DefenseLogPopup");
         DefenseLogView view = popup.AddComponent<DefenseLogView>();
@@ -299,6 +418,7 @@ public class MapTests : GameTest
         DefenseLogPopupsManager manager = new GameObject("DefenseLogPopups").AddComponent<DefenseLogPopupsManager>();
         set(manager, "m_defenseLogPopupPrefab", popup);
         set(manager, "m_mapModel", model);
+        tick(2);
         return manager;
     }
 
@@ -330,6 +450,24 @@ public class MapTests : GameTest
         Assert.False(childShown(view, "m_foodSign"));
         Assert.True(childShown(view, "m_medicinesSign"));
         Assert.Contains("DEFENSE_LOG_SCREEN_SHOWN", loggedEvents());
+    }
+
+    [Fact]
+    public void afterTimeAwayTheMapOpensTheDefenseLogOfAFightAFrameAndAppliesThem()
+    {
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", 38);
+        save(new GameResource { Id = 1, UserId = 0, Value = 15 });
+        // This seed draws win, defeat, defeat, win, defeat, win against the chance of 0.5 + 0.05.
+        Random.InitState(3);
+        DefenseLogPopupsManager manager = defenseLogScene(out _, hoursAway: 2);
+
+        DefenseLogView view = manager.GetComponentInChildren<DefenseLogView>();
+        Assert.Equal("Rivals attacked your convoy 6 times", shown(view, "description").Item1);
+        Assert.Equal(("3", "3"), (shown(view, "m_winQtyText").Item1, shown(view, "m_defeatQtyText").Item1));
+        // The first defeat takes 10 ammo, the second the 5 left, the third finds none.
+        Assert.Equal(("90", "15"), (shown(view, "m_coinsText").Item1, shown(view, "m_ammoText").Item1));
+        Assert.Equal((1090, 0), (player().SoftCurrency, UserDBHelper.getResourceValue(ResourceType.AMMO)));
+        Assert.InRange(new System.DateTime(player().LastCommandTime), System.DateTime.Now.AddMinutes(-1), System.DateTime.Now);
     }
 
     [Theory]

@@ -11,23 +11,6 @@ using Xunit;
 /// </summary>
 public class TravelTests : GameTest
 {
-    /// <summary>
-    /// What AreaMapController.enterAreaInternal writes: the area's start point, no destination,
-    /// the start point added to the visited ones.
-    /// </summary>
-    private static void enterArea(int areaId)
-    {
-        Area area = MapDBHelper.getArea(areaId);
-        changePlayer(user =>
-        {
-            user.LocationId = area.StartPointId;
-            user.AreaId = area.Id;
-            user.DestinationId = -1;
-            user.Position = 0;
-            user.VisitedLocations = MapDBHelper.updateVisitedPoints(user.VisitedLocations, area.StartPointId);
-        });
-    }
-
     [Fact]
     public void choosingARoadTakesItsGasAndPutsRivalsOnItThenArrivingNowCostsTheGasLeft()
     {
