@@ -17,4 +17,26 @@ public class BasicTargetDetector : MonoBehaviour
     {
         m_obstacles.Remove(obstacle);
     }
+
+    /// <summary>
+    /// The damage receiver of the nearest obstacle in view whose unit is not on the given side, or
+    /// null when there is none.
+    /// </summary>
+    public BulletDamageReceiver getNearestTarget(TeamType teamType, Vector3 position)
+    {
+        BulletDamageReceiver nearest = null;
+        float nearestDistance = float.MaxValue;
+        foreach (BulletObstacle obstacle in m_obstacles)
+        {
+            BulletDamageReceiver receiver = obstacle.GetComponent<BulletDamageReceiver>();
+            TeamMarker marker = obstacle.GetComponentInParent<TeamMarker>();
+            float distance = (obstacle.transform.position - position).magnitude;
+            if (receiver != null && marker != null && marker.teamType != teamType && distance < nearestDistance)
+            {
+                nearest = receiver;
+                nearestDistance = distance;
+            }
+        }
+        return nearest;
+    }
 }

@@ -224,6 +224,17 @@ public class ConfigDBHelper
         }
     }
 
+    /// <summary>
+    /// Minutes a vehicle destroyed in a car fight stays broken.
+    /// </summary>
+    public static float CarFight_RecoverTimeMin
+    {
+        get
+        {
+            return getFloatValue("CarFight_RecoverTimeMin");
+        }
+    }
+
     public static int Parts_QtyToSell
     {
         get

@@ -7,6 +7,7 @@ public class GameFinishEvent : GameEvent
     {
         JUNCTION_DESTROYED,
         TIMEIS_OUT,
+        VEHICLES_DESTROYED,
     }
 
     public GameFinishEvent(CarFightModel.GameStatus status, GameFinishReason reason)

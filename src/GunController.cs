@@ -11,7 +11,6 @@ public class GunController : MonoBehaviour
 
     private GunBehaviour m_gun;
     private AbstractGunVisualization m_gunVisualization;
-    private float m_fireCounter;
 
     /// <summary>
     /// Puts the gun on the gun slot, hands it the vehicle's stats and mounts its visualization.
@@ -60,14 +59,9 @@ public class GunController : MonoBehaviour
     /// </summary>
     public void resetCounter()
     {
-        m_fireCounter = 0f;
-    }
-
-    private void Update()
-    {
-        if (m_gun != null && m_gun.enabled)
+        if (m_gun != null)
         {
-            m_fireCounter += Time.deltaTime;
+            m_gun.resetCounter();
         }
     }
 }

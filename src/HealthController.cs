@@ -5,6 +5,13 @@ using UnityEngine;
 /// </summary>
 public class HealthController : MonoBehaviour
 {
+    public delegate void DestroyedEvent();
+
+    /// <summary>
+    /// Raised when damage takes the health to zero, before the unit leaves the field.
+    /// </summary>
+    public event DestroyedEvent destroyedEvent;
+
     [SerializeField]
     private int m_maxHealth = 100;
 
@@ -21,5 +28,26 @@ public class HealthController : MonoBehaviour
     {
         get { return m_health; }
         set { m_health = Mathf.Min(value, m_maxHealth); }
+    }
+
+    /// <summary>
+    /// Takes damage; at zero health the unit leaves the field destroyed.
+    /// </summary>
+    public void takeDamage(int damage)
+    {
+        if (m_health <= 0)
+        {
+            return;
+        }
+        m_health = System.Math.Max(m_health - damage, 0);
+        if (m_health > 0)
+        {
+            return;
+        }
+        if (destroyedEvent != null)
+        {
+            destroyedEvent();
+        }
+        Destroy(gameObject);
     }
 }

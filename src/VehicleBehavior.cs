@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -46,6 +47,8 @@ public class VehicleBehavior : MonoBehaviour
   private VehicleCollisionResolver m_vehicleCollisionResolver;
   private HealthController m_healthController;
   private CarFightModel m_carFightModel;
+  private List<HealthController> m_bumpedEnemies = new List<HealthController>();
+  private float m_bumpCounter;
 
   public int unitType
   {
@@ -231,7 +234,7 @@ public class VehicleBehavior : MonoBehaviour
     // Counter is reset after the gun state is set, so each run starts fresh whether or not
     // shooting while boosting is on.
     this.m_gunController.resetCounter();
-    // Raised with no null check, so at least one handler must be subscribed before launch.
+    // Raised with no null check: the BHTVehicleObserver that UnitCreator adds is subscribed.
     this.boostStartEvent();
   }
 
@@ -242,6 +245,7 @@ public class VehicleBehavior : MonoBehaviour
     // Moves in local space but compares world Y below; these only match when the parent has no
     // rotation or scale along Y.
     this.transform.localPosition = this.transform.localPosition + vector3;
+    this.bumpEnemies();
     // Reaching the line exactly also counts as arrived, since only strictly below returns early.
     if ((double) this.transform.position.y < (double) this.m_slowDownPointY)
       return;
@@ -274,6 +278,27 @@ public class VehicleBehavior : MonoBehaviour
   private void onBumpStart(VehicleBehavior other)
   {
     this.startSlowDown();
+    if (other.m_teamMarker.teamType != this.m_teamMarker.teamType)
+      this.m_bumpedEnemies.Add(other.m_healthController);
+  }
+
+  private void onBumpEnd(VehicleBehavior other)
+  {
+    this.m_bumpedEnemies.Remove(other.m_healthController);
+  }
+
+  /// <summary>
+  /// Takes bumpDamage from every touching enemy at the first touch, then every bumpCooldown while
+  /// they touch.
+  /// </summary>
+  private void bumpEnemies()
+  {
+    this.m_bumpCounter -= Time.deltaTime;
+    if ((double) this.m_bumpCounter > 0.0 || this.m_bumpedEnemies.Count == 0)
+      return;
+    this.m_bumpCounter = this.m_bumpCooldown;
+    foreach (HealthController enemy in this.m_bumpedEnemies.ToArray())
+      enemy.takeDamage(this.m_bumpDamage);
   }
 
   private void OnEnable()
@@ -282,6 +307,8 @@ public class VehicleBehavior : MonoBehaviour
     // once.
     this.m_vehicleCollisionListener.bumpStartEvent -= new VehicleCollisionListener.BumpStartEvent(this.onBumpStart);
     this.m_vehicleCollisionListener.bumpStartEvent += new VehicleCollisionListener.BumpStartEvent(this.onBumpStart);
+    this.m_vehicleCollisionListener.bumpEndEvent -= new VehicleCollisionListener.BumpEndEvent(this.onBumpEnd);
+    this.m_vehicleCollisionListener.bumpEndEvent += new VehicleCollisionListener.BumpEndEvent(this.onBumpEnd);
     this.m_vehicleCollisionListener.outFireZoneEvent -= new VehicleCollisionListener.OutFireZoneEvent(this.onOutFireZone);
     this.m_vehicleCollisionListener.outFireZoneEvent += new VehicleCollisionListener.OutFireZoneEvent(this.onOutFireZone);
   }
@@ -289,7 +316,9 @@ public class VehicleBehavior : MonoBehaviour
   private void OnDisable()
   {
     this.m_vehicleCollisionListener.bumpStartEvent -= new VehicleCollisionListener.BumpStartEvent(this.onBumpStart);
+    this.m_vehicleCollisionListener.bumpEndEvent -= new VehicleCollisionListener.BumpEndEvent(this.onBumpEnd);
     this.m_vehicleCollisionListener.outFireZoneEvent -= new VehicleCollisionListener.OutFireZoneEvent(this.onOutFireZone);
+    this.m_bumpedEnemies.Clear();
   }
 
   public delegate void BoostStartEvent();

@@ -11,6 +11,8 @@ public class WelderBehaviour : MonoBehaviour
     [SerializeField]
     private float m_repairRate = 0f;
 
+    private float m_repairCounter;
+
     public int repairHpValue
     {
         get { return m_repairHpValue; }
@@ -21,5 +23,20 @@ public class WelderBehaviour : MonoBehaviour
     {
         get { return m_repairRate; }
         set { m_repairRate = value; }
+    }
+
+    /// <summary>
+    /// Repairs the vehicle the crew member rides on.
+    /// </summary>
+    private void Update()
+    {
+        m_repairCounter += Time.deltaTime;
+        if (m_repairCounter < m_repairRate)
+        {
+            return;
+        }
+        m_repairCounter -= m_repairRate;
+        HealthController healthController = GetComponentInParent<HealthController>();
+        healthController.health = healthController.health + m_repairHpValue;
     }
 }

@@ -1,63 +1,76 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The CarFight scene: its model, unit creator, field and fire zone, with the vehicle, gun and crew
-/// prefabs the PrefabsHolder asset references (scripts only, no art).
+/// The CarFight scene as its scene file holds it: the model with its unit creator and the rival's
+/// places, the fire zone, a junction, and the hand's three cards with their delegate; the vehicle,
+/// gun, bullet and crew prefabs the PrefabsHolder asset references (scripts and colliders, no art).
+/// Lanes: the rival's cars drive at x 0 and 4, the junction stands at x 8.
 /// </summary>
 public class CarFightTests : GameTest
 {
-    private readonly CarFightModel m_model;
-    private readonly UnitCreator m_creator;
-    private readonly List<GameEvent> m_raised = new List<GameEvent>();
+    private CarFightModel m_model;
+    private DragAndDropHandDelegate m_hand;
+    private readonly List<GameObject> m_cards = new List<GameObject>();
+    private readonly List<GameFinishEvent> m_finished;
+    private readonly List<PutCarOnFieldEvent> m_putOnField;
 
     public CarFightTests()
     {
-        m_model = new GameObject("CarFightModel").AddComponent<CarFightModel>();
+        m_finished = listen<GameFinishEvent>();
+        m_putOnField = listen<PutCarOnFieldEvent>();
         holdPrefabs();
-        m_creator = new GameObject("UnitCreator").AddComponent<UnitCreator>();
-        EventManager.Instance.AddListener<VehicleMovedBackToHandEvent>(m_raised.Add);
-        EventManager.Instance.AddListener<VehicleHPRestoreEvent>(m_raised.Add);
-        EventManager.Instance.AddListener<JunctionDestroyedEvent>(m_raised.Add);
+    }
+
+    private static GameObject box(GameObject parent, string name, float width, float height, bool isTrigger = true)
+    {
+        GameObject go = child(parent, name);
+        go.transform.localScale = new Vector3(width, height, 1f);
+        go.AddComponent<BoxCollider2D>().isTrigger = isTrigger;
+        return go;
+    }
+
+    private static void target(GameObject go)
+    {
+        go.AddComponent<BulletObstacle>();
+        go.AddComponent<BulletDamageReceiver>();
     }
 
     /// <summary>
-    /// Builds the prefabs (kept under an inactive object, as assets are not in the scene) and puts
-    /// them where the loaded PrefabsHolder asset references them: every body, gun 2 (the window
-    /// gun) and crews 1 and 2. The other guns have no prefab.
+    /// Vehicles: a 1 x 1 bumper and body and a 6 x 6 view; gun 2 (the window gun) and crews 1 and 2
+    /// shoot 0.2 x 0.2 bullets. The other guns have no prefab.
     /// </summary>
     private static void holdPrefabs()
     {
         GameObject assets = inactive("Assets");
-
         GameObject vehicle = child(assets, "Vehicle");
-        GameObject bumper = child(vehicle, "Bumper");
-        bumper.AddComponent<BoxCollider2D>().isTrigger = true;
+        GameObject bumper = box(vehicle, "Bumper", 1f, 1f);
         VehicleCollisionListener listener = bumper.AddComponent<VehicleCollisionListener>();
+        target(box(vehicle, "Body", 1f, 1f, false));
+        BasicTargetDetector detector = vehicle.AddComponent<BasicTargetDetector>();
+        set(box(vehicle, "View", 6f, 6f).AddComponent<VisibleZoneDetector>(), "m_targetDetector", detector);
         add<SpeedEffectReceiver>(vehicle, "Effects");
         GameObject gunSlot = child(vehicle, "GunSlot");
         WindowGunSlot slot = gunSlot.AddComponent<WindowGunSlot>();
         slot.handLeftSlot = child(gunSlot, "HandLeft");
-        slot.handLeftSlot.transform.localPosition = new Vector3(-0.5f, 0f);
         slot.handRightSlot = child(gunSlot, "HandRight");
-        slot.handRightSlot.transform.localPosition = new Vector3(0.5f, 0f);
         set(vehicle.AddComponent<VehicleBehavior>(), "m_vehicleCollisionListener", listener);
         set(vehicle.AddComponent<VehicleCollisionResolver>(), "m_vehicleCollisionListener", listener);
         vehicle.AddComponent<TeamMarker>();
         set(vehicle.AddComponent<GunController>(), "m_gunSlot", gunSlot);
         vehicle.AddComponent<EffectManager>();
 
-        GameObject handGun = child(assets, "HandGun");
-        handGun.AddComponent<Animator>();
+        BulletBehaviour bullet = box(assets, "Bullet", 0.2f, 0.2f).AddComponent<BulletBehaviour>();
+        child(assets, "HandGun").AddComponent<Animator>();
         GameObject windowGun = child(assets, "WindowGun");
-        windowGun.AddComponent<GunBehaviour>();
-        set(windowGun.AddComponent<WindowGunVisualization>(), "m_gunPrefab", handGun);
-
+        set(windowGun.AddComponent<GunBehaviour>(), "m_bulletPrefab", bullet);
+        set(windowGun.AddComponent<WindowGunVisualization>(), "m_gunPrefab", assets.transform.Find("HandGun").gameObject);
         GameObject flamer = child(assets, "Flamer");
-        flamer.AddComponent<GunBehaviour>();
-        GameObject welder = child(assets, "Welder");
-        welder.AddComponent<WelderBehaviour>();
+        set(flamer.AddComponent<GunBehaviour>(), "m_bulletPrefab", bullet);
+        child(assets, "Welder").AddComponent<WelderBehaviour>();
 
         PrefabsHolder holder = Resources.Load("PrefabsHolder") as PrefabsHolder;
         for (int bodyId = 1; bodyId <= 3; bodyId++)
@@ -66,237 +79,187 @@ public class CarFightTests : GameTest
         }
         holder.getGun(2).gunPrefab = windowGun;
         holder.getCrew(1).prefab = flamer;
-        holder.getCrew(2).prefab = welder;
+        holder.getCrew(2).prefab = assets.transform.Find("Welder").gameObject;
     }
 
-    private VehicleBehavior launched(int vehicleId, float fromY, float slowDownY, TeamType team = TeamType.ATTACK)
+    private static Transform point(string name, float x, float y)
     {
-        VehicleBehavior vehicle = m_creator.createUnitFromDB(0, vehicleId, team).GetComponent<VehicleBehavior>();
-        vehicle.boostStartEvent += () => { };
-        vehicle.launch(new Vector3(0f, slowDownY), new Vector3(0f, fromY));
-        return vehicle;
+        Transform t = new GameObject(name).transform;
+        t.position = new Vector3(x, y);
+        return t;
     }
 
-    private static GameObject bumper(VehicleBehavior vehicle)
+    /// <summary>
+    /// The road view hands the rival on and loads the scene; its objects wake and the first frame runs.
+    /// </summary>
+    private void loadCarFight(int rivalUserId)
     {
-        return vehicle.vehicleCollisionListener.gameObject;
-    }
-
-    /// <summary>The engine's trigger messages to both bumpers.</summary>
-    private static void triggers(string message, VehicleBehavior a, VehicleBehavior b)
-    {
-        bumper(a).SendMessage(message, bumper(b).GetComponent<Collider2D>());
-        bumper(b).SendMessage(message, bumper(a).GetComponent<Collider2D>());
-    }
-
-    private static void setSpeedEffect(VehicleBehavior vehicle, float factor)
-    {
-        set(vehicle.GetComponentInChildren<SpeedEffectReceiver>(), "m_speedFactor", factor);
-    }
-
-    [Fact]
-    public void unitCreatorBuildsThePlayersVehicleAndCrewFromTheGarageData()
-    {
-        GameObject pickup = m_creator.createUnitFromDB(0, 2, TeamType.DEFENSE);
-
-        VehicleBehavior vehicle = pickup.GetComponent<VehicleBehavior>();
-        Assert.Equal(2, vehicle.vehicleId);
-        Assert.Equal(2, vehicle.vehicleLevel);
-        Assert.Equal(1f, vehicle.speed);
-        Assert.Equal(2f, vehicle.maxSpeed);
-        Assert.Equal(13, vehicle.bumpDamage);
-        Assert.Equal(2f, vehicle.bumpCooldown);
-        Assert.Equal(130, pickup.GetComponent<HealthController>().maxHealth);
-        Assert.Equal(130, pickup.GetComponent<HealthController>().health);
-        Assert.Equal(TeamType.DEFENSE, pickup.GetComponent<TeamMarker>().teamType);
-        Assert.Equal("VehicleBHT", pickup.GetComponent<Brainiac.AIAgent>().behaviourTree.name);
-        Assert.NotNull(pickup.GetComponent<BHTBasicContext>());
-        Assert.NotNull(pickup.GetComponent<BHTVehicleObserver>());
-        GunBehaviour gun = pickup.GetComponentInChildren<GunBehaviour>();
-        Assert.Equal("GunSlot", gun.transform.parent.name);
-        Assert.Equal(7, gun.shootingSetting.Damage);
-        Assert.Equal(1f, gun.firePeriod);
-        Assert.Equal(130, gun.unitParamCalculator.getHealthForLevel(2));
-
-        GameObject flamer = m_creator.createCrewFromDB(0, 1);
-        GunBehaviour flamerGun = flamer.GetComponent<GunBehaviour>();
-        Assert.Equal(1.2f, flamerGun.firePeriod);
-        Assert.Equal(6, flamerGun.shootingSetting.Damage);
-        Assert.Equal(6, flamerGun.unitParamCalculator.getDMGForLevel(1));
-        Assert.Null(flamer.GetComponent<WelderBehaviour>());
-
-        WelderBehaviour welder = m_creator.createCrewFromDB(0, 2).GetComponent<WelderBehaviour>();
-        Assert.Equal(5, welder.repairHpValue);
-        Assert.Equal(2f, welder.repairRate);
-    }
-
-    [Fact]
-    public void aLaunchedVehicleBoostsToItsLineThenDrivesAtItsSpeedCutByASpeedEffectWhileTheFieldScrolls()
-    {
-        GameObject field = new GameObject("Field");
-        tk2dUILayout tile = field.AddComponent<tk2dUILayout>();
-        tile.bMin = new Vector3(0f, -10f);
-        tile.bMax = new Vector3(0f, 10f);
-        field.AddComponent<BGScroller>().tile = tile;
-        VehicleBehavior vehicle = launched(2, 0f, 2f);
-        int slowDowns = 0;
-        vehicle.slowDown += () => slowDowns++;
-        GunBehaviour gun = vehicle.GetComponentInChildren<GunBehaviour>();
-        Assert.False(gun.enabled);
-
-        tick(4, 0.25f);
-
-        Assert.Equal(2f, vehicle.transform.position.y);
-        Assert.Equal(1, slowDowns);
-        Assert.True(gun.enabled);
-        tick(1, 0.25f);
-        Assert.Equal(2.25f, vehicle.transform.position.y);
-        setSpeedEffect(vehicle, 0.5f);
-        tick(1, 0.25f);
-        Assert.Equal(2.375f, vehicle.transform.position.y);
-        Assert.Equal(1, slowDowns);
-        Assert.Equal(3f, field.transform.position.y, 4);
-        tick(14, 0.25f);
-        Assert.Equal(0f, field.transform.position.y, 4);
-    }
-
-    [Fact]
-    public void defenseVehiclesNeverBoostAndAFinishedFightStopsEveryVehicle()
-    {
-        VehicleBehavior defender = launched(2, 0f, 5f, TeamType.DEFENSE);
-        VehicleBehavior attacker = launched(1, 0f, 5f);
-
-        tick(1, 0.25f);
-
-        Assert.Equal(0.25f, defender.transform.position.y);
-        Assert.Equal(0.6f, attacker.transform.position.y, 4);
-        m_model.gameStatus = CarFightModel.GameStatus.ATTACK_WIN;
-        tick(3, 0.25f);
-        Assert.Equal(0.25f, defender.transform.position.y);
-        Assert.Equal(0f, attacker.getCurrentSpeed());
-    }
-
-    [Fact]
-    public void aVehicleThatBumpsTheOneAheadFollowsAtItsSpeedUntilTheyPart()
-    {
-        VehicleBehavior leader = launched(3, 1f, 10f);
-        VehicleBehavior follower = launched(2, 0f, 10f);
-        Assert.Equal(2f, follower.getCurrentSpeed());
-
-        triggers("OnTriggerEnter2D", follower, leader);
-
-        Assert.True(leader.isSlowDown);
-        Assert.Equal(0.8f, leader.getCurrentSpeed());
-        Assert.Equal(0.8f, follower.getCurrentSpeed());
-        tick(1, 0.25f);
-        Assert.Equal(1.2f, leader.transform.position.y, 4);
-        Assert.Equal(0.2f, follower.transform.position.y, 4);
-        setSpeedEffect(leader, 0.5f);
-        Assert.Equal(0.4f, follower.getCurrentSpeed());
-
-        triggers("OnTriggerExit2D", follower, leader);
-
-        Assert.Equal(1f, follower.getCurrentSpeed());
-        Assert.Equal(0.4f, leader.getCurrentSpeed());
-    }
-
-    [Theory]
-    [InlineData(50, 89, 39)]
-    [InlineData(0, 0, -1)]
-    public void aVehicleLeavingTheFireZoneGoesBackToHandWithItsHealthRestored(int health, int restoredHealth, int restoreEventHp)
-    {
-        GameObject fireZone = new GameObject("FireZone");
+        CarFightModel.rivalUserId = rivalUserId;
+        GameObject scene = inactive("CarFight");
+        UnitCreator creator = scene.AddComponent<UnitCreator>();
+        m_model = scene.AddComponent<CarFightModel>();
+        set(m_model, "m_unitCreator", creator);
+        set(m_model, "m_defensePoints", new List<Transform> { point("Defense0", 0f, 0f), point("Defense1", 4f, 0f) });
+        GameObject fireZone = box(scene, "FireZone", 30f, 40f);
         fireZone.tag = "FireZone";
-        BoxCollider2D zone = fireZone.AddComponent<BoxCollider2D>();
-        VehicleBehavior vehicle = launched(2, 0f, 0.5f);
-        vehicle.unitId = 7;
-        HealthController healthController = vehicle.GetComponent<HealthController>();
-        healthController.health = health;
-        setSpeedEffect(vehicle, 0.5f);
-        tick(2, 0.25f);
-        GunBehaviour gun = vehicle.GetComponentInChildren<GunBehaviour>();
-        Assert.True(gun.enabled);
-        int healthWhenBackInHand = -1;
-        EventManager.Instance.AddListener<VehicleMovedBackToHandEvent>(e => healthWhenBackInHand = healthController.health);
-
-        bumper(vehicle).SendMessage("OnTriggerExit2D", zone);
-
-        Assert.Equal(7, Assert.IsType<VehicleMovedBackToHandEvent>(m_raised[0]).unitId);
-        Assert.Equal(health, healthWhenBackInHand);
-        Assert.Equal(restoredHealth, healthController.health);
-        if (restoreEventHp < 0)
+        fireZone.transform.position = new Vector3(0f, 5f);
+        GameObject junction = child(scene, "Junction");
+        junction.AddComponent<TeamMarker>().teamType = TeamType.DEFENSE;
+        set(set(junction.AddComponent<Junction>(), "m_junctionId", 1).GetComponent<HealthController>(), "m_health", 14);
+        target(box(junction, "Body", 1f, 1f, false));
+        junction.transform.position = new Vector3(8f, 10f);
+        for (int i = 0; i < 3; i++)
         {
-            Assert.Single(m_raised);
+            m_cards.Add(box(scene, "Card" + i, 1f, 1f, false));
+            m_cards[i].transform.position = new Vector3(2f * i, -8f);
         }
-        else
-        {
-            VehicleHPRestoreEvent restore = Assert.IsType<VehicleHPRestoreEvent>(m_raised[1]);
-            Assert.Equal(7, restore.unitId);
-            Assert.Equal(restoreEventHp, restore.hp);
-        }
-        Assert.False(vehicle.gameObject.activeSelf);
-        Assert.Equal(1000f, vehicle.transform.position.y);
-        Assert.False(gun.enabled);
-        Assert.Equal(1f, vehicle.GetComponentInChildren<SpeedEffectReceiver>(true).getSpeedFactor());
-    }
-
-    [Fact]
-    public void theWindowGunMountsOnTheSlotHandsFiresTowardATargetAndHides()
-    {
-        GameObject unit = m_creator.createUnitFromDB(0, 2, TeamType.ATTACK);
-        WindowGunSlot slot = unit.GetComponentInChildren<WindowGunSlot>();
-        GameObject leftGun = slot.handLeftSlot.GetComponentInChildren<Animator>(true).gameObject;
-        GameObject rightGun = slot.handRightSlot.GetComponentInChildren<Animator>(true).gameObject;
-        Assert.False(leftGun.activeSelf);
-        Assert.False(rightGun.activeSelf);
-        GameObject target = new GameObject("Target");
-        target.transform.position = new Vector3(-3.5f, 4f);
-        BulletBehaviour bullet = new GameObject("Bullet").AddComponent<BulletBehaviour>();
-
-        unit.GetComponentInChildren<WindowGunVisualization>().fire(target.AddComponent<BulletDamageReceiver>(), bullet);
-
-        Assert.True(leftGun.activeSelf);
-        Assert.False(rightGun.activeSelf);
-        Assert.Equal(new Vector3(-0.5f, 0f), bullet.transform.position);
-        Assert.Equal(-0.6f, bullet.dir.x, 4);
-        Assert.Equal(0.8f, bullet.dir.y, 4);
+        m_hand = scene.AddComponent<DragAndDropHandDelegate>();
+        set(m_hand, "m_handSlots", m_cards);
+        set(m_hand, "m_unitCreator", creator);
+        set(m_hand, "m_carFightModel", m_model);
+        set(m_hand, "m_launchPoint", point("Launch", 0f, -6f));
+        set(m_hand, "m_slowDownPoint", point("SlowDown", 0f, 8f));
+        scene.SetActive(true);
         tick(1, 0.1f);
-        Assert.Equal(36.87f, leftGun.transform.eulerAngles.z, 1);
-        Assert.Equal(-1.1f, bullet.transform.position.x, 4);
-        Assert.Equal(0.8f, bullet.transform.position.y, 4);
-        tick(2, 1f);
-        Assert.True(leftGun.activeSelf);
-        tick(1, 1f);
-        Assert.False(leftGun.activeSelf);
+    }
 
-        target.transform.position = new Vector3(2f, -1f);
-        unit.GetComponentInChildren<WindowGunVisualization>().fire(target.GetComponent<BulletDamageReceiver>(), bullet);
-        Assert.True(rightGun.activeSelf);
-        unit.GetComponent<GunController>().disableGun();
-        Assert.False(rightGun.activeSelf);
-        Assert.False(leftGun.activeSelf);
+    /// <summary>
+    /// The player drags a card from the hand and lets it go at x, y, as the touch driver does.
+    /// </summary>
+    private void dragCarToField(int card, float x, float y)
+    {
+        Vector2 position = new Vector2(x, y);
+        GameObject dragged = m_hand.getDragObjectForTarget(m_cards[card]) ?? m_cards[card];
+        dragged.transform.position = position;
+        m_hand.endDragingPos(position);
+        m_hand.endDraging(dragged, position);
+    }
+
+    private static VehicleBehavior unit(int vehicleId, TeamType team)
+    {
+        return UnityEngine.Object.FindObjectsOfType<VehicleBehavior>().FirstOrDefault(v => v.vehicleId == vehicleId && v.GetComponent<TeamMarker>().teamType == team);
+    }
+
+    private static int health(VehicleBehavior vehicle)
+    {
+        return vehicle.GetComponent<HealthController>().health;
+    }
+
+    private static void tickUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+        {
+            tick(1, 0.1f);
+        }
+        Assert.True(done());
     }
 
     [Fact]
-    public void aVehicleWhoseGunHasNoPrefabIsBuiltWithoutAGunAndStillDrives()
+    public void aCarDroppedOnTheFieldDrivesWithItsCrewAndCanBePutAgainOnceBackInTheHand()
     {
-        VehicleBehavior buggy = launched(1, 0f, 0.5f);
+        loadCarFight(1);
+        Assert.False(m_cards[2].activeSelf);
 
-        tick(2, 0.25f);
+        dragCarToField(0, 12f, 0f);
 
-        Assert.Null(buggy.GetComponentInChildren<GunBehaviour>());
-        Assert.True(buggy.isSlowDown);
-        Assert.Equal(80, buggy.GetComponent<HealthController>().health);
+        Assert.Single(m_putOnField);
+        Assert.False(m_cards[0].activeSelf);
+        VehicleBehavior buggy = unit(1, TeamType.ATTACK);
+        Assert.Equal(-6f, buggy.transform.position.y);
+        Assert.Equal(1.2f, buggy.GetComponentInChildren<GunBehaviour>().firePeriod);
+        Assert.True(buggy.GetComponent<BHTVehicleObserver>().isBoosting);
+        tickUntil(() => m_cards[0].activeSelf);
+        Assert.False(buggy.gameObject.activeSelf);
+
+        dragCarToField(0, 12f, 0f);
+
+        Assert.Equal(2, m_putOnField.Count);
+        Assert.True(buggy.gameObject.activeSelf);
+        Assert.Equal(-6f, buggy.transform.position.y);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<VehicleBehavior>(), v => v.vehicleId == 1 && v.GetComponent<TeamMarker>().teamType == TeamType.ATTACK);
     }
 
     [Fact]
-    public void theInstantWinButtonReportsJunctionZeroDestroyed()
+    public void aCarBumpsAndShootsTheRivalAheadWhileItsWelderRepairsIt()
     {
+        loadCarFight(1);
+        dragCarToField(1, 0f, 0f);
+        VehicleBehavior pickup = unit(2, TeamType.ATTACK);
+        VehicleBehavior rival = unit(1, TeamType.DEFENSE);
+        Assert.Equal(130, health(pickup));
+        Assert.Equal(80, health(rival));
+
+        tickUntil(() => health(rival) < 80);
+
+        Assert.Equal(80 - 13, health(rival));
+        Assert.Equal(130 - 8, health(pickup));
+        tickUntil(() => health(pickup) != 122);
+        Assert.Equal(122 - 8, health(pickup));
+        tickUntil(() => health(pickup) != 114);
+        Assert.Equal(114 + 5, health(pickup));
+        tickUntil(() => health(rival) != 67);
+        Assert.Equal(67 - 7, health(rival));
+    }
+
+    [Fact]
+    public void theInstantWinEndsTheFightWithAnAttackWinOnceAndLoadsTheRoadView()
+    {
+        loadCarFight(1);
         GameObject instantWin = new GameObject("InstantWinButton");
         instantWin.AddComponent<InstantWinButtonController>();
 
         button(instantWin, instantWin, "instantWin").simulateClick();
+        button(instantWin, instantWin, "instantWin").simulateClick();
+        tick(3, 0.1f);
 
-        Assert.Equal(0, Assert.IsType<JunctionDestroyedEvent>(Assert.Single(m_raised)).junctionId);
+        Assert.Equal(CarFightModel.GameStatus.ATTACK_WIN, m_model.gameStatus);
+        GameFinishEvent finish = Assert.Single(m_finished);
+        Assert.Equal(GameFinishEvent.GameFinishReason.JUNCTION_DESTROYED, finish.reason);
+        Assert.Equal("RivalScout", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(1000 + 50, player().SoftCurrency);
+    }
+
+    [Fact]
+    public void whenTheSessionTimeRunsOutTheDefenseWinsAndNothingIsGained()
+    {
+        loadCarFight(1);
+        dragCarToField(0, 12f, 0f);
+
+        tick(90, 1f);
+
+        Assert.Equal(CarFightModel.GameStatus.DEFENSE_WIN, m_model.gameStatus);
+        Assert.Equal(GameFinishEvent.GameFinishReason.TIMEIS_OUT, Assert.Single(m_finished).reason);
+        Assert.Equal(1000, player().SoftCurrency);
+        Assert.Equal(0, player().RankPoints);
+        Assert.Equal(2, vehicle(1).VictoriesCount);
+        Assert.Equal(0, vehicle(1).IsBroken);
+    }
+
+    [Fact]
+    public void aWinSavesCurrencyCargoRankPointsVictoriesAndTheVehicleDestroyedAsBroken()
+    {
+        changePlayer(user => { user.LocationId = 1; user.DestinationId = 2; });
+        User rivalUser = DBProvider.instance<I_UserDBProvider>().getUserWithId(2);
+        rivalUser.LocationId = 1;
+        rivalUser.DestinationId = 2;
+        save(rivalUser);
+        loadCarFight(2);
+        dragCarToField(0, 0f, 0f);
+        tickUntil(() => unit(1, TeamType.ATTACK) == null);
+        dragCarToField(1, 8f, 0f);
+
+        tickUntil(() => m_finished.Count > 0);
+
+        Assert.Equal(CarFightModel.GameStatus.ATTACK_WIN, Assert.Single(m_finished).status);
+        float speedBonus = 5f * (90f - Time.time) / 90f;
+        Assert.Equal(1000 + 50, player().SoftCurrency);
+        Assert.Equal(10, player().RankPoints);
+        Assert.Equal(Mathf.RoundToInt(20 * 0.1f + speedBonus), UserDBHelper.getResourceValue(ResourceType.AMMO));
+        Assert.Equal(Mathf.RoundToInt(20 * 0.2f + speedBonus), UserDBHelper.getResourceValue(ResourceType.FOOD));
+        Assert.Equal(new[] { 3, 2 }, new[] { vehicle(1).VictoriesCount, vehicle(2).VictoriesCount });
+        Assert.Equal(new[] { 3, 1 }, new[] { crew(1).VictoriesCount, crew(2).VictoriesCount });
+        Assert.Equal(1, vehicle(1).IsBroken);
+        Assert.InRange(DateTime.FromBinary(vehicle(1).RecoverFinishTime), DateTime.Now.AddMinutes(29), DateTime.Now.AddMinutes(30));
+        Assert.Equal(0, vehicle(2).IsBroken);
     }
 }

@@ -446,6 +446,10 @@ INSERT INTO "Crew" ("Id", "UserId", "BasicCrewId", "Level", "IsBroken", "IsUpgra
 INSERT INTO "Crew" ("Id", "UserId", "BasicCrewId", "Level", "IsBroken", "IsUpgraded", "UpgradeFinishTime", "VictoriesCount") VALUES (3, 0, 3, 5, 0, 0, 0, 3);
 -- The player's convoy (Id 0): one entry per convoy slot; elementId -1 is an empty slot, which takes no position.
 INSERT INTO "Convoy" ("Id", "UserId", "ConvoyData") VALUES (0, 0, '{"vehicleIdElements":[{"elementId":1,"possibleSlotId":0},{"elementId":2,"possibleSlotId":1},{"elementId":-1,"possibleSlotId":-1}],"crewIdElements":[{"elementId":1,"possibleSlotId":0},{"elementId":2,"possibleSlotId":1},{"elementId":-1,"possibleSlotId":-1}]}');
+-- The rivals' convoys (each user's convoy Id 0), without crew.
+INSERT INTO "Convoy" ("Id", "UserId", "ConvoyData") VALUES (0, 1, '{"vehicleIdElements":[{"elementId":1,"possibleSlotId":0}],"crewIdElements":[]}');
+INSERT INTO "Convoy" ("Id", "UserId", "ConvoyData") VALUES (0, 2, '{"vehicleIdElements":[{"elementId":2,"possibleSlotId":0},{"elementId":4,"possibleSlotId":1}],"crewIdElements":[]}');
+INSERT INTO "Convoy" ("Id", "UserId", "ConvoyData") VALUES (0, 3, '{"vehicleIdElements":[{"elementId":5,"possibleSlotId":0},{"elementId":6,"possibleSlotId":1}],"crewIdElements":[]}');
 -- Parts: Id is the PartTypeId value. SubTypeId 1 (common): BOLT_1 to BOLT_3, SubTypeId 2 (special):
 -- SPRING_1 to SPRING_3, Rank 1 to 3. FusePartTypeId -1 is the highest rank.
 INSERT INTO "PartType" ("Id", "SubTypeId", "Rank", "Price", "FusePartTypeId", "FusePrice") VALUES (1, 1, 1, 20, 2, 50);
@@ -504,6 +508,7 @@ INSERT INTO "Config" ("Name", "Data") VALUES ('CarFight_RankPointsReward', '10')
 INSERT INTO "Config" ("Name", "Data") VALUES ('CarFight_SpeedBonusResources', '5');
 INSERT INTO "Config" ("Name", "Data") VALUES ('CarFight_SessionTime', '90');
 INSERT INTO "Config" ("Name", "Data") VALUES ('CarFight_BaseWagonResourceQty', '20');
+INSERT INTO "Config" ("Name", "Data") VALUES ('CarFight_RecoverTimeMin', '30');
 INSERT INTO "Config" ("Name", "Data") VALUES ('Parts_QtyToSell', '5');
 INSERT INTO "Config" ("Name", "Data") VALUES ('Parts_QtyToFuse', '3');
 INSERT INTO "Config" ("Name", "Data") VALUES ('BotGen_BotQty', '3');

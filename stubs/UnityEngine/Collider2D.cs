@@ -1,12 +1,15 @@
-// Stand-in for UnityEngine (the Unity engine): 2D colliders; they keep their shape, there is no physics.
+// Stand-in for UnityEngine (the Unity engine): 2D colliders; they keep their shape, there is no physics (trigger messages: Triggers.cs).
 namespace UnityEngine
 {
     /// <summary>
-    /// Keeps its trigger flag. No collisions are computed.
+    /// Keeps its trigger flag (serialized, so copies keep it). No collisions are computed.
     /// </summary>
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
+        [SerializeField]
+        private bool m_IsTrigger;
+
+        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
     }
 
     /// <summary>A 1 x 1 box around the transform's position, scaled by its lossyScale.</summary>

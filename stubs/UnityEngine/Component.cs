@@ -21,6 +21,20 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+
+        /// <summary>The first T on this object or its nearest ancestor that has one.</summary>
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; !ReferenceEquals(t, null); t = t.m_parent)
+            {
+                T found = t.m_gameObject.GetComponent<T>();
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return default(T);
+        }
     }
 
     /// <summary>

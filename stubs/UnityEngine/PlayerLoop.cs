@@ -15,7 +15,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: advances Time; for the live enabled MonoBehaviours on active objects at that moment,
-        /// Start (once), Update and LateUpdate; then resumes coroutines whose wait is over; then advances
+        /// Start (once), the trigger messages, Update and LateUpdate; then resumes coroutines whose wait is over; then advances
         /// tweens and other per-tick work.
         /// </summary>
         public static void tick(float deltaTime)
@@ -31,6 +31,7 @@ namespace UnityEngine
                     Messages.send(b, "Start");
                 }
             }
+            Triggers.step();
             runPhase(behaviours, "Update");
             runPhase(behaviours, "LateUpdate");
 
