@@ -35,7 +35,6 @@ public class DragAndDropHandDelegate : UIDragAndDrop.DragAndDropDelegate
     private Dictionary<GameObject, int> m_cardVehicleIds = new Dictionary<GameObject, int>();
     private Dictionary<int, int> m_vehicleCrewIds = new Dictionary<int, int>();
     private Dictionary<int, VehicleBehavior> m_vehicles = new Dictionary<int, VehicleBehavior>();
-    private Vector3 m_dragStartPosition;
 
     private void OnEnable()
     {
@@ -68,17 +67,15 @@ public class DragAndDropHandDelegate : UIDragAndDrop.DragAndDropDelegate
     }
 
     /// <summary>
-    /// The card itself is dragged; its place is kept to return it there.
+    /// The card itself is dragged.
     /// </summary>
     public override GameObject getDragObjectForTarget(GameObject obj)
     {
-        m_dragStartPosition = obj.transform.position;
         return null;
     }
 
     public override void endDraging(GameObject obj, Vector2 dragPosition)
     {
-        obj.transform.position = m_dragStartPosition;
         if (dragPosition.y >= m_launchPoint.position.y && m_cardVehicleIds.ContainsKey(obj)
             && m_carFightModel.gameStatus == CarFightModel.GameStatus.IN_PROGRESS)
         {

@@ -33,12 +33,6 @@ public abstract class AreasMapScene : GameTest
         return child(m_prefabs, name);
     }
 
-    /// <summary>Presses the button under root that calls the given handler.</summary>
-    protected static void press(GameObject root, string method)
-    {
-        Assert.True(root.GetComponentsInChildren<tk2dUIItem>().Single(i => i.SendMessageOnClickMethodName == method).simulateClick());
-    }
-
     /// <summary>A popup prefab: its controller, which destroys m_popupObject on close, and its buttons.</summary>
     private GameObject popupPrefab<T>(string name, params string[] methods) where T : MonoBehaviour
     {

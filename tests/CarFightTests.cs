@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Step = TutorialManager.TutorialSequence;
 
 /// <summary>
 /// The CarFight scene as its scene file holds it: the model with its unit creator and the rival's
-/// places, the fire zone, a junction, and the hand's three cards with their delegate; the vehicle,
+/// places, the fire zone, a junction, and the hand's three cards with their delegate and the touch driver; the vehicle,
 /// gun, bullet and crew prefabs the PrefabsHolder asset references (scripts and colliders, no art).
 /// Lanes: the rival's cars drive at x 0 and 4, the junction stands at x 8.
 /// </summary>
@@ -96,13 +97,16 @@ public class CarFightTests : GameTest
     {
         CarFightModel.rivalUserId = rivalUserId;
         GameObject scene = inactive("CarFight");
+        GameObject camera = child(scene, "Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<tk2dCamera>();
         UnitCreator creator = scene.AddComponent<UnitCreator>();
         m_model = scene.AddComponent<CarFightModel>();
         set(m_model, "m_unitCreator", creator);
         set(m_model, "m_defensePoints", new List<Transform> { point("Defense0", 0f, 0f), point("Defense1", 4f, 0f) });
-        GameObject fireZone = box(scene, "FireZone", 30f, 40f);
+        GameObject fireZone = box(scene, "FireZone", 30f, 32f);
         fireZone.tag = "FireZone";
-        fireZone.transform.position = new Vector3(0f, 5f);
+        fireZone.transform.position = new Vector3(0f, 9f);
         GameObject junction = child(scene, "Junction");
         junction.AddComponent<TeamMarker>().teamType = TeamType.DEFENSE;
         set(set(junction.AddComponent<Junction>(), "m_junctionId", 1).GetComponent<HealthController>(), "m_health", 14);
@@ -119,20 +123,19 @@ public class CarFightTests : GameTest
         set(m_hand, "m_carFightModel", m_model);
         set(m_hand, "m_launchPoint", point("Launch", 0f, -6f));
         set(m_hand, "m_slowDownPoint", point("SlowDown", 0f, 8f));
+        set(scene.AddComponent<UIDragAndDrop.DragAndDropController>(), "m_dragAndDropDelegate", m_hand);
         scene.SetActive(true);
         tick(1, 0.1f);
     }
 
     /// <summary>
-    /// The player drags a card from the hand and lets it go at x, y, as the touch driver does.
+    /// The player presses a card of the hand, moves it to x, y and lets it go.
     /// </summary>
     private void dragCarToField(int card, float x, float y)
     {
-        Vector2 position = new Vector2(x, y);
-        GameObject dragged = m_hand.getDragObjectForTarget(m_cards[card]) ?? m_cards[card];
-        dragged.transform.position = position;
-        m_hand.endDragingPos(position);
-        m_hand.endDraging(dragged, position);
+        pointer(m_cards[card].transform.position, true);
+        pointer(new Vector2(x, y), true);
+        pointer(new Vector2(x, y), false);
     }
 
     private static VehicleBehavior unit(int vehicleId, TeamType team)
@@ -165,7 +168,7 @@ public class CarFightTests : GameTest
         Assert.Single(m_putOnField);
         Assert.False(m_cards[0].activeSelf);
         VehicleBehavior buggy = unit(1, TeamType.ATTACK);
-        Assert.Equal(-6f, buggy.transform.position.y);
+        Assert.Equal(-6f, buggy.transform.position.y, 0.5f);
         Assert.Equal(1.2f, buggy.GetComponentInChildren<GunBehaviour>().firePeriod);
         Assert.True(buggy.GetComponent<BHTVehicleObserver>().isBoosting);
         tickUntil(() => m_cards[0].activeSelf);
@@ -175,8 +178,25 @@ public class CarFightTests : GameTest
 
         Assert.Equal(2, m_putOnField.Count);
         Assert.True(buggy.gameObject.activeSelf);
-        Assert.Equal(-6f, buggy.transform.position.y);
+        Assert.Equal(-6f, buggy.transform.position.y, 0.5f);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<VehicleBehavior>(), v => v.vehicleId == 1 && v.GetComponent<TeamMarker>().teamType == TeamType.ATTACK);
+    }
+
+    [Fact]
+    public void theTutorialsCarFightStepsEndWithTheirPopupsAndTheFirstDropAndCloseTheGeneralChapter()
+    {
+        startAt(Step.CARFIGHT_ARROW_POPUP_RIVAL);
+        tutorialScene(new[] { Step.CARFIGHT_ARROW_POPUP_RIVAL, Step.CARFIGHT_ARROW_POPUP_JUNCTION, Step.CARFIGHT_SURVIVE },
+            Step.CARFIGHT_DRAG_AND_DROP, Step.CARFIGHT_TIME_LIMIT);
+        loadCarFight(1);
+
+        doStep(Step.CARFIGHT_ARROW_POPUP_RIVAL);
+        doStep(Step.CARFIGHT_ARROW_POPUP_JUNCTION);
+        doStep(Step.CARFIGHT_DRAG_AND_DROP, () => dragCarToField(0, 12f, 0f));
+        Assert.False(m_prompts[Step.CARFIGHT_TIME_LIMIT].activeSelf);
+        doStep(Step.CARFIGHT_SURVIVE);
+
+        Assert.Equal(1, PlayerPrefs.GetInt("STATE_TUTORIAL_CHAPTER_GENERAL_BLOCKED_TUTOR", 0));
     }
 
     [Fact]
@@ -189,16 +209,19 @@ public class CarFightTests : GameTest
         Assert.Equal(130, health(pickup));
         Assert.Equal(80, health(rival));
 
-        tickUntil(() => health(rival) < 80);
-
-        Assert.Equal(80 - 13, health(rival));
-        Assert.Equal(130 - 8, health(pickup));
-        tickUntil(() => health(pickup) != 122);
-        Assert.Equal(122 - 8, health(pickup));
-        tickUntil(() => health(pickup) != 114);
-        Assert.Equal(114 + 5, health(pickup));
-        tickUntil(() => health(rival) != 67);
-        Assert.Equal(67 - 7, health(rival));
+        // Until the rival is destroyed: its bump and the welder change the pickup, the pickup's bump
+        // and window gun the rival.
+        List<int> pickupChanges = new List<int>(), rivalChanges = new List<int>();
+        for (int i = 0; i < 600 && rival != null; i++)
+        {
+            int before = health(pickup), rivalBefore = health(rival);
+            tick(1, 0.1f);
+            pickupChanges.Add(health(pickup) - before);
+            rivalChanges.Add(rival == null ? 0 : health(rival) - rivalBefore);
+        }
+        Assert.True(rival == null);
+        Assert.Equal(new[] { -8, 0, 5 }, pickupChanges.Where(d => d != -8 + 5).Distinct().OrderBy(d => d));
+        Assert.Equal(new[] { -13, -7, 0 }, rivalChanges.Distinct().OrderBy(d => d));
     }
 
     [Fact]

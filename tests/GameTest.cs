@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using Step = TutorialManager.TutorialSequence;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -116,6 +117,69 @@ public abstract class GameTest : IDisposable
     {
         Input.simulatePointer(new Vector3(960f + 108f * world.x, 540f + 108f * world.y, 0f), pressed);
         tick();
+    }
+
+    // ---- the tutorial ----
+
+    private GameObject m_tutorial;
+    protected readonly Dictionary<Step, GameObject> m_prompts = new Dictionary<Step, GameObject>();
+
+    /// <summary>The game started on the seed, at the saved step with the given chapters done.</summary>
+    protected static void startAt(Step saved, params string[] doneChapters)
+    {
+        startGame();
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", (int)saved);
+        foreach (string chapter in doneChapters)
+        {
+            PlayerPrefs.SetInt("STATE_TUTORIAL_CHAPTER_" + chapter, 1);
+        }
+    }
+
+    /// <summary>
+    /// A scene's tutorial objects, in place of the last scene's: the manager and one prompt a step,
+    /// its object hidden until the step starts; a popup's object holds its OK button.
+    /// </summary>
+    protected void tutorialScene(Step[] popups, params Step[] arrows)
+    {
+        if (m_tutorial != null)
+        {
+            UnityEngine.Object.Destroy(m_tutorial);
+        }
+        m_tutorial = inactive("Tutorial");
+        m_tutorial.AddComponent<TutorialManager>();
+        foreach (Step step in popups.Concat(arrows))
+        {
+            GameObject prompt = child(m_tutorial, step.ToString());
+            m_prompts[step] = child(prompt, "Prompt");
+            m_prompts[step].SetActive(false);
+            TutorialPromptController controller = set(prompt.AddComponent<TutorialPromptController>(), "m_part", step);
+            set(controller, "m_promptObject", m_prompts[step]);
+            if (popups.Contains(step))
+            {
+                button(child(m_prompts[step], "OK"), prompt, "okButtonClick");
+            }
+        }
+        m_tutorial.SetActive(true);
+        tick();
+    }
+
+    /// <summary>Checks that the step's prompt shows, does the step (by default presses its OK) and checks that the prompt hides.</summary>
+    protected void doStep(Step step, Action action = null)
+    {
+        Assert.True(m_prompts[step].activeSelf);
+        (action ?? (() => press(m_prompts[step], "okButtonClick")))();
+        Assert.False(m_prompts[step].activeSelf);
+    }
+
+    protected static Step saved()
+    {
+        return (Step)PlayerPrefs.GetInt("CURRENT_TUTORIAL_PART", 0);
+    }
+
+    /// <summary>Presses the button under root that calls the given handler.</summary>
+    protected static void press(GameObject root, string method)
+    {
+        Assert.True(root.GetComponentsInChildren<tk2dUIItem>().Single(i => i.SendMessageOnClickMethodName == method).simulateClick());
     }
 
     // ---- the data the tests change and read ----

@@ -8,61 +8,6 @@ using Step = TutorialManager.TutorialSequence;
 
 public class TutorialTests : AreasMapScene
 {
-    private GameObject m_tutorial;
-    private readonly Dictionary<Step, GameObject> m_prompts = new Dictionary<Step, GameObject>();
-
-    /// <summary>The game started on the seed, at the saved step with the given chapters done.</summary>
-    private static void startAt(Step saved, params string[] doneChapters)
-    {
-        startGame();
-        PlayerPrefs.SetInt("CURRENT_TUTORIAL_PART", (int)saved);
-        foreach (string chapter in doneChapters)
-        {
-            PlayerPrefs.SetInt("STATE_TUTORIAL_CHAPTER_" + chapter, 1);
-        }
-    }
-
-    /// <summary>
-    /// A scene's tutorial objects, in place of the last scene's: the manager and one prompt a step,
-    /// its object hidden until the step starts; a popup's object holds its OK button.
-    /// </summary>
-    private void tutorialScene(Step[] popups, params Step[] arrows)
-    {
-        if (m_tutorial != null)
-        {
-            UnityEngine.Object.Destroy(m_tutorial);
-        }
-        m_tutorial = inactive("Tutorial");
-        m_tutorial.AddComponent<TutorialManager>();
-        foreach (Step step in popups.Concat(arrows))
-        {
-            GameObject prompt = child(m_tutorial, step.ToString());
-            m_prompts[step] = child(prompt, "Prompt");
-            m_prompts[step].SetActive(false);
-            TutorialPromptController controller = set(prompt.AddComponent<TutorialPromptController>(), "m_part", step);
-            set(controller, "m_promptObject", m_prompts[step]);
-            if (popups.Contains(step))
-            {
-                button(child(m_prompts[step], "OK"), prompt, "okButtonClick");
-            }
-        }
-        m_tutorial.SetActive(true);
-        tick();
-    }
-
-    /// <summary>Checks that the step's prompt shows, does the step (by default presses its OK) and checks that the prompt hides.</summary>
-    private void doStep(Step step, Action action = null)
-    {
-        Assert.True(m_prompts[step].activeSelf);
-        (action ?? (() => press(m_prompts[step], "okButtonClick")))();
-        Assert.False(m_prompts[step].activeSelf);
-    }
-
-    private static Step saved()
-    {
-        return (Step)PlayerPrefs.GetInt("CURRENT_TUTORIAL_PART", 0);
-    }
-
     [Fact]
     public void fromAFreshInstallTheAreasMapPopupsAndStepsLeadIntoTheMapScenesFirstPopup()
     {
@@ -140,19 +85,6 @@ public class TutorialTests : AreasMapScene
         raise();
 
         Assert.Equal(step + 1, saved());
-    }
-
-    [Fact]
-    public void dropOnTheFieldHidesItsArrowAndJumpsPastTheTimeLimitStep()
-    {
-        startAt(Step.CARFIGHT_DRAG_AND_DROP);
-        tutorialScene(new[] { Step.CARFIGHT_SURVIVE }, Step.CARFIGHT_DRAG_AND_DROP, Step.CARFIGHT_TIME_LIMIT);
-
-        doStep(Step.CARFIGHT_DRAG_AND_DROP, () => EventManager.Instance.Raise(new PutCarOnFieldEvent()));
-
-        Assert.False(m_prompts[Step.CARFIGHT_TIME_LIMIT].activeSelf);
-        Assert.True(m_prompts[Step.CARFIGHT_SURVIVE].activeSelf);
-        Assert.Equal(Step.CARFIGHT_SURVIVE, saved());
     }
 
     [Theory]
