@@ -12,6 +12,11 @@ namespace UnityEngine
     {
         private static List<BoxCollider2D[]> s_pairs = new List<BoxCollider2D[]>();
 
+        static Triggers()
+        {
+            PlayerLoop.addResetHook(() => s_pairs.Clear());
+        }
+
         internal static void step()
         {
             List<BoxCollider2D> live = new List<BoxCollider2D>();
