@@ -19,17 +19,8 @@ namespace UnityEngine
 
         internal static void step()
         {
-            List<BoxCollider2D> live = new List<BoxCollider2D>();
-            foreach (GameObject go in GameObject.s_all.ToArray())
-            {
-                foreach (Component c in go.m_components)
-                {
-                    if (c is BoxCollider2D box && box.isActiveAndEnabled)
-                    {
-                        live.Add(box);
-                    }
-                }
-            }
+            List<BoxCollider2D> live = new List<BoxCollider2D>(Object.FindObjectsOfType<BoxCollider2D>());
+            live.RemoveAll(box => !box.enabled);
             List<BoxCollider2D[]> now = new List<BoxCollider2D[]>();
             for (int i = 0; i < live.Count; i++)
             {
