@@ -139,11 +139,11 @@ public class UserDBHelper : MonoBehaviour
 
         int rank = 0;
         // Redraws until the rank is one that some open vehicle needs, so the weights only bias
-        // among required ranks.
+        // among required ranks; when no open vehicle needs one, the first draw stands.
         do
         {
             rank = BumpMathUtils.ChooseRandom(floatWeights);
-        } while (!requiredPartRanks.Contains(rank));
+        } while (requiredPartRanks.Count > 0 && !requiredPartRanks.Contains(rank));
         
         Debug.Log("Random rank: " + rank);
 

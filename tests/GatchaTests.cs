@@ -269,4 +269,30 @@ public class GatchaTests : GameTest
         Assert.Equal(new[] { 1, 2, 3, 5 }, playerVehicleTypes());
         Assert.Equal(1000 + 600, player().SoftCurrency);
     }
+    [Fact]
+    public void withEveryOpenVehicleAtTheTopLevelBothChestsStillDrawPartsAndTheFreeTimerRestarts()
+    {
+        startGame();
+        setGatchaState(241, 0);
+        foreach (Vehicle upgraded in DBProvider.instance<I_GarageDBProvider>().getUserVehicles(0))
+        {
+            upgraded.Level = 9;
+            save(upgraded);
+        }
+        GatchaScene s = openGatchaScene();
+
+        UnityEngine.Random.InitState(1);
+        s.freeButton.simulateClick();
+        UserDBHelper.RewardData free = s.model.rewardData;
+        UnityEngine.Random.InitState(1);
+        s.paidButton.simulateClick();
+        tick(70);
+
+        UserDBHelper.RewardData paid = s.model.rewardData;
+        Assert.Equal((UserDBHelper.RewardData.Type.COMMON_PARTS, UserDBHelper.RewardData.Type.COMMON_PARTS), (free.type, paid.type));
+        Assert.Equal(6 + free.qty + paid.qty, partQty(1));
+        Assert.StartsWith("03:59:5", s.timer.text);
+        Assert.Equal(40, player().HardCurrency);
+        Assert.Equal(1, player().PaidGatchaBoxCollected);
+    }
 }
