@@ -49,9 +49,9 @@ public class CrewScreenReminder : MonoBehaviour
         {
             if (obj.UpgradeFinishTime != 0)
             {
-                // This keeps the largest UpgradeFinishTime, so the next check in Update comes when
-                // the latest running upgrade ends.
-                if (m_nearestTime == 0 || m_nearestTime < obj.UpgradeFinishTime)
+                // This keeps the smallest UpgradeFinishTime, so the next check in Update comes when
+                // the earliest running upgrade ends.
+                if (m_nearestTime == 0 || m_nearestTime > obj.UpgradeFinishTime)
                 {
                     m_nearestTime = obj.UpgradeFinishTime;
                     m_isMustUpdate = true;

@@ -215,9 +215,9 @@ public class CrewScrollDelegare : StaticScrollArea.StaticScrollAreaDelegate
             template.itemStride = rowTemplate.getRowLayuout().GetMaxBounds().y - rowTemplate.getRowLayuout().GetMinBounds().y;
         }
 
-        // Full once the requested index reaches the row total. The divider is not counted, so the
-        // last row is requested one call later.
-        if (index >= m_itemsCount)
+        // Full once the requested index is the last row's. The divider, built only when locked crew
+        // exist, is not in the row total, so then the last row is requested one call later.
+        if (index >= (m_lockedCrewsData.Count != 0 ? m_itemsCount : m_itemsCount - 1))
         {
             m_isFull = true;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using SQLite4Unity3d;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,13 +32,13 @@ public class DBProvider : I_ConfigDBProvider, I_DBProvider, I_GarageDBProvider, 
     }
 
     /// <summary>
-    /// Throws NullReferenceException if no Config row has this name. Parsing follows the device's
-    /// current culture.
+    /// Throws NullReferenceException if no Config row has this name. Data is read with a dot
+    /// decimal, as it is stored, whatever the device's culture.
     /// </summary>
     public float getFloatValue(string name)
     {
         loadData();
-        return float.Parse(m_savedData.Find(record => record.Name == name).Data);
+        return float.Parse(m_savedData.Find(record => record.Name == name).Data, CultureInfo.InvariantCulture);
     }
 
     public int getIntValue(string name)
@@ -64,7 +65,7 @@ public class DBProvider : I_ConfigDBProvider, I_DBProvider, I_GarageDBProvider, 
         loadData();
 
         string[] stringData = m_savedData.Find(record => record.Name == name).Data.Split(',');
-        return Array.ConvertAll<string, float>(stringData, float.Parse);
+        return Array.ConvertAll<string, float>(stringData, x => float.Parse(x, CultureInfo.InvariantCulture));
     }
 
     #region System
@@ -87,10 +88,11 @@ public class DBProvider : I_ConfigDBProvider, I_DBProvider, I_GarageDBProvider, 
 	}
 
 	/// <summary>
-	/// Drops only the shared reference. The next instance&lt;T&gt;() builds a new provider and
-	/// reloads Config from the database.
+	/// Closes this provider's connection and drops the shared reference. The next instance&lt;T&gt;()
+	/// builds a new provider and reloads Config from the database.
 	/// </summary>
 	public void clear () {
+		dataService.connection.Close();
 		_instance = null;
 	}
 	
@@ -109,7 +111,7 @@ public class DBProvider : I_ConfigDBProvider, I_DBProvider, I_GarageDBProvider, 
 	
 	/// <summary>
 	/// Destroys all stored data: each table is dropped and then created with an empty schema. It
-	/// opens its own DataService on the same file as init().
+	/// opens its own DataService on the same file as init() and closes it when done.
 	/// </summary>
 	public virtual void createDB () {
 		DataService dataService = new DataService(dbName);
@@ -183,6 +185,7 @@ public class DBProvider : I_ConfigDBProvider, I_DBProvider, I_GarageDBProvider, 
         dataService.connection.CreateTable<InAppItem>();
         dataService.connection.CreateTable<CurrencyExchangeItem>();
         dataService.connection.CreateTable<AnalyticsData>();
+        dataService.connection.Close();
     }
 
 	public virtual void backupDB () {
@@ -286,13 +289,14 @@ public class DBProvider : I_ConfigDBProvider, I_DBProvider, I_GarageDBProvider, 
 
     /// <summary>
     /// Builds a clause to append after an existing WHERE, e.g. [4, 7] gives "AND Id NOT IN
-    /// ('4','7')". An empty list gives an empty string, so nothing is excluded.
+    /// ('4','7')". An empty list gives an empty string, so nothing is excluded. A query that joins
+    /// tables names its own idColumn, e.g. "t1.Id", as a bare Id would be ambiguous.
     /// </summary>
-    private string genExcludeList(List<int> excludeIds)
+    private string genExcludeList(List<int> excludeIds, string idColumn = "Id")
     {
         string excludeList = string.Empty;
         if (excludeIds.Count != 0) {
-            excludeList = "AND Id NOT IN (";
+            excludeList = "AND " + idColumn + " NOT IN (";
             bool firstItem = true;
             foreach (int excludeId in excludeIds)
             {
@@ -325,7 +329,7 @@ public class DBProvider : I_ConfigDBProvider, I_DBProvider, I_GarageDBProvider, 
             + "JOIN BasicVehicle t2 ON t1.BasicVehicleId = t2.Id "
             + "JOIN BasicBody t3 ON t2.BasicBodyId = t3.Id AND t3.BodyFilter = ? "
             + "WHERE UserId = ? "
-            + genExcludeList(excludeIds);
+            + genExcludeList(excludeIds, "t1.Id");
      
         // Arguments follow the order of the placeholders: the BodyFilter ? in the JOIN comes
         // before the UserId ? in the WHERE.

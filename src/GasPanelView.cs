@@ -81,6 +81,11 @@ public class GasPanelView : MonoBehaviour
 	private void OnEnable()
 	{
 		EventManager.Instance.AddListener<GasQtyChangedEvent>(onGasQtyChanged);
+		// Disabling stopped the countdown that Start began, so it goes on from here.
+		if (updateTimerCoroutine != null)
+		{
+			StartCoroutine(updateTimerCoroutine);
+		}
 	}
 
 	private IEnumerator updateTimer(float delay)

@@ -1,6 +1,7 @@
 using SQLite4Unity3d;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 /// <summary>
@@ -16,14 +17,14 @@ public class CrewLevelModifier
     public string ValueModifersPerLevel { get; set; }
 
     /// <summary>
-    /// "1,1.2,1.5" gives [1, 1.2, 1.5]. Parsing uses the current culture's number format, and an
-    /// empty entry throws FormatException.
+    /// "1,1.2,1.5" gives [1, 1.2, 1.5]. Values are read with a dot decimal whatever the device's
+    /// culture, and an empty entry throws FormatException.
     /// </summary>
     public List<float> getValueModifersPerLevel()
     {
         List<float> valueModifersPerLevel = ValueModifersPerLevel
                 .Split(',')
-                .Select(Convert.ToSingle)
+                .Select(x => Convert.ToSingle(x, CultureInfo.InvariantCulture))
                 .ToList();
 
         return valueModifersPerLevel;
@@ -59,7 +60,7 @@ public class VehicleLevelModifier
     {
         List<float> valueModifersPerLevel = ValueModifersPerLevel
                 .Split(',')
-                .Select(Convert.ToSingle)
+                .Select(x => Convert.ToSingle(x, CultureInfo.InvariantCulture))
                 .ToList();
 
         return valueModifersPerLevel;

@@ -522,7 +522,7 @@ public class MapDBHelper
 		CapitalCity city = findCity(locationId);
 		var vehiclesList = city.RewardVehicles.Split(new Char [] {','} );
 		Debug.Log(vehiclesList);
-		int vehicleIndex = UnityEngine.Random.Range(0,vehiclesList.Length-1);
+		int vehicleIndex = UnityEngine.Random.Range(0,vehiclesList.Length);
 		try
 		{
 			return int.Parse(vehiclesList[vehicleIndex]);

@@ -136,10 +136,12 @@ public class UserDBHelper : MonoBehaviour
 
         // Weights are percentages: {50, 30, 20} becomes {0.5, 0.3, 0.2}.
         float[] floatWeights = System.Array.ConvertAll<int, float>(weights, delegate (int x) { return x / 100.0f; });
+        // A rank without weight is never drawn, so it can't end the redraw below.
+        requiredPartRanks.RemoveWhere(x => x >= floatWeights.Length || floatWeights[x] <= 0);
 
         int rank = 0;
         // Redraws until the rank is one that some open vehicle needs, so the weights only bias
-        // among required ranks; when no open vehicle needs one, the first draw stands.
+        // among required ranks; when no open vehicle needs a drawable one, the first draw stands.
         do
         {
             rank = BumpMathUtils.ChooseRandom(floatWeights);
@@ -534,8 +536,8 @@ public class UserDBHelper : MonoBehaviour
 
         int prelevel = user.XPLevel;
         int level;
-        // If a requirement lookup throws, leveling stops there, rows already saved stay saved, and
-        // no level event is logged.
+        // If a requirement lookup throws (past the last defined level), leveling stops there, rows
+        // already saved stay saved, and the levels gained so far are still logged.
         try
         {
             while (user.XP >= getRequiredXP(user.XPLevel + 1))
@@ -552,7 +554,7 @@ public class UserDBHelper : MonoBehaviour
         }
         catch (System.Exception)
         {
-            return;
+            level = user.XPLevel;
         }
 
         // One level event is logged however many levels were gained.

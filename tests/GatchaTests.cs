@@ -295,4 +295,20 @@ public class GatchaTests : GameTest
         Assert.Equal(40, player().HardCurrency);
         Assert.Equal(1, player().PaidGatchaBoxCollected);
     }
+
+    [Fact]
+    public void whenTheRankThatTheVehiclesNeedHasNoChanceTheCommonChestDrawsARankThatHasOne()
+    {
+        save(new Config { Name = "CapitalCity_CommonPartsRankChances", Data = "0,0,0,100" });
+        startGame();
+        setGatchaState(241, 0);
+        GatchaScene s = openGatchaScene();
+
+        UnityEngine.Random.InitState(1);
+        s.freeButton.simulateClick();
+
+        UserDBHelper.RewardData reward = s.model.rewardData;
+        Assert.Equal((UserDBHelper.RewardData.Type.COMMON_PARTS, 3), (reward.type, reward.partTypeId));
+        Assert.Equal(reward.qty, partQty(3));
+    }
 }

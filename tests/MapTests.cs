@@ -225,7 +225,15 @@ public class MapTests : GameTest
 
         Assert.Equal("00:30", timerText.text);
 
-        tick(30, 1f);
+        // The panel hidden with its screen and shown again still counts down.
+        panel.SetActive(false);
+        tick(10, 1f);
+        panel.SetActive(true);
+        tick(1, 1f);
+
+        Assert.Equal("00:19", timerText.text);
+
+        tick(19, 1f);
 
         Assert.Equal(100, player().Gas);
         Assert.Equal("100/100", gasText.text);

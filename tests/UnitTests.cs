@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -109,6 +110,25 @@ public class UnitTests : GameTest
 
         UnitParametersCalculator welder = new UnitParametersCalculator(GarageDBHelper.getCrewData(0, 2));
         Assert.Equal(new[] { 5, 11, 0 }, new[] { welder.getHealInTimeValueForLevel(1), welder.getHealInTimeValueForLevel(5), welder.getDPSForLevel(5) });
+    }
+
+    [Fact]
+    public void onADeviceThatWritesDecimalsWithACommaTheStatsAndSettingsKeepTheirShippedValues()
+    {
+        CultureInfo shipped = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            UnitParametersCalculator pickup = new UnitParametersCalculator(GarageDBHelper.getVehicleData(0, 2));
+            UnitParametersCalculator flamer = new UnitParametersCalculator(GarageDBHelper.getCrewData(0, 1));
+            Assert.Equal(new[] { 4, 36 }, new[] { pickup.getBurnEffectDmgForLevel(3), flamer.getBurnEffectDPSForLevel(5) });
+            Assert.Equal(0.5f, ConfigDBHelper.Defense_BaseWinChance);
+            Assert.Equal(new[] { 0.1f, 0.2f, 0.3f }, ConfigDBHelper.CarFight_ResourcePerWagon);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = shipped;
+        }
     }
 
     private static UnitStateHelper stateHelper(List<string> reports)
